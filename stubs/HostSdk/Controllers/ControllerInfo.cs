@@ -19,11 +19,6 @@ namespace DRAVEVIO.Robotics.Controllers
             get { return Controller.SystemId; }
         }
 
-        public string SystemName
-        {
-            get { return Controller.SystemName; }
-        }
-
         public DirectoryInfo BaseDirectory { get; private set; }
     }
 }

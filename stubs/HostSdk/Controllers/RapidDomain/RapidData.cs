@@ -12,11 +12,6 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
             this.declaration = declaration;
         }
 
-        public string Name
-        {
-            get { return declaration.Name; }
-        }
-
         /// The value in RAPID syntax.
         public string StringValue
         {

@@ -5,15 +5,12 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
 {
     public class RapidSymbol
     {
-        internal RapidSymbol(string moduleName, ModuleSource.Declaration declaration)
+        internal RapidSymbol(ModuleSource.Declaration declaration)
         {
-            ModuleName = moduleName;
             Declaration = declaration;
         }
 
         internal ModuleSource.Declaration Declaration { get; private set; }
-
-        public string ModuleName { get; private set; }
 
         public string Name
         {

@@ -72,7 +72,7 @@ namespace DRAVEVIO.Robotics.Controllers.RapidDomain
                     {
                         continue;
                     }
-                    found.Add(new RapidSymbol(module.Name, declaration));
+                    found.Add(new RapidSymbol(declaration));
                 }
             }
             return found.ToArray();
