@@ -227,6 +227,16 @@ namespace DRAVEVIO.Robotics.Math
             return inv;
         }
 
+        /// Inverts in place a transform made of a rotation and a translation only.
+        public void InvertRigid()
+        {
+            Vector3 ax = new Vector3(x), ay = new Vector3(y), az = new Vector3(z), tr = Translation;
+            x = new Vector4(ax.x, ay.x, az.x, 0);
+            y = new Vector4(ax.y, ay.y, az.y, 0);
+            z = new Vector4(ax.z, ay.z, az.z, 0);
+            t = new Vector4(-ax.Dot(tr), -ay.Dot(tr), -az.Dot(tr), 1);
+        }
+
         /// this * m.
         public Matrix4 Multiply(Matrix4 m)
         {

@@ -1,6 +1,5 @@
 // Stand-in for the host program's SDK: a mutable 3D vector.
 using System;
-using System.Globalization;
 
 namespace DRAVEVIO.Robotics.Math
 {
@@ -63,6 +62,11 @@ namespace DRAVEVIO.Robotics.Math
         public double Length()
         {
             return System.Math.Sqrt(x * x + y * y + z * z);
+        }
+
+        public double SquareLength()
+        {
+            return x * x + y * y + z * z;
         }
 
         public void Normalize()
