@@ -1,5 +1,5 @@
 using DRAVEVIO.Robotics.AppFx;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.Controllers;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Calibration;

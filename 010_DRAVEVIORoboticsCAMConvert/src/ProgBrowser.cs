@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 
 
 namespace DRAVEVIO.Robotics.CAMConvert {

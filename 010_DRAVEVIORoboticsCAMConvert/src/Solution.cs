@@ -5,7 +5,7 @@ using DRAVEVIO.Robotics.Process.Machining.DataModel.Attributes;
 using DRAVEVIO.Robotics.Process.Machining.DataModel.Collections;
 using System.Windows.Forms;
 using Investor = DRAVEVIO.Robotics.Process.Project.TreeNodes.Investor;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using Image = System.Drawing.Image;
 using DRAVEVIO.Robotics.Process.Calibration.Extensions;
 using DRAVEVIO.Robotics.Process.Calibration;

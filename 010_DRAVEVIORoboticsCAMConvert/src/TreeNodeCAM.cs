@@ -9,7 +9,7 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Math;

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.UI;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.Math;

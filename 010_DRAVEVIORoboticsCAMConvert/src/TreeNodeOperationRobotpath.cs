@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.Process.AppFx;
 using DRAVEVIO.Robotics.Process.Machining;
 

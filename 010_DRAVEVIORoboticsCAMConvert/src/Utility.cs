@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DRAVEVIO.Robotics.CAMConvert.Resources;
+using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.Process.Machining.DataModel;
 using System.IO;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
