@@ -82,10 +82,11 @@ namespace DRAVEVIO.Robotics.Process.UIControls
         {
             if (tw == null || !tw.Visible)
                 return;
+            // A window not made here is not watched; its control is told here.
+            bool watched = _managed.Contains(tw);
             tw.VisibleLocked = false;
             tw.Visible = false;
-            // A window not made here is not watched; its control is told here.
-            if (!_managed.Contains(tw))
+            if (!watched && !tw.Visible)
                 CallAfterHide(tw);
         }
 
