@@ -12,6 +12,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             Irc5Controllers = new RsIrc5ControllerCollection(this);
             GraphicComponents = new GraphicComponentCollection(this);
             Attachments = new AttachmentCollection(this);
+            CollisionSets = new CollisionSetCollection(this);
+            TemporaryGraphics = new TemporaryGraphicCollection();
+            Connections = new IOConnectionCollection(this);
+            Bindings = new PropertyBindingCollection(this);
             UCS = new Transform(null, NotifyChanged);
         }
 
@@ -39,6 +43,17 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public GraphicComponentCollection GraphicComponents { get; private set; }
 
         public AttachmentCollection Attachments { get; private set; }
+
+        public CollisionSetCollection CollisionSets { get; private set; }
+
+        // Drawn helpers (lines, arrows, point clouds ...) that are not part of the station.
+        public TemporaryGraphicCollection TemporaryGraphics { get; private set; }
+
+        // Signal connections between smart components.
+        public IOConnectionCollection Connections { get; private set; }
+
+        // Property bindings between smart components.
+        public PropertyBindingCollection Bindings { get; private set; }
 
         // The user coordinate system, in world coordinates.
         public Transform UCS { get; private set; }
