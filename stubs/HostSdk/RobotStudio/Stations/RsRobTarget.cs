@@ -6,9 +6,23 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsRobTarget()
         {
             Frame = new Transform(null, NotifyChanged);
+            ExternalAxes = new ExternalAxisValues();
         }
 
         public Transform Frame { get; private set; }
+
+        public ExternalAxisValues ExternalAxes { get; private set; }
+
+        // Copies the values; notifyController is accepted for the host's controller and changes nothing here.
+        public void SetExternalAxes(ExternalAxisValues values, bool notifyController)
+        {
+            ExternalAxes = new ExternalAxisValues
+            {
+                Eax_a = values.Eax_a, Eax_b = values.Eax_b, Eax_c = values.Eax_c,
+                Eax_d = values.Eax_d, Eax_e = values.Eax_e, Eax_f = values.Eax_f
+            };
+            NotifyChanged();
+        }
 
         internal override string RapidType
         {
