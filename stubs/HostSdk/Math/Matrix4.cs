@@ -194,11 +194,17 @@ namespace DRAVEVIO.Robotics.Math
 
         public bool AlmostEquals(Matrix4 m)
         {
+            return AlmostEquals(m, Globals.Epsilon);
+        }
+
+        /// True when every element differs by at most tolerance.
+        public bool AlmostEquals(Matrix4 m, double tolerance)
+        {
             for (int c = 0; c < 4; c++)
             {
                 for (int r = 0; r < 4; r++)
                 {
-                    if (!Globals.AlmostEquals(this[r, c], m[r, c]))
+                    if (System.Math.Abs(this[r, c] - m[r, c]) > tolerance)
                     {
                         return false;
                     }
