@@ -24,6 +24,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
         }
 
+        // Shown in the host's browser tree.
+        public bool UIVisible { get; set; }
+
         // Attaches child to this frame: with mount the child moves onto the frame times offset, else it
         // keeps its place; from then on it moves with the frame.
         public Attachment Attach(IAttachableChild child, bool mount, Matrix4 offset)

@@ -43,9 +43,27 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public GraphicComponentCollection AdditionalComponents { get; private set; }
 
-        public int NumberOfJoints
+        // The task of the active station whose robot this is, or null.
+        public RsTask Task
         {
-            get { return _joints.Length; }
+            get
+            {
+                Station station = Station.ActiveStation;
+                if (station != null)
+                {
+                    foreach (RsIrc5Controller controller in station.Irc5Controllers)
+                    {
+                        foreach (RsTask task in controller.Tasks)
+                        {
+                            if (task.Mechanism == this)
+                            {
+                                return task;
+                            }
+                        }
+                    }
+                }
+                return null;
+            }
         }
 
         // Host side: the tool data a tool mechanism brings.

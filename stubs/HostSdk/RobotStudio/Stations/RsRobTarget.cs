@@ -24,6 +24,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             NotifyChanged();
         }
 
+        internal override void CopyDataTo(RsDataDeclaration copy)
+        {
+            RsRobTarget r = (RsRobTarget)copy;
+            r.Frame.Matrix = Frame.Matrix;
+            r.SetExternalAxes(ExternalAxes, false);
+        }
+
         internal override string RapidType
         {
             get { return "robtarget"; }

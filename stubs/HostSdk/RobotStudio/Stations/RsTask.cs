@@ -23,6 +23,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             Targets = new RsTargetCollection(this);
             PathProcedures = new RsPathProcedureCollection(this);
             InstructionDescriptions = new RsInstructionDescriptionCollection();
+            EntryPoint = "main";
+            Simulate = true;
         }
 
         // The task's robot (set by the station loader).
@@ -35,6 +37,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsPathProcedureCollection PathProcedures { get; private set; }
 
         public RsInstructionDescriptionCollection InstructionDescriptions { get; private set; }
+
+        // Name of the procedure the task starts with when run.
+        public string EntryPoint { get; set; }
+
+        // Whether the task takes part in simulation.
+        public bool Simulate { get; set; }
 
         public RsToolData ActiveTool
         {

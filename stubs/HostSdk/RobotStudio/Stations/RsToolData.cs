@@ -10,7 +10,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public RsToolData()
         {
             Frame = new Transform(FrameParent, NotifyChanged);
-            LoadData = new RsLoadData { Mass = 0.001, Cog = new Vector3(0, 0, 0.001) };
+            LoadData = new RsLoadData(0.001, new Vector3(0, 0, 0.001), new Quaternion(1, 0, 0, 0), Vector3.ZeroVector);
             FrameSize = 0.1;
         }
 
@@ -37,6 +37,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public bool UIVisible { get; set; }
 
         public bool ShowName { get; set; }
+
+        internal override void CopyDataTo(RsDataDeclaration copy)
+        {
+            RsToolData t = (RsToolData)copy;
+            t.RobotHold = RobotHold;
+            t.Frame.Matrix = Frame.Matrix;
+            t.LoadData = new RsLoadData(LoadData.Mass, LoadData.Cog, LoadData.Aom, LoadData.Inertia);
+            t.FrameSize = FrameSize;
+        }
 
         private Matrix4 FrameParent()
         {

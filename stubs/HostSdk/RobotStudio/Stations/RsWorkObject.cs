@@ -12,6 +12,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             UserFrame = new Transform(UserFrameParent, NotifyChanged);
             ObjectFrame = new Transform(() => UserFrame.GlobalMatrix, NotifyChanged);
             UserFrameProgrammed = true;
+            FrameSize = 0.1;
         }
 
         public bool RobotHold
@@ -35,6 +36,22 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public Transform ObjectFrame { get; private set; }
 
         public bool Visible { get; set; }
+
+        // Size (metres) the host draws the frames with.
+        public double FrameSize { get; set; }
+
+        public bool ShowName { get; set; }
+
+        internal override void CopyDataTo(RsDataDeclaration copy)
+        {
+            RsWorkObject w = (RsWorkObject)copy;
+            w.RobotHold = RobotHold;
+            w.UserFrameProgrammed = UserFrameProgrammed;
+            w.UserFrameMechanicalUnit = UserFrameMechanicalUnit;
+            w.UserFrame.Matrix = UserFrame.Matrix;
+            w.ObjectFrame.Matrix = ObjectFrame.Matrix;
+            w.FrameSize = FrameSize;
+        }
 
         // The user frame hangs on: an attachment's parent, the task's robot flange when robot-held,
         // the coupled mechanical unit's flange, else the world.

@@ -1,5 +1,6 @@
 // Stand-in for the host program's SDK: the station, an in-memory world of controllers, components and attachments.
 using System;
+using System.Collections.Generic;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
@@ -16,6 +17,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             TemporaryGraphics = new TemporaryGraphicCollection();
             Connections = new IOConnectionCollection(this);
             Bindings = new PropertyBindingCollection(this);
+            Frames = new FrameCollection(this);
+            IOSignals = new IOSignalCollection(this);
             UCS = new Transform(null, NotifyChanged);
         }
 
@@ -55,8 +58,41 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         // Property bindings between smart components.
         public PropertyBindingCollection Bindings { get; private set; }
 
+        // Frames placed directly in the station.
+        public FrameCollection Frames { get; private set; }
+
+        // The station's own signals.
+        public IOSignalCollection IOSignals { get; private set; }
+
         // The user coordinate system, in world coordinates.
         public Transform UCS { get; private set; }
+
+        // Every object of the station: controllers with their tasks, units, data, targets and paths,
+        // components with what they hold and their frames, the station's frames, attachments and signals.
+        public ProjectObject[] GetAllObjects()
+        {
+            List<ProjectObject> all = new List<ProjectObject>();
+            foreach (RsIrc5Controller controller in Irc5Controllers)
+            {
+                all.Add(controller);
+                all.AddRange(controller.MechanicalUnits);
+                foreach (RsTask task in controller.Tasks)
+                {
+                    all.Add(task);
+                    all.AddRange(task.DataDeclarations);
+                    all.AddRange(task.Targets);
+                    all.AddRange(task.PathProcedures);
+                }
+            }
+            foreach (GraphicComponent component in GraphicComponents)
+            {
+                AddComponent(component, all);
+            }
+            all.AddRange(Frames);
+            all.AddRange(Attachments);
+            all.AddRange(IOSignals);
+            return all.ToArray();
+        }
 
         // The host closes the station: raises Closed and stops being the active station.
         public void Close()
@@ -69,6 +105,16 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             if (ActiveStation == this)
             {
                 ActiveStation = null;
+            }
+        }
+
+        private static void AddComponent(GraphicComponent component, List<ProjectObject> all)
+        {
+            all.Add(component);
+            all.AddRange(component.Frames);
+            foreach (GraphicComponent child in component.ChildInstances)
+            {
+                AddComponent(child, all);
             }
         }
     }
