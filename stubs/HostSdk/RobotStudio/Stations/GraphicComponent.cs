@@ -133,6 +133,33 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return new BoundingBox(min, max);
         }
 
+        // Takes the component out of its holder and out of every attachment of the active station.
+        public void Delete()
+        {
+            RemoveAttachments();
+            IHasGraphicComponents holder = Parent as IHasGraphicComponents;
+            if (holder != null)
+            {
+                holder.GraphicComponents.Remove(this);
+            }
+        }
+
+        internal void RemoveAttachments()
+        {
+            Station station = Station.ActiveStation;
+            if (station == null)
+            {
+                return;
+            }
+            foreach (Attachment attachment in new List<Attachment>(station.Attachments))
+            {
+                if (attachment.AttachmentChild == this || attachment.AttachmentParent == this)
+                {
+                    station.Attachments.Remove(attachment);
+                }
+            }
+        }
+
         // The components held by this one (empty unless it holds graphic components).
         public IList<GraphicComponent> ChildInstances
         {

@@ -18,5 +18,15 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             }
             base.Add(item);
         }
+
+        // Removes item; with detach its attachments (as child or parent) go from the active station too.
+        public bool Remove(GraphicComponent item, bool detach)
+        {
+            if (detach)
+            {
+                item.RemoveAttachments();
+            }
+            return Remove(item);
+        }
     }
 }
