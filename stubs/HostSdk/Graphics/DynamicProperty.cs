@@ -33,10 +33,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public PropertyBinding[] GetBindings()
         {
             List<PropertyBinding> found = new List<PropertyBinding>();
-            Station station = Owner.StationOf(Parent);
-            if (station != null)
+            PropertyBindingCollection bindings = Owner.BindingsOf(Parent);
+            if (bindings != null)
             {
-                foreach (PropertyBinding b in station.Bindings)
+                foreach (PropertyBinding b in bindings)
                 {
                     if ((b.SourceObject == Parent && b.SourceProperty == Name) || (b.TargetObject == Parent && b.TargetProperty == Name))
                     {

@@ -6,6 +6,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         internal IOConnectionCollection(ProjectObject owner)
             : base(owner)
         {
+            Owner.Register(owner, this);
         }
     }
 }

@@ -26,10 +26,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public IOConnection[] GetConnections()
         {
             List<IOConnection> found = new List<IOConnection>();
-            Station station = Owner.StationOf(Parent);
-            if (station != null)
+            IOConnectionCollection connections = Owner.ConnectionsOf(Parent);
+            if (connections != null)
             {
-                foreach (IOConnection c in station.Connections)
+                foreach (IOConnection c in connections)
                 {
                     if ((c.SourceObject == Parent && c.SourceSignal == Name) || (c.TargetObject == Parent && c.TargetSignal == Name))
                     {

@@ -6,6 +6,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         internal PropertyBindingCollection(ProjectObject owner)
             : base(owner)
         {
+            Owner.Register(owner, this);
         }
     }
 }

@@ -1,9 +1,9 @@
-// Stand-in for the host program's SDK: one temporary graphic, kept as data (nothing is drawn in 3D).
+// Stand-in for the host program's SDK: one temporary graphic, kept as data (nothing is drawn in 3D); the code finds it in Stations.Forms.
 using System.Drawing;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 
-namespace DRAVEVIO.Robotics.RobotStudio.Stations
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
     public class TemporaryGraphic
     {

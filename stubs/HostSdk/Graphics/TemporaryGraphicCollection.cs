@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using DRAVEVIO.Robotics.Math;
 
-namespace DRAVEVIO.Robotics.RobotStudio.Stations
+namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
 {
     public class TemporaryGraphicCollection : IEnumerable<TemporaryGraphic>
     {
