@@ -46,30 +46,32 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations.Forms
             }
         }
 
+        // Parses the typed text before TextChanged handlers run, so they see the current Error.
         protected override void OnTextChanged(EventArgs e)
         {
-            base.OnTextChanged(e);
-            if (_settingText)
+            bool changed = false;
+            if (!_settingText)
             {
-                return;
-            }
-            double typed;
-            if (!double.TryParse(Text, NumberStyles.Float, CultureInfo.CurrentCulture, out typed))
-            {
-                Error = ExpressionErrorString;
-            }
-            else if (typed < MinValue)
-            {
-                Error = MinValueErrorString;
-            }
-            else
-            {
-                Error = null;
-                if (typed != _value)
+                double typed;
+                if (!double.TryParse(Text, NumberStyles.Float, CultureInfo.CurrentCulture, out typed))
                 {
-                    _value = typed;
-                    ValueChanged?.Invoke(this, EventArgs.Empty);
+                    Error = ExpressionErrorString;
                 }
+                else if (typed < MinValue)
+                {
+                    Error = MinValueErrorString;
+                }
+                else
+                {
+                    Error = null;
+                    changed = typed != _value;
+                    _value = typed;
+                }
+            }
+            base.OnTextChanged(e);
+            if (changed)
+            {
+                ValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
