@@ -1,6 +1,7 @@
 // Stand-in for the host program's SDK: the station, an in-memory world of controllers, components and attachments.
 using System;
 using System.Collections.Generic;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
