@@ -9,7 +9,7 @@ namespace DRAVEVIO.Robotics.RobotStudio
         // The user's folder of the host program: <documents>/HostSdk.
         public static string UserRobotStudioDirectory
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "HostSdk"); }
+            get { return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "HostSdk"); }
         }
 
         public static string UserStationsDirectory
