@@ -12,6 +12,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             UserFrame = new Transform(UserFrameParent, NotifyChanged);
             ObjectFrame = new Transform(() => UserFrame.GlobalMatrix, NotifyChanged);
             UserFrameProgrammed = true;
+            UserFrameMechanicalUnit = string.Empty;
             FrameSize = 0.1;
         }
 
