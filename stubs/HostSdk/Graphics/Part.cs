@@ -25,7 +25,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         public ProjectObjectCollection<Body> Bodies { get; private set; }
 
         // Setting the part's colour colours every body it holds.
-        public Color Color
+        public override Color Color
         {
             get { return _color; }
             set
@@ -51,7 +51,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
         }
 
         // False: the collision check leaves the part out.
-        public bool Detectable { get; set; }
+        public override bool Detectable { get; set; }
 
         // Geometry files are not read: the file must exist and gives an empty part named after it.
         public static Part Load(string path)
@@ -63,6 +63,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             Part part = new Part();
             part.Name = Path.GetFileNameWithoutExtension(path);
             return part;
+        }
+
+        public override BoundingBox GetBoundingBox(bool globalReference)
+        {
+            BoundingBox box;
+            return TryGetBox(globalReference, out box) ? box : base.GetBoundingBox(globalReference);
         }
 
         // The box around all bodies, in the part's frame or (global) in the world frame; false when it has none.
