@@ -553,7 +553,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                             cl = new CLBaseInfo();
                             cl.Position = _position;
                             cl.Direction = _direction;
-                            cl.Type = _rapid ? CL_MoveType.Rapid : CL_MoveType.Move;
+                            cl.Type = _rapid ? CL_MoveType.Joint : CL_MoveType.Linear;
                         }
                         break;
                     }

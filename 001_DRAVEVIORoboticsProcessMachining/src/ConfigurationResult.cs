@@ -21,18 +21,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             switch (err)
             {
-                case MotionErrorType.eOutsideReach:
+                case MotionErrorType.OutsideReach:
                     this.OutsideReach++;
                     break;
-                case MotionErrorType.eOutOfRange:
-                case MotionErrorType.eSingularity:
+                case MotionErrorType.OutOfJointLimits:
+                case MotionErrorType.Singularity:
                     this.OutOfRange_Singularity++;
                     break;
-                case MotionErrorType.eLargeJointChange:
+                case MotionErrorType.LargeJointChange:
                     this.LargeJointChange++;
                     this.HasConfig++;
                     break;
-                case MotionErrorType.eNone:
+                case MotionErrorType.None:
                     this.HasConfig++;
                     break;
                 default:

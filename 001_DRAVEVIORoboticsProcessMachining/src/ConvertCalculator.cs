@@ -182,7 +182,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     }
                     else
                     {
-                        target.ErrorType = MotionErrorType.CANNOT_REACH_WC;
+                        target.ErrorType = MotionErrorType.OutOfReachPosition;
                     }
                 }
             }

@@ -374,7 +374,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             CLBaseInfo cl = new CLBaseInfo();
             pvGetWCSPosDir(out cl.Position, out cl.Direction);
-            cl.Type = isRapid ? CL_MoveType.RAPID : CL_MoveType.LINEAR;
+            cl.Type = isRapid ? CL_MoveType.Joint : CL_MoveType.Linear;
 
             return cl;
         }

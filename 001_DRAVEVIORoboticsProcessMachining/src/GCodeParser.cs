@@ -223,10 +223,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         {
                             if (item._keynumber == dValue)
                             {
-                                // The offset index is counted from Coord1, so Coord1 maps to 0 and
-                                // Coord6 maps to 5. This uses the same slots as the constructor
+                                // The offset index is counted from SubCoord0, so SubCoord0 maps to 0 and
+                                // SubCoord5 maps to 5. This uses the same slots as the constructor
                                 // fills.
-                                int index = (int)item._behavior - (int)e_CNCBehavior.Coord1;
+                                int index = (int)item._behavior - (int)e_CNCBehavior.SubCoord0;
                                 if (!_digest.SubCoords.Contains(index))
                                     _digest.SubCoords.Add(index);
                                 break;
@@ -437,9 +437,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 if (GcodeRuleLibraryToolkit.ApplyRule(ref keywordList, _ruleLibrary._rules[ruleIndex], ref gcMach, ref curIndexRangeCollection, ref errorList) == true)
                 {
                     e_CNCBehavior curBehaving = _ruleLibrary._rules[ruleIndex]._behavior;
-                    if ((curBehaving >= e_CNCBehavior.Coord1) && (curBehaving <= e_CNCBehavior.Coord6))
+                    if ((curBehaving >= e_CNCBehavior.SubCoord0) && (curBehaving <= e_CNCBehavior.SubCoord5))
                     {
-                        UpdateSubCoordIndexList((int)curBehaving - (int)e_CNCBehavior.Coord1);
+                        UpdateSubCoordIndexList((int)curBehaving - (int)e_CNCBehavior.SubCoord0);
                     }
 
                     for (int i = 0; i < curIndexRangeCollection.Count(); i++)

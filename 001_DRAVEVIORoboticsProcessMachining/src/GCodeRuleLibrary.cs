@@ -199,7 +199,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             List<GcodeRule> rules = new List<GcodeRule>();
             foreach (GcodeRule item in _rules)
             {
-                if (item._behavior >= e_CNCBehavior.Coord1 && item._behavior <= e_CNCBehavior.Coord6)
+                if (item._behavior >= e_CNCBehavior.SubCoord0 && item._behavior <= e_CNCBehavior.SubCoord5)
                 {
                     rules.Add(item);
                 }

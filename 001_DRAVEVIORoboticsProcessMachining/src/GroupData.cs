@@ -286,7 +286,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // When large joint changes count as unreachable and the first target carries
                     // that error, the first target is still counted as solved. For example, 9
                     // solved of 10 targets with this case gives 10/10 = 1.0.
-                    if (RobotTarget.ConsiderLargeJointChangeAsUnreachability && targets[0].ErrorType == MotionErrorType.JointLargeChange)
+                    if (RobotTarget.ConsiderLargeJointChangeAsUnreachability && targets[0].ErrorType == MotionErrorType.LargeJointChange)
                     {
                         nSolved++;
                     }

@@ -18,7 +18,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             this.StartPoint = start;//start_end在最后gap优化中要用
             this.EndPoint = end;
             // Equal start and end x count as the negative direction.
-            this.Direction = (end.Position.x - start.Position.x) > 0 ? MotionDir.P_X : MotionDir.N_X;
+            this.Direction = (end.Position.x - start.Position.x) > 0 ? MotionDir.Positive : MotionDir.Negative;
             this.CurTargetIndex = start.TargetIndex;
         }
         /// <summary>
@@ -49,14 +49,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
 
         /// <summary>
-        /// Finds the first target index in the range past x in the travel direction; with none, P_X
-        /// falls back to the end and N_X to the start.
+        /// Finds the first target index in the range past x in the travel direction; with none, Positive
+        /// falls back to the end and Negative to the start.
         /// </summary>
         public void SplitAtX(double x, List<Vector3> points)
         {
             this._splitX = x;
             _splitTargetIndex = -1;
-            if (this.Direction == MotionDir.P_X)
+            if (this.Direction == MotionDir.Positive)
             {
                 // Indices in points must cover StartPoint to EndPoint TargetIndex.
                 for (int i = StartPoint.TargetIndex; i <= EndPoint.TargetIndex; i++)

@@ -178,7 +178,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_rotation:
 								// Any value other than exactly "standard" is treated as Reversed.
-								axis4.axis_rotation = (value2.Equals("standard") ? Kin5AxisCNCM.AxisRotation.Standard : Kin5AxisCNCM.AxisRotation.Reversed);
+								axis4.axis_rotation = (value2.Equals("standard") ? Kin5AxisCNCM.AxisRotation.Standard : Kin5AxisCNCM.AxisRotation.Reverse);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_type:
 								if (value2.Equals("Head"))
@@ -216,7 +216,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 								axis5.axis_name = (Kin5AxisCNCM.RotoaryAxisName)(1 + (value2[0] - 'A'));
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_rotation:
-								axis5.axis_rotation = (value2.Equals("standard") ? Kin5AxisCNCM.AxisRotation.Standard : Kin5AxisCNCM.AxisRotation.Reversed);
+								axis5.axis_rotation = (value2.Equals("standard") ? Kin5AxisCNCM.AxisRotation.Standard : Kin5AxisCNCM.AxisRotation.Reverse);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_type:
 								if (value2.Equals("Head"))

@@ -541,7 +541,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 					// An entry is added once for each distinct pair of behavior and value.
 					if (!_processParameterList.Exists(item => item.Type == attr._UDEbehavior && item.Name == attr._value))
 					{
-						_processParameterList.Add(new ProcessParameter(attr._UDEbehavior, attr._value));
+						_processParameterList.Add(new ProcessParameter(attr._UDEbehavior, attr._value, null));
 					}
 				}
 			}

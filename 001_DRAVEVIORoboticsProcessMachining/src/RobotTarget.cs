@@ -168,9 +168,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				// for every instance.
 				if (RobotTarget.ConsiderLargeJointChangeAsUnreachability)
 				{
-					return this.ErrorType != MotionErrorType.OutOfJointLimits && this.ErrorType != MotionErrorType.Unreachable && this.ErrorType != MotionErrorType.Singularity && this.ErrorType != MotionErrorType.LargeJointChange;
+					return this.ErrorType != MotionErrorType.OutOfJointLimits && this.ErrorType != MotionErrorType.OutsideReach && this.ErrorType != MotionErrorType.Singularity && this.ErrorType != MotionErrorType.LargeJointChange;
 				}
-				return this.ErrorType != MotionErrorType.OutOfJointLimits && this.ErrorType != MotionErrorType.Unreachable && this.ErrorType != MotionErrorType.Singularity;
+				return this.ErrorType != MotionErrorType.OutOfJointLimits && this.ErrorType != MotionErrorType.OutsideReach && this.ErrorType != MotionErrorType.Singularity;
 			}
 		}
 

@@ -126,8 +126,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             // NoZRotation selects the interpolation mode that keeps Z rotation fixed.
             SphericalInterpolationHelper.eSphericalInterpType type = settings._targetConfigSettings.AxisSettings.NoZRotation
-                ? SphericalInterpolationHelper.eSphericalInterpType.eSphericalInterpFixZ
-                : SphericalInterpolationHelper.eSphericalInterpType.eSphericalInterpBasic;
+                ? SphericalInterpolationHelper.eSphericalInterpType.NoZRotation
+                : SphericalInterpolationHelper.eSphericalInterpType.WithZRotation;
 
             double angle = Globals.DegToRad(settings._targetConfigSettings.AxisSettings.AngleZ);
             List<Matrix4> listMat = new List<Matrix4>();

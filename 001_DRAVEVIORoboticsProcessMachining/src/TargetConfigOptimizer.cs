@@ -227,7 +227,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     bool largeJCStatus = false;
                     // Only the first target of the first operation decides whether large joint
                     // changes are treated as unreachable for the whole sample.
-                    if (_sampleList[0].OperationDataList.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets[0].ErrorType == MotionErrorType.LargeJCTargetUnreachable)
+                    if (_sampleList[0].OperationDataList.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets[0].ErrorType == MotionErrorType.LargeJointChange)
                     {
                         largeJCStatus = true;
                     }
@@ -244,7 +244,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                     ConfigurationResult configResult = ConvertSample();
                     bool largeJCStatus = false;
-                    if (_sampleList[0].OperationDataList.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets[0].ErrorType == MotionErrorType.LargeJCTargetUnreachable)
+                    if (_sampleList[0].OperationDataList.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets.Count > 0 && _sampleList[0].OperationDataList[0].RobotTargets[0].ErrorType == MotionErrorType.LargeJointChange)
                     {
                         largeJCStatus = true;
                     }

@@ -300,7 +300,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
             MotionErrorType error = _kin.GetIKSolutionInConfig(matSim, _config, out sols, out curConfig);
 
-            if (error == MotionErrorType.eNone)
+            if (error == MotionErrorType.None)
             {
                 error = _kin.GetJointsClose2Prev(sols, _prevJoints, ref joints, ref curConfig);
                 for (int i = 0; i < 6; i++)
@@ -381,7 +381,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
             error = _kin.GetIKSolutionInConfig(matSim, _config, out sols, out curConfig);
          
-            if (error == MotionErrorType.eNone)
+            if (error == MotionErrorType.None)
             {
                 // The error may change here, for example to a large joint change, while joints are
                 // still written.

@@ -99,14 +99,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             switch (this.mode)
             {
-                case LinearTrackInterpolationMode.INTER_FIXED_VALUE:
+                case LinearTrackInterpolationMode.FixedValue:
                     this.CurrentValue = this.FixedValue;
                     break;
-                case LinearTrackInterpolationMode.INTER_DISTANCE_VALUE:
+                case LinearTrackInterpolationMode.DistanceMapping:
                     this.CurrentValue = this.DistanceValue;
                     break;
                 // Auto position computes its offset elsewhere, so no stored value is used.
-                case LinearTrackInterpolationMode.INTER_AUTO_POSITION:
+                case LinearTrackInterpolationMode.GantryMotionProjection:
                     {
                         this.CurrentValue = 0.0;
                         break;

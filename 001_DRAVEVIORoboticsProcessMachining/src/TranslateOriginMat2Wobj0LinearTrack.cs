@@ -9,8 +9,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 	using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 	/// <summary>
-	/// Sets the linear track's external axis value per target in one of three modes: Fixed writes a
-	/// constant offset, FixedZ follows the tool position along the track joint, and Adaptive uses a
+	/// Sets the linear track's external axis value per target in one of three modes: FixedValue writes a
+	/// constant offset, DistanceMapping follows the tool position along the track joint, and GantryMotionProjection uses a
 	/// precomputed per-target offset list built by Prepare.
 	/// </summary>
 	public class TranslateOriginMat2Wobj0LinearTrack : ITranslateOriginMat2Wobj0
@@ -114,12 +114,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
 		}
 
 		/// <summary>
-		/// Only Adaptive mode fills the offset list. It should end with one entry per target, in
+		/// Only GantryMotionProjection mode fills the offset list. It should end with one entry per target, in
 		/// target order, because Translate indexes it by target index.
 		/// </summary>
 		public void Prepare(List<TargetInfo> targets)
 		{
-			if (this._interpolater.Mode == LinearTrackInterpolationMode.Adaptive)
+			if (this._interpolater.Mode == LinearTrackInterpolationMode.GantryMotionProjection)
 			{
 				this._offsetList = new List<double>();
 				if (targets.Count >= 2)
@@ -419,13 +419,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			}
 			else
 			{
-				if (this._interpolater.Mode == LinearTrackInterpolationMode.Fixed)
+				if (this._interpolater.Mode == LinearTrackInterpolationMode.FixedValue)
 				{
 					target.ExAxisValues[this._externalAxisIndex] = this._interpolater.TrackOffset;
 				}
 				else
 				{
-					if (this._interpolater.Mode == LinearTrackInterpolationMode.FixedZ)
+					if (this._interpolater.Mode == LinearTrackInterpolationMode.DistanceMapping)
 					{
 						// The point is expressed in the track frame, and the component along the
 						// track joint becomes the axis value. Values outside the joint limits are
@@ -439,7 +439,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 						}
 						target.ExAxisValues[this._externalAxisIndex] = trackValue;
 					}
-					else if (this._interpolater.Mode == LinearTrackInterpolationMode.Adaptive)
+					else if (this._interpolater.Mode == LinearTrackInterpolationMode.GantryMotionProjection)
 					{
 						// Throws if Prepare was not run or produced fewer entries than targets.
 						target.ExAxisValues[this._externalAxisIndex] = this._offsetList[targetIndex];
