@@ -10,8 +10,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Diagnostics;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Motion;
-using DRAVEVIO.Robotics.Process.Motion.Tools;
-using DRAVEVIO.Robotics.Process.Motion.CNCFunction;
 
 
 namespace DRAVEVIO.Robotics.Process.Machining
