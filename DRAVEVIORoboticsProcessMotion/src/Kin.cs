@@ -47,6 +47,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
         Matrix4 _wobj = Matrix4.Identity;
         bool _robotHoldTool = true;
         bool _robotHoldWobj;
+        bool _wobjSet;
         Matrix4 _pre = Matrix4.Identity;
         Matrix4 _post = Matrix4.Identity;
         bool _prepared;
@@ -100,7 +101,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                     _u[i].Normalize();
                 }
                 ForwardKinematicsResult status;
-                _flange0 = baseInv * robot.CalculateForwardKinematics(new double[joints.Length], out status);
+                _flange0 = robot.CalculateForwardKinematics(new double[joints.Length], out status);
                 double[] lower, upper;
                 robot.GetJointLimits(out lower, out upper);
                 for (int i = 0; i < 6; i++)
@@ -142,6 +143,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                 _base = robot.Transform.GlobalMatrix;
             }
             _robotHoldWobj = wobj != null && wobj.RobotHold;
+            _wobjSet = true;
             if (wobj == null)
             {
                 _wobj = Matrix4.Identity;
@@ -156,13 +158,14 @@ namespace DRAVEVIO.Robotics.Process.Motion
         /// Combines base, work object and tool so a target maps to the flange in one product:
         /// robot-held tool: flange = base^-1 * wobj * target * tool^-1;
         /// stationary tool: flange = base^-1 * tool * target^-1 * wobj^-1.
+        /// Without SetWorkObject the targets are taken in the robot base frame.
         /// </summary>
         public void PrepareIKCalculation()
         {
             Matrix4 baseInv = _base.Inverse();
             if (_robotHoldTool)
             {
-                _pre = baseInv * _wobj;
+                _pre = _wobjSet ? baseInv * _wobj : Matrix4.Identity;
                 _post = _tool.Inverse();
             }
             else
