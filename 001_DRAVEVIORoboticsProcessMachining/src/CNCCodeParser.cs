@@ -342,7 +342,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                             circleInfo.IsClockwise, ref circleInfo.RefNormal, ref move, out dRefAngle);
                         // Arcs of pi or more are split at the first result's via point. Example: a
                         // 270 degree arc becomes two arcs of about 135 degrees.
-                        if (dRefAngle < Math.PI)
+                        if (dRefAngle < System.Math.PI)
                         {   //The angle is less than Math.PI, not necessary to modify it
                             TargetInfo pose = new TargetInfo(listArc1[0], true,
                                                       CalcMotionType(listCutterInfo[i].Type), listCutterInfo[i].Feed);
