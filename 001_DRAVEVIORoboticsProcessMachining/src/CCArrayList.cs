@@ -10,13 +10,5 @@ namespace DRAVEVIO.Robotics.Process.Machining
     [Serializable]
     public class CCArrayList<T> : List<T>
     {
-        public CCArrayList()
-        {
-        }
-
-        public CCArrayList(IEnumerable<T> items)
-            : base(items)
-        {
-        }
     }
 }

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace DRAVEVIO.Robotics.Process.Machining
 {
     /// <summary>
-    /// Reads and writes an object of type T as an XML file.
+    /// Reads an object of type T from an XML file.
     /// </summary>
     public static class XMLSerializer<T> where T : class
     {
@@ -16,14 +16,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
             using (StreamReader reader = new StreamReader(path))
             {
                 return new XmlSerializer(typeof(T)).Deserialize(reader) as T;
-            }
-        }
-
-        public static void Save(string path, T obj)
-        {
-            using (StreamWriter writer = new StreamWriter(path))
-            {
-                new XmlSerializer(typeof(T)).Serialize(writer, obj);
             }
         }
     }
