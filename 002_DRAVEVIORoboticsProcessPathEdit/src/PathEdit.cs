@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
-using DRAVEVIO.Robotics.Process.App.Motion;
 using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.Process.Machining;
 
@@ -14,7 +13,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Process.UIControls;
-using DRAVEVIO.Robotics.Process.UIControls.Geometry;
 using System.Threading;
 using Timer = System.Windows.Forms.Timer;
 
@@ -90,7 +88,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _freehandWrapper.OnApply = this.FreehandApply;
             // Task is static, so every instance shares the active task of the station that was
             // active when the latest instance was created.
-            Task = Station.ActiveStation.ActiveTask;
+            Task = Station.ActiveStation?.ActiveTask;
             UndoContext = new RAUndoContext();
         }
         /// <summary>
@@ -995,9 +993,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public void JumpTo(RobotTarget target)
         {
             // 如果太远点，姿态错误点，奇异点，或者机器人移动关节值异常，机械臂不转动
-            if (target.ErrorType != MotionErrorType.PositionFar
-                && target.ErrorType != MotionErrorType.AttitudeError
-                && target.ErrorType != MotionErrorType.SingularityPoint
+            if (target.ErrorType != MotionErrorType.OutsideReach
+                && target.ErrorType != MotionErrorType.OutOfReachOrientation
+                && target.ErrorType != MotionErrorType.Singularity
                  && target.Joints[0] > -9e+08)
             {
                 // The robot joints are set only for targets without these errors and whose first

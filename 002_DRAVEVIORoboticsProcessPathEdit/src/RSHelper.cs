@@ -77,7 +77,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
             // A circular move has two targets, so the suffix tells them apart: Target2 gets "_t2"
             // and any other target gets "_t1".
-            if (target.Instruction.MotionType == MoveType.Cir)
+            if (target.Instruction.MotionType == MoveType.Circular)
             {
                 if (target == target.Instruction.Target2)
                 {

@@ -42,10 +42,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             // 
             // _playAndPauseImageList
             // 
-            this._playAndPauseImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("_playAndPauseImageList.ImageStream")));
             this._playAndPauseImageList.TransparentColor = System.Drawing.Color.Transparent;
-            this._playAndPauseImageList.Images.SetKeyName(0, "player_start.png");
-            this._playAndPauseImageList.Images.SetKeyName(1, "player_pause.png");
+            this._playAndPauseImageList.Images.Add("player_start.png", global::DRAVEVIO.Robotics.Process.PathEdit.Resources.player_start);
+            this._playAndPauseImageList.Images.Add("player_pause.png", global::DRAVEVIO.Robotics.Process.PathEdit.Resources.player_pause);
             // 
             // _processBar
             // 
