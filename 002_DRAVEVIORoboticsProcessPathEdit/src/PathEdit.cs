@@ -253,22 +253,23 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         private List<Matrix4> TransformByRefCoordSys(Matrix4 refCoordSys, 
             Matrix4 mat0, Matrix4 mat1, List<Matrix4> matList0)
         {
-            // Expresses both frames in the reference frame R, then takes the relative move D =
-            // inv(R⁻¹·mat0)·(R⁻¹·mat1) between the first target's old and new pose.
+            // Expresses both frames in the reference frame R, then takes the move D =
+            // (R⁻¹·mat1)·inv(R⁻¹·mat0) that carries the first target's old pose to its new one.
             Matrix4 refMatInverse = refCoordSys.Inverse();
 
             Matrix4 dest1 = (refMatInverse *  mat0);
 
             Matrix4 dest2 = (refMatInverse *  mat1);
 
-            Matrix4 changeMat = dest1.Inverse() * dest2;
+            Matrix4 changeMat = dest2 * dest1.Inverse();
             List<Matrix4> newMatList = new List<Matrix4>();
             foreach (Matrix4 matrix in matList0)
             {
-                // Each target M becomes R·(R⁻¹·M·D). Since R·R⁻¹ is identity this equals M·D, so
-                // every selected target gets the same relative move as the first one. The result
-                // has one entry per input matrix, in input order.
-                newMatList.Add( refCoordSys * (refMatInverse * matrix * changeMat));
+                // Each target M becomes R·(D·R⁻¹·M) = mat1·inv(mat0)·M, so every selected target
+                // moves with the first one as one body (a shift in the frame shifts them all
+                // alike, whatever their orientation). The result has one entry per input matrix,
+                // in input order.
+                newMatList.Add( refCoordSys * (changeMat * refMatInverse * matrix));
             }
             return newMatList;
         }

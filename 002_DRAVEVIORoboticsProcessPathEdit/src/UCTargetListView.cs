@@ -383,6 +383,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             if (_loading || PathEdit == null)
                 return;
             PathEdit.SelectedTargetChanged(GetSelectedInstructionsContinuous());
+            CCSelection.ActiveSelection.UpdateGraphic();
             ReloadTools();
         }
 
