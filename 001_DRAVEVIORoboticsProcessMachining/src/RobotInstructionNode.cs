@@ -71,6 +71,26 @@ namespace DRAVEVIO.Robotics.Process.Machining
         [ProtoMember(8)]
         public List<UDEAtt> UDEAttList { get; set; }
 
+        [ProtoMember(9)]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Marked by the user in the path editor's graphs as a point to keep when smoothing.
+        /// </summary>
+        [ProtoMember(10)]
+        public bool KeyNode { get; set; }
+
+        [ProtoMember(11)]
+        public double ToolContactHeight { get; set; }
+
+        [ProtoMember(12)]
+        public double ToolContactAngle { get; set; }
+
+        [ProtoMember(13)]
+        public Guid UniqueId { get; set; }
+
+        public Zoneinfo Zoneinfo { get; set; }
+
         /// <summary>
         /// Target1, then Target2 for a circular move.
         /// </summary>
