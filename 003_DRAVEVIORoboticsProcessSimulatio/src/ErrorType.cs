@@ -21,6 +21,8 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 		InterOutsideReach = 0x800,
 		OutOfRange = 0x1000,
 		OutsideReach = 0x2000,
-		NotReady = 0x4000
+		NotReady = 0x4000,
+		LineEnds = NotReady,
+		Allok = None
 	}
 }

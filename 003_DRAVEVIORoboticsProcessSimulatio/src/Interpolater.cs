@@ -126,14 +126,14 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             Vector3 op1 = vec2 - vec1;
             Vector3 op2 = center - vec1;
             // The chord-to-radius angle is 90 degrees minus half the central angle, so the central
-            // angle is twice (pi/2 - asin(cos)). Example: chord at 45 degrees to the radius gives
+            // angle is twice asin(cos). Example: chord at 45 degrees to the radius gives
             // 90 degrees of arc.
-            double arc1 = (System.Math.PI / 2 - System.Math.Asin(op1.Dot(op2) / (op1.Length() * op2.Length()))) * 2;
+            double arc1 = System.Math.Asin(op1.Dot(op2) / (op1.Length() * op2.Length())) * 2;
 
             //Calculater the rad of p2 and p3
             Vector3 op3 = vec3 - vec2;
             Vector3 op4 = center - vec2;
-            double arc2 = (System.Math.PI / 2 - System.Math.Asin(op3.Dot(op4) / (op3.Length() * op4.Length()))) * 2;
+            double arc2 = System.Math.Asin(op3.Dot(op4) / (op3.Length() * op4.Length())) * 2;
 
             // The total swept angle in radians is the sum of both parts, P1 to P2 and P2 to P3.
             rad = arc1 + arc2;

@@ -110,6 +110,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                    if (VCSimulator == null)
                    {
                        VCSimulator = new VCSimulator(_mech, _exAxisList);
+                       VCSimulator.OnStop = OnStop;
                    }
                    _simulator = VCSimulator;
                }

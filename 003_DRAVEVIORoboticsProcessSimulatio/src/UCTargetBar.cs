@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using SimulationTrainer;
-using DRAVEVIO.Robotics.Process.Application;
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.Process.Simulation

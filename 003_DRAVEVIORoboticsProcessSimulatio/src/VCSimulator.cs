@@ -5,7 +5,6 @@ using DRAVEVIO.Robotics.Controllers.MotionDomain;
 using DRAVEVIO.Robotics.Controllers.RapidDomain;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process;
-using DRAVEVIO.Robotics.Process.Common;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
@@ -378,7 +377,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			}
 
 			// load vc, inludes rapid
-			VCSimulator.CurrentProgramHashCode = VCSimulator.ComputeHash(this.GetAbsolutePathOfMainRapidModule());
+			VCSimulator.CurrentProgramHashCode = System.IO.File.Exists(this.GetAbsolutePathOfMainRapidModule()) ? VCSimulator.ComputeHash(this.GetAbsolutePathOfMainRapidModule()) : null;
 
 			if (this.NeedReloadRapid())
 			{
@@ -481,7 +480,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			// strings is used.
 			using (System.Security.Cryptography.HashAlgorithm hash = System.Security.Cryptography.HashAlgorithm.Create())
 			{
-				// Throws if the file is missing; Start calls this before any reload check.
+				// Throws if the file is missing; Start checks that the file exists first.
 				using (System.IO.FileStream file = new System.IO.FileStream(filePath, System.IO.FileMode.Open))
 				{
 					byte[] hashByte = hash.ComputeHash(file);
