@@ -395,6 +395,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			{
 				rs = ErrorType.Collision;
 			}
+			else if (value < 32)
+			{
+				rs = ErrorType.InterWristFlip;
+			}
 			else if (value < 64)
 			{
 				rs = ErrorType.InterSingularity;
