@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
                 case MotionErrorType.OutsideReach:
                     result = ErrorType.OutsideReach;
                     break;
-                case MotionErrorType.OutOfRange:
+                case MotionErrorType.OutOfJointLimits:
                     result = ErrorType.OutOfRange;
                     break;
                 case MotionErrorType.Singularity:

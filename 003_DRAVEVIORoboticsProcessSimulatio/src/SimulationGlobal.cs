@@ -438,7 +438,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 				case MotionErrorType.OutsideReach:
 					rs = isInter ? ErrorType.InterOutsideReach : ErrorType.OutsideReach;
 					break;
-				case MotionErrorType.OutOfRange:
+				case MotionErrorType.OutOfJointLimits:
 					rs = isInter ? ErrorType.InterOutOfRange : ErrorType.OutOfRange;
 					break;
 				case MotionErrorType.Singularity:
