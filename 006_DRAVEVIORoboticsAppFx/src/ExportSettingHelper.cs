@@ -81,7 +81,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 }
             }
             string folderCheck = generator._ExportSettings.exportBaseAtts._fileFord.Replace("\\\\", "\\");
-            InputType folderType = InputType.FilePath;
+            InputType folderType = InputType.GeneralString;
             // The folder passed in here is the raw _fileFord value. The backslash-collapsed copy
             // made just above is overwritten, so it plays no part in the check.
             folderCheck = RASyntaxChecker.Check(folderType, generator._ExportSettings.exportBaseAtts._fileFord);
@@ -92,7 +92,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 return warningMessage;
             }
 
-            InputType itemType = InputType.ItemName;
+            InputType itemType = InputType.ProgramName;
             string moduleCheck = RASyntaxChecker.Check(itemType, generator._ExportSettings.exportUserDefinedAtts.ModuleName);
 
             if (moduleCheck != string.Empty)

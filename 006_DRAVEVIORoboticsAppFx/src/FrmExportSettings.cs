@@ -322,13 +322,13 @@ namespace DRAVEVIO.Robotics.AppFx
                     return;
                 }
             }
-            string sError = RASyntaxChecker.Check(InputType.Name, m_txtModuleName.Text);
+            string sError = RASyntaxChecker.Check(InputType.ProgramName, m_txtModuleName.Text);
             if (sError != string.Empty)
             {
                 MessageBox.Show(Resources.TXT_WARNING_MODULE_ERROR + "( " + m_txtModuleName.Text + " ), " + sError + ".");
                 return;
             }
-            sError = RASyntaxChecker.Check(InputType.Name, m_txtRoutineName.Text);
+            sError = RASyntaxChecker.Check(InputType.ProgramName, m_txtRoutineName.Text);
             if (sError != string.Empty)
             {
                 MessageBox.Show(Resources.TXT_WARNING_ROUTINE_ERROR + "( " + m_txtRoutineName.Text + " ), " + sError + ".");

@@ -114,7 +114,7 @@ namespace DRAVEVIO.Robotics.AppFx
         {
             // The prefixed name must pass the identifier check. Any non-empty result from the
             // checker counts as an error.
-            if (DRAVEVIO.Robotics.Process.Machining.RASyntaxChecker.Check(DRAVEVIO.Robotics.Process.Machining.InputType.Identifier, m_labvNC.Text + m_textName.Text) != string.Empty)
+            if (DRAVEVIO.Robotics.Process.Machining.RASyntaxChecker.Check(DRAVEVIO.Robotics.Process.Machining.InputType.ProgramName, m_labvNC.Text + m_textName.Text) != string.Empty)
             {
                 MessageBox.Show(DRAVEVIO.Robotics.Process.App.Resources.EXPORT_SPEED_NAME_ERROR);
                 return;

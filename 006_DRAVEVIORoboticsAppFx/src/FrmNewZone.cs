@@ -99,7 +99,7 @@ namespace DRAVEVIO.Robotics.AppFx
         private void button1_Click(object sender, EventArgs e)
         {
             // Any non-empty result from the checker means the name is not a valid identifier.
-            if (DRAVEVIO.Robotics.Process.Machining.RASyntaxChecker.Check(DRAVEVIO.Robotics.Process.Machining.InputType.Identifier, this._zoneName.Text) != string.Empty)
+            if (DRAVEVIO.Robotics.Process.Machining.RASyntaxChecker.Check(DRAVEVIO.Robotics.Process.Machining.InputType.ProgramName, this._zoneName.Text) != string.Empty)
             {
                 MessageBox.Show(DRAVEVIO.Robotics.Process.App.Resources.EXPORT_ZONE_NAME_ERROR);
                 return;

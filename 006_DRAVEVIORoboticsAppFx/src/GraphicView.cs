@@ -244,7 +244,7 @@ namespace DRAVEVIO.Robotics.AppFx
                                 // shown as "20".
                                 double dY = line.YValues[j] + (_selectedX - line.XValues[j]) * (line.YValues[j + 1] - line.YValues[j]) / (line.XValues[j + 1] - line.XValues[j]);
 
-                                view.LabelString = string.Format("{0}{1}", Math.Round(dY * 100, 2).ToString(), _yUnit);
+                                view.LabelString = string.Format("{0}{1}", System.Math.Round(dY * 100, 2).ToString(), _yUnit);
 
                                 break;
                             }
@@ -397,7 +397,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 {
                     // Rounds to the nearest whole axis unit. The check excludes _xMax itself, so
                     // dragging can never select the last value.
-                    int index = _xBase + (int)Math.Round((x - _axisX) / _xPointsPerSpan);
+                    int index = _xBase + (int)System.Math.Round((x - _axisX) / _xPointsPerSpan);
                     if (index >= _xBase && index < _xMax)
                     {
                         SelectedX = index;
@@ -542,7 +542,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 if (xValues != null || yValues != null)
                 {
                     // Extra values in the longer array are ignored.
-                    int numOfPoints = Math.Min(xValues.Length, yValues.Length);
+                    int numOfPoints = System.Math.Min(xValues.Length, yValues.Length);
 
                     line = new GraphicLine(xValues, yValues);
                     PointF[] points = new PointF[numOfPoints];

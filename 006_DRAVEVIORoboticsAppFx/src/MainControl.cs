@@ -1,12 +1,10 @@
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.Motion;
-using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
-using MachiningApplication;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -42,7 +40,7 @@ namespace DRAVEVIO.Robotics.AppFx
             list = new targetlist();
         }
 
-        public void UpdataList(List<TargetInfo> Targets, RsWorkObject wobj)
+        public void UpdataList(List<TargetInfo> Targets, RsWorkObject wobj = null)
         {
             list.UpdataList(Targets);
             list.wobj = wobj;

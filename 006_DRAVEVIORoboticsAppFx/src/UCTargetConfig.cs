@@ -28,12 +28,12 @@ namespace DRAVEVIO.Robotics.AppFx
 
 		private event SaveSettings save;
 
-		public UCTargetConfig(StationSetting stationSetting, TargetConfigSetting Config, TargetConfigSetting ConfigParent, bool hideRobotConfig, List<TargetInfo> targets, TargetConfigOptimizer configOptimizer, SaveSettings onSave)
+		public UCTargetConfig(PathConvertSettings convertSettings, TargetConfigSetting Config, TargetConfigSetting ConfigParent, bool hideRobotConfig, List<TargetInfo> targets, TargetConfigOptimizer configOptimizer, SaveSettings onSave)
 		{
 			_targets = targets;
 			_hideRobotConfig = hideRobotConfig;
 			InitializeComponent();
-			StationSetting = stationSetting;
+			StationSetting = convertSettings._robotConfigSettings;
 			// A reset on the rotary table redraws the tool-axis graphic view.
 			_rotaryTableControl.ResetHandle += _toolAxisControl.UpdateGraphicView;
 			_toolAxisControl.UCTargetConfig = this;
@@ -172,12 +172,12 @@ namespace DRAVEVIO.Robotics.AppFx
 			_robotConfigurationControl.CheckRobotConfig(config.Config, _hideRobotConfig);
 			_toolAxisControl.CheckAxisSettings(config.AxisSettings);
 			_toolAxisControl.update += m_UCTargetConfigPage2_update;
-			if (config.ExAxisSetting[0] != null && config.ExAxisSetting[0].SettingType == SettingType.Positioner)
+			if (config.ExAxisSetting[0] != null && config.ExAxisSetting[0].SettingType == SettingType.POSITIONER)
 			{
 				_rotaryTableControl.SetControl(config.ExAxisSetting[0] as PositionerInterpolationSetting);
 				_rotaryTableControl.CheckPMSettings();
 			}
-			if (config.ExAxisSetting[1] != null && config.ExAxisSetting[1].SettingType == SettingType.Track)
+			if (config.ExAxisSetting[1] != null && config.ExAxisSetting[1].SettingType == SettingType.TRACK)
 			{
 				ChangeTrackJoint();
 			}
@@ -251,7 +251,7 @@ namespace DRAVEVIO.Robotics.AppFx
 				// the joint combo is placed at Y = 194.
 				int h = 10;
 				const int gap = 5;
-				if (_TargetConfig.ExAxisSetting[0] != null && _TargetConfig.ExAxisSetting[0].SettingType == SettingType.Positioner)
+				if (_TargetConfig.ExAxisSetting[0] != null && _TargetConfig.ExAxisSetting[0].SettingType == SettingType.POSITIONER)
 				{
 					_rotaryTableControl.Visible = true;
 					h += BottomOf(_rotaryTableControl) + gap;
@@ -261,7 +261,7 @@ namespace DRAVEVIO.Robotics.AppFx
 					_rotaryTableControl.Visible = false;
 				}
 
-				if (_TargetConfig.ExAxisSetting[1] != null && _TargetConfig.ExAxisSetting[1].SettingType == SettingType.Track)
+				if (_TargetConfig.ExAxisSetting[1] != null && _TargetConfig.ExAxisSetting[1].SettingType == SettingType.TRACK)
 				{
 					_trackControl.Visible = true;
 					_trackJointCombo.Visible = true;
@@ -305,7 +305,7 @@ namespace DRAVEVIO.Robotics.AppFx
 		{
 			// Slot 0 holds a positioner and slot 1 a track. Each is written back only when its
 			// slot has that type.
-			if (exAxisSetting[0] != null && exAxisSetting[0].SettingType == SettingType.Positioner)
+			if (exAxisSetting[0] != null && exAxisSetting[0].SettingType == SettingType.POSITIONER)
 			{
 				_rotaryTableControl.OutputRotaryTableSetting(exAxisSetting[0] as PositionerInterpolationSetting);
 			}
@@ -433,8 +433,8 @@ namespace DRAVEVIO.Robotics.AppFx
 			var settings = new PathConvertSettings(tcsTemp, _stationSetting, _stationSetting.BaseTooling);
 
 			List<RobotInstructionNode> path;
-			ConfigurationResult result;
-			ConvertCalculator.ConvertTargetInfo2RobotPathNode(toolPath, settings, out path, out result);
+			ConfigurationResult result = new ConfigurationResult();
+			ConvertCalculator.ConvertTargetInfo2RobotPathNode(toolPath, settings, out path, ref result);
 
 			// One converted node is expected per input target, so index i lines up with
 			// toolPath[i].
@@ -463,7 +463,7 @@ namespace DRAVEVIO.Robotics.AppFx
 			{
 				// rotary table direction preview
 				var positionerSetting = _TargetConfig.ExAxisSetting[0];
-				if (positionerSetting != null && positionerSetting.SettingType == SettingType.Positioner && _rotaryTableControl.m_comType.SelectedIndex != 0)
+				if (positionerSetting != null && positionerSetting.SettingType == SettingType.POSITIONER && _rotaryTableControl.m_comType.SelectedIndex != 0)
 				{
 					if (_rotaryTableControl.m_comType.SelectedIndex == 2)
 					{
@@ -497,7 +497,7 @@ namespace DRAVEVIO.Robotics.AppFx
 				}
 
 				var trackSetting = _TargetConfig.ExAxisSetting[1];
-				if (trackSetting != null && trackSetting.SettingType == SettingType.Track)
+				if (trackSetting != null && trackSetting.SettingType == SettingType.TRACK)
 				{
 					const double lineWidth = 4.0;         // line width
 					const double envelopWidth = 0.1;     //point radius
@@ -862,7 +862,7 @@ namespace DRAVEVIO.Robotics.AppFx
 			
 			// A track setting blocks saving while either end offset lies outside the selected
 			// joint's limits.
-			if (_TargetConfig.ExAxisSetting[1]!=null && _TargetConfig.ExAxisSetting[1].SettingType == SettingType.Track)
+			if (_TargetConfig.ExAxisSetting[1]!=null && _TargetConfig.ExAxisSetting[1].SettingType == SettingType.TRACK)
 			{
 				if (!CheckTrackSetting())
 				{

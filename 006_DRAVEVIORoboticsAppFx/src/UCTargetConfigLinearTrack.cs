@@ -245,7 +245,7 @@ namespace DRAVEVIO.Robotics.AppFx
 					break;
 				case LinearTrackInterpolationMode.DistanceMapping:
 					//distance 
-					var max = Math.Abs(this._trackMax - this._trackMin) / 2.0;
+					var max = System.Math.Abs(this._trackMax - this._trackMin) / 2.0;
 					this._slider.InnerMinLimit = -max;
 					this._slider.OuterMinLimit = -max;
 					this._slider.InnerMaxLimit = max;

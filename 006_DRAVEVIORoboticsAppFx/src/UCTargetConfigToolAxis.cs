@@ -91,9 +91,9 @@ namespace DRAVEVIO.Robotics.AppFx
 
             switch ((ToolRollInterpolationType)this.m_cmbType.SelectedIndex)
             {
-                case ToolRollInterpolationType.Fixed:
+                case ToolRollInterpolationType.FIXED_TOOL_AXIS:
                     break;
-                case ToolRollInterpolationType.Auto:
+                case ToolRollInterpolationType.Z_AXIS_ROTATION:
                     AxisSettings.NoZRotation = !this.m_radFirst.Checked;
                     break;
             }
@@ -107,14 +107,14 @@ namespace DRAVEVIO.Robotics.AppFx
             }
             switch ((ToolRollInterpolationType)type)
             {
-                case ToolRollInterpolationType.Fixed:
+                case ToolRollInterpolationType.FIXED_TOOL_AXIS:
                     m_radFirst.Visible = false;
                     m_radSecond.Visible = false;
                     this.m_PicPositioner.Image = MachiningResource.fixed_tool_rotation;
                     this.fixedDescription.Text = Resources.FIXED_TOOL_ORIENTATION_DESCRIPTION;
                     this.fixedDescription.Visible = true;
                     break;
-                case ToolRollInterpolationType.Auto:
+                case ToolRollInterpolationType.Z_AXIS_ROTATION:
                     this.m_radFirst.Visible = true;
                     this.m_radFirst.Text = Resources.TARGETCONFIG_PAGE2_WITHZ;
                     this.m_radFirst.Checked = !this.ActiveAxisSettings.NoZRotation;
@@ -147,9 +147,9 @@ namespace DRAVEVIO.Robotics.AppFx
             // Reads the old type, so the radio choice is saved before the type is switched.
             switch (this.ActiveAxisSettings.Type)
             {
-                case ToolRollInterpolationType.Fixed:
+                case ToolRollInterpolationType.FIXED_TOOL_AXIS:
                     break;
-                case ToolRollInterpolationType.Auto:
+                case ToolRollInterpolationType.Z_AXIS_ROTATION:
                     this.ActiveAxisSettings.NoZRotation = !this.m_radFirst.Checked;
                     break;
             }

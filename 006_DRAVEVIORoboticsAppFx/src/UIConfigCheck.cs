@@ -8,13 +8,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Stations.RobotSelection;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.Process.Machining.MachiningGun;
-using DRAVEVIO.Robotics.Process.Simulation;
-using DRAVEVIO.Robotics.Process.Simulation.Runtime;
-using DRAVEVIO.Robotics.Process.Simulation.Runtime.Data;
 using DRAVEVIO.Robotics.Process.UIControls;
-using DRAVEVIO.Robotics.Process.Controls;
-using DRAVEVIO.Robotics.Process.Motion.PositionMappingEx;
 
 namespace DRAVEVIO.Robotics.AppFx
 {
