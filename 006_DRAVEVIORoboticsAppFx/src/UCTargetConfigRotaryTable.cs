@@ -146,7 +146,6 @@ namespace DRAVEVIO.Robotics.AppFx
                 return;
             }
             // The trackbar holds whole degrees, so 45.75 becomes 45 here.
-            _blockTrackBarEvent = true;
             this.m_barAngle.Value = (int)this.m_numValue.Value;
             resetPreview();
         }
