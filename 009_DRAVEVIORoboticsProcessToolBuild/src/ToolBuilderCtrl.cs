@@ -5,6 +5,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
     using System.Drawing;
     using System.Windows.Forms;
     using DRAVEVIO.Robotics.Process.UIControls;
+    using DRAVEVIO.Robotics.RobotStudio;
     using DRAVEVIO.Robotics.RobotStudio.Environment;
     using DRAVEVIO.Robotics.RobotStudio.Stations;
 
