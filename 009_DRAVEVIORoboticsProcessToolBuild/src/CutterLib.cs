@@ -190,11 +190,11 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         public void DeleteAllCutterGeometryOfTooLInStation(string toolname)
         {
             Mechanism tool = CutterHelper.GetToolInStationByName(toolname);
-            foreach (GraphicComponent gc in tool.GraphicComponents)
+            foreach (GraphicComponent gc in tool.AdditionalComponents)
             {
                 if (gc is Cutter == true)
                 {
-                    tool.GraphicComponents.Remove(gc);
+                    tool.AdditionalComponents.Remove(gc);
                     // Only the first Cutter on the tool is removed, because the collection cannot
                     // be iterated further after a change. This assumes a tool carries at most one
                     // cutter.
@@ -302,7 +302,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             Mechanism tool = CutterHelper.GetToolInStationByName(c.MountInfo.ToolGcName);
             if (tool != null)
             {
-                foreach (GraphicComponent gc in tool.GraphicComponents)
+                foreach (GraphicComponent gc in tool.AdditionalComponents)
                 {
                     // Comparison is by reference, so the check finds this exact Cutter instance,
                     // not an equal one.
@@ -377,6 +377,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         {
             string name = CutterHelper.MakeToolDataNameOfCutter(Name);
             Frame frame = MountInfo.GetMountFrame();
+            if (MountInfo.ToolData == null) // a library read back from the station keeps no tooldata: take the tool's
+                MountInfo.ToolData = CutterHelper.SearchAttachedtoolFrames().Find(m => m.Infor == MountInfo.Infor)?.ToolData;
             RsToolData toolData = createToolDataBasedOn(name, frame.Transform,
                 Frames[0].Transform.Matrix, MountInfo.ToolData.LoadData);
 

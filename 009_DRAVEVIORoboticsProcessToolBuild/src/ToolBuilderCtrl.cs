@@ -274,7 +274,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
 
             // The library entry is removed last, because the two steps before it still read this
             // cutter's MountInfo and tooldata.
-            _cutterLib.DeleteAllCutterGeometryOfTooLInStation(cutter.MountInfo.ToolGcName);
+            if (cutter.Parent != null) // only a mounted cutter is taken off its tool, not another one mounted there
+                _cutterLib.DeleteAllCutterGeometryOfTooLInStation(cutter.MountInfo.ToolGcName);
             _cutterLib.DeleteTooldataOfCutterInStation(cutter);
             _cutterLib.DeleteCutterInLibrary(cutterName);
             _listViewCutter.Items.Remove(_listViewCutter.SelectedItems[0]);
