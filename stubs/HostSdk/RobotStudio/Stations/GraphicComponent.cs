@@ -21,6 +21,9 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 
         public FrameCollection Frames { get; private set; }
 
+        // Whether the host lists the component in its browser; nothing here draws it.
+        public bool UIVisible { get; set; } = true;
+
         public virtual bool Visible
         {
             get { return _visible; }

@@ -5,7 +5,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
 {
     public class RsDataDeclaration : ProjectObject
     {
-        private string _moduleName = "Module1";
+        private string _moduleName = "user";
         private RapidStorageType _storageType = RapidStorageType.Persistent;
 
         // RAPID module the declaration lives in.
