@@ -1,0 +1,188 @@
+// Stand-in for the host program: opens a station, loads the add-in and runs the host's commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+
+namespace Host
+{
+    public class HostApp
+    {
+        // Entry classes the add-in declares besides its HostedAddInBase subclasses, by full name.
+        public static readonly string[] EntryClassNames = { "DRAVEVIO.Robotics.Process.MachiningPlusLocal.Entry" };
+
+        public Station Station { get; private set; }
+
+        public DocumentWindow GraphicsWindow { get; private set; }
+
+        public List<HostedAddInBase> AddIns { get; } = new List<HostedAddInBase>();
+
+        public List<object> Entries { get; } = new List<object>();
+
+        public bool IsActive { get; private set; }
+
+        // Whether commands may open dialogs (false when tests drive the host).
+        public bool Interactive { get; set; }
+
+        // Opens the station file, makes it the active station and shows it in a graphics view.
+        public Station Open(string stationPath)
+        {
+            Station = StationLoader.Load(stationPath);
+            Station.ActiveStation = Station;
+            if (GraphicsWindow == null)
+            {
+                GraphicsWindow = new DocumentWindow("GraphicView", new GraphicControl(), "View1");
+                UIEnvironment.Windows.Add(GraphicsWindow);
+                Window.ActiveWindow = GraphicsWindow;
+            }
+            Logger.AddMessage(new LogMessage("Station opened: " + Path.GetFileName(stationPath)));
+            return Station;
+        }
+
+        // Loads the add-in assembly and creates its entry classes; returns how many were created.
+        public int LoadAddIn(string path)
+        {
+            Assembly assembly;
+            try
+            {
+                assembly = Assembly.LoadFrom(path);
+            }
+            catch (Exception ex)
+            {
+                Logger.AddMessage(new LogMessage("Add-in not loaded: " + ex.Message, LogMessageSeverity.Error));
+                return 0;
+            }
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                types = ex.Types.Where(t => t != null).ToArray();
+            }
+            foreach (Type type in types.Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
+            {
+                HostedAddInBase addIn = (HostedAddInBase)Activator.CreateInstance(type);
+                AddIns.Add(addIn);
+                Run(type.Name + ".OnLoad", () => addIn.OnLoad());
+            }
+            foreach (string name in EntryClassNames)
+            {
+                Type type = assembly.GetType(name, false);
+                if (type != null)
+                {
+                    Run(name, () => Entries.Add(Activator.CreateInstance(type)));
+                }
+            }
+            if (AddIns.Count + Entries.Count == 0)
+            {
+                Logger.AddMessage(new LogMessage("no add-in class was found", LogMessageSeverity.Warning));
+            }
+            return AddIns.Count + Entries.Count;
+        }
+
+        // Activates every add-in that says it can be activated.
+        public void Activate()
+        {
+            foreach (HostedAddInBase addIn in AddIns)
+            {
+                string reason;
+                if (!addIn.CanActivate(out reason))
+                {
+                    Logger.AddMessage(new LogMessage(addIn.GetType().Name + " cannot be activated: " + reason, LogMessageSeverity.Warning));
+                    continue;
+                }
+                bool active = false;
+                Run(addIn.GetType().Name + ".OnActivate", () => active = addIn.OnActivate());
+                IsActive |= active;
+                Logger.AddMessage(addIn.GetType().Name + (active ? " activated" : " did not activate"));
+            }
+        }
+
+        public void Deactivate()
+        {
+            foreach (HostedAddInBase addIn in AddIns)
+            {
+                string reason;
+                if (!addIn.CanDeactivate(out reason))
+                {
+                    Logger.AddMessage(new LogMessage(addIn.GetType().Name + " cannot be deactivated: " + reason, LogMessageSeverity.Warning));
+                    continue;
+                }
+                Run(addIn.GetType().Name + ".OnDeactivate", () => addIn.OnDeactivate());
+            }
+            IsActive = false;
+            Logger.AddMessage("Add-ins deactivated");
+        }
+
+        // The host's own commands that the add-in runs by id.
+        public void RegisterHostCommands()
+        {
+            Register("FileSave", () => Project.ActiveProject?.Save());
+            Register("DeactivatePowerPac", Deactivate);
+            Register("JumpHome", JumpHome);
+            Register("SimulationPlay", Simulator.Start);
+            Register("SimulationReset", Simulator.Stop);
+            Register("FileImportGeometry", ImportGeometry);
+            foreach (string id in new[] { "WorkEnvelope", "ToolSetPosition", "ToolMechanismJointJog", "EditCopy", "EditCut", "EditDelete", "EditPaste", "EditRename", "FileDisconnectLibrary", "FileSaveAsLibrary", "ViewExamine", "ViewVisible" })
+            {
+                Register(id, null);
+            }
+        }
+
+        private static void Register(string id, Action action)
+        {
+            CommandBarButton button = new CommandBarButton(id, id);
+            button.ExecuteCommand += (s, e) =>
+            {
+                Logger.AddMessage("Host command: " + e.Id);
+                action?.Invoke();
+            };
+        }
+
+        private void JumpHome()
+        {
+            Mechanism robot = Station?.ActiveTask?.Mechanism;
+            if (robot != null)
+            {
+                robot.SetJointValues(robot.GetHomePosition(), false);
+            }
+        }
+
+        private void ImportGeometry()
+        {
+            if (!Interactive)
+            {
+                return;
+            }
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Import geometry" })
+            {
+                if (dialog.ShowDialog(UIEnvironment.MainWindow) == DialogResult.OK)
+                {
+                    Logger.AddMessage("Geometry chosen: " + dialog.FileName);
+                }
+            }
+        }
+
+        // Runs add-in code; an exception goes to the output list instead of ending the host.
+        private static void Run(string what, Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                Exception inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
+                Logger.AddMessage(new LogMessage(what + " failed: " + inner.GetType().Name + ": " + inner.Message, LogMessageSeverity.Error));
+            }
+        }
+    }
+}
