@@ -30,9 +30,10 @@ namespace Host
         // Whether commands may open dialogs (false when tests drive the host).
         public bool Interactive { get; set; }
 
-        // Opens the station file, makes it the active station and shows it in a graphics view.
+        // Closes the open station, opens the station file, makes it active and shows it in a graphics view.
         public Station Open(string stationPath)
         {
+            Station?.Close();
             Station = StationLoader.Load(stationPath);
             Station.ActiveStation = Station;
             if (GraphicsWindow == null)
