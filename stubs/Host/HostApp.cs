@@ -30,12 +30,19 @@ namespace Host
         // Whether commands may open dialogs (false when tests drive the host).
         public bool Interactive { get; set; }
 
-        // Closes the open station, opens the station file, makes it active and shows it in a graphics view.
+        // Closes the open station and opens a working copy of the station file under the user's temp
+        // folder (the station's system folder is resolved beside it); shows it in a graphics view.
         public Station Open(string stationPath)
         {
             Station?.Close();
-            Station = StationLoader.Load(stationPath);
-            Station.ActiveStation = Station;
+            string folder = Path.Combine(Path.GetTempPath(), "HostStation");
+            Directory.CreateDirectory(folder);
+            string copy = Path.Combine(folder, Path.GetFileName(stationPath));
+            if (!string.Equals(Path.GetFullPath(stationPath), copy, StringComparison.OrdinalIgnoreCase))
+            {
+                File.Copy(stationPath, copy, true);
+            }
+            Station = StationLoader.Load(copy);
             if (GraphicsWindow == null)
             {
                 GraphicsWindow = new DocumentWindow("GraphicView", new GraphicControl(), "View1");

@@ -30,8 +30,8 @@ namespace Host
         {
             _host = host;
             Text = "Host";
-            Width = 1280;
-            Height = 800;
+            Width = 1200;
+            Height = 760;
             _left.TabPages.Add(NewPage("Station", _tree));
             _bottom.TabPages.Add(NewPage("Output", _output));
             ToolStrip bar = new ToolStrip();
@@ -182,9 +182,9 @@ namespace Host
                 FlowLayoutPanel groups = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
                 foreach (RibbonGroup group in tab.Groups)
                 {
-                    GroupBox box = new GroupBox { Text = group.Caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
                     FlowLayoutPanel controls = new FlowLayoutPanel { Top = 16, Left = 3, AutoSize = true, WrapContents = false };
                     controls.Controls.AddRange(group.Controls.Select(CreateControl).ToArray());
+                    GroupBox box = new GroupBox { Text = group.Caption, Height = 72, Width = Math.Max(controls.PreferredSize.Width, 60) + 8 };
                     box.Controls.Add(controls);
                     groups.Controls.Add(box);
                 }
