@@ -25,8 +25,6 @@ namespace Host
 
         public List<object> Entries { get; } = new List<object>();
 
-        public bool IsActive { get; private set; }
-
         // Whether commands may open dialogs (false when tests drive the host).
         public bool Interactive { get; set; }
 
@@ -49,46 +47,39 @@ namespace Host
                 UIEnvironment.Windows.Add(GraphicsWindow);
                 Window.ActiveWindow = GraphicsWindow;
             }
-            Logger.AddMessage(new LogMessage("Station opened: " + Path.GetFileName(stationPath)));
+            Logger.AddMessage("Station opened: " + Path.GetFileName(stationPath));
             return Station;
         }
 
         // Loads the add-in assembly and creates its entry classes; returns how many were created.
         public int LoadAddIn(string path)
         {
-            Assembly assembly;
-            try
+            Run("Loading " + Path.GetFileName(path), () =>
             {
-                assembly = Assembly.LoadFrom(path);
-            }
-            catch (Exception ex)
-            {
-                Logger.AddMessage(new LogMessage("Add-in not loaded: " + ex.Message, LogMessageSeverity.Error));
-                return 0;
-            }
-            Type[] types;
-            try
-            {
-                types = assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException ex)
-            {
-                types = ex.Types.Where(t => t != null).ToArray();
-            }
-            foreach (Type type in types.Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
-            {
-                HostedAddInBase addIn = (HostedAddInBase)Activator.CreateInstance(type);
-                AddIns.Add(addIn);
-                Run(type.Name + ".OnLoad", () => addIn.OnLoad());
-            }
-            foreach (string name in EntryClassNames)
-            {
-                Type type = assembly.GetType(name, false);
-                if (type != null)
+                Assembly assembly = Assembly.LoadFrom(path);
+                Type[] types;
+                try
                 {
-                    Run(name, () => Entries.Add(Activator.CreateInstance(type)));
+                    types = assembly.GetTypes();
                 }
-            }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
+                foreach (Type type in types.Where(t => typeof(HostedAddInBase).IsAssignableFrom(t) && !t.IsAbstract))
+                {
+                    Run(type.Name + ".OnLoad", () =>
+                    {
+                        HostedAddInBase addIn = (HostedAddInBase)Activator.CreateInstance(type);
+                        AddIns.Add(addIn);
+                        addIn.OnLoad();
+                    });
+                }
+                foreach (Type type in EntryClassNames.Select(n => assembly.GetType(n, false)).Where(t => t != null))
+                {
+                    Run(type.FullName, () => Entries.Add(Activator.CreateInstance(type)));
+                }
+            });
             if (AddIns.Count + Entries.Count == 0)
             {
                 Logger.AddMessage(new LogMessage("no add-in class was found", LogMessageSeverity.Warning));
@@ -102,14 +93,13 @@ namespace Host
             foreach (HostedAddInBase addIn in AddIns)
             {
                 string reason;
+                bool active = false;
                 if (!addIn.CanActivate(out reason))
                 {
                     Logger.AddMessage(new LogMessage(addIn.GetType().Name + " cannot be activated: " + reason, LogMessageSeverity.Warning));
                     continue;
                 }
-                bool active = false;
                 Run(addIn.GetType().Name + ".OnActivate", () => active = addIn.OnActivate());
-                IsActive |= active;
                 Logger.AddMessage(addIn.GetType().Name + (active ? " activated" : " did not activate"));
             }
         }
@@ -125,17 +115,20 @@ namespace Host
                     continue;
                 }
                 Run(addIn.GetType().Name + ".OnDeactivate", () => addIn.OnDeactivate());
+                Logger.AddMessage(addIn.GetType().Name + " deactivated");
             }
-            IsActive = false;
-            Logger.AddMessage("Add-ins deactivated");
         }
 
-        // The host's own commands that the add-in runs by id.
+        // The host's own commands that the add-in runs by id; each is logged when run.
         public void RegisterHostCommands()
         {
             Register("FileSave", () => Project.ActiveProject?.Save());
             Register("DeactivatePowerPac", Deactivate);
-            Register("JumpHome", JumpHome);
+            Register("JumpHome", () =>
+            {
+                Mechanism robot = Station?.ActiveTask?.Mechanism;
+                robot?.SetJointValues(robot.GetHomePosition(), false);
+            });
             Register("SimulationPlay", Simulator.Start);
             Register("SimulationReset", Simulator.Stop);
             Register("FileImportGeometry", ImportGeometry);
@@ -147,21 +140,11 @@ namespace Host
 
         private static void Register(string id, Action action)
         {
-            CommandBarButton button = new CommandBarButton(id, id);
-            button.ExecuteCommand += (s, e) =>
+            new CommandBarButton(id, id).ExecuteCommand += (s, e) =>
             {
                 Logger.AddMessage("Host command: " + e.Id);
                 action?.Invoke();
             };
-        }
-
-        private void JumpHome()
-        {
-            Mechanism robot = Station?.ActiveTask?.Mechanism;
-            if (robot != null)
-            {
-                robot.SetJointValues(robot.GetHomePosition(), false);
-            }
         }
 
         private void ImportGeometry()

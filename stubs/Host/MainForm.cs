@@ -45,22 +45,13 @@ namespace Host
                     UIEnvironment.ActiveRibbonTab = (RibbonTab)_ribbon.SelectedTab.Tag;
                 }
             };
-            foreach (LogMessage message in Logger.Messages)
-            {
-                _output.Items.Add(message.ToString());
-            }
+            _output.Items.AddRange(Logger.Messages.Select(m => (object)m.ToString()).ToArray());
             Logger.LogMessageAdded += OnLogMessage;
+            FormClosed += (s, e) => Logger.LogMessageAdded -= OnLogMessage;
             _timer.Tick += (s, e) => RefreshViews();
             _timer.Start();
             BuildTree();
             RefreshViews();
-        }
-
-        protected override void OnFormClosed(FormClosedEventArgs e)
-        {
-            _timer.Stop();
-            Logger.LogMessageAdded -= OnLogMessage;
-            base.OnFormClosed(e);
         }
 
         private static TabPage NewPage(string text, Control control)
@@ -81,12 +72,15 @@ namespace Host
             _output.TopIndex = _output.Items.Count - 1;
         }
 
-        // Runs a host action, then shows what it changed.
+        // Runs a host action, then shows what it changed (after the click that ran it has returned).
         private void After(Action action)
         {
             action();
-            BuildTree();
-            RefreshViews();
+            BeginInvoke(new Action(() =>
+            {
+                BuildTree();
+                RefreshViews();
+            }));
         }
 
         private void BuildTree()
@@ -97,30 +91,19 @@ namespace Host
             {
                 return;
             }
-            TreeNode root = _tree.Nodes.Add(station.Name ?? "Station");
+            TreeNode root = _tree.Nodes.Add(station.Name);
             foreach (RsIrc5Controller controller in station.Irc5Controllers)
             {
                 TreeNode controllerNode = root.Nodes.Add("Controller " + controller.Name);
                 foreach (RsTask task in controller.Tasks)
                 {
                     TreeNode taskNode = controllerNode.Nodes.Add("Task " + task.Name);
-                    if (task.Mechanism != null)
+                    taskNode.Nodes.Add("Robot " + task.Mechanism?.Name);
+                    foreach (RsDataDeclaration data in task.FindDataDeclarationsByType(typeof(RsToolData)).Concat(task.FindDataDeclarationsByType(typeof(RsWorkObject))))
                     {
-                        taskNode.Nodes.Add("Robot " + task.Mechanism.Name);
-                    }
-                    foreach (RsDataDeclaration data in task.FindDataDeclarationsByType(typeof(RsToolData)))
-                    {
-                        taskNode.Nodes.Add("Tool " + data.Name);
-                    }
-                    foreach (RsDataDeclaration data in task.FindDataDeclarationsByType(typeof(RsWorkObject)))
-                    {
-                        taskNode.Nodes.Add("Work object " + data.Name);
+                        taskNode.Nodes.Add((data is RsToolData ? "Tool " : "Work object ") + data.Name);
                     }
                 }
-            }
-            foreach (GraphicComponent component in station.GraphicComponents)
-            {
-                root.Nodes.Add(component.Name);
             }
             _tree.ExpandAll();
         }
