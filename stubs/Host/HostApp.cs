@@ -25,6 +25,8 @@ namespace Host
 
         public List<object> Entries { get; } = new List<object>();
 
+        public List<HostedAddInBase> ActiveAddIns { get; } = new List<HostedAddInBase>();
+
         // Whether commands may open dialogs (false when tests drive the host).
         public bool Interactive { get; set; }
 
@@ -87,10 +89,14 @@ namespace Host
             return AddIns.Count + Entries.Count;
         }
 
-        // Activates every add-in that says it can be activated.
+        // Activates every inactive add-in that says it can be activated.
         public void Activate()
         {
-            foreach (HostedAddInBase addIn in AddIns)
+            if (AddIns.Count == 0)
+            {
+                Logger.AddMessage("No add-in to activate");
+            }
+            foreach (HostedAddInBase addIn in AddIns.Except(ActiveAddIns))
             {
                 string reason;
                 bool active = false;
@@ -100,13 +106,18 @@ namespace Host
                     continue;
                 }
                 Run(addIn.GetType().Name + ".OnActivate", () => active = addIn.OnActivate());
+                if (active)
+                {
+                    ActiveAddIns.Add(addIn);
+                }
                 Logger.AddMessage(addIn.GetType().Name + (active ? " activated" : " did not activate"));
             }
         }
 
+        // Deactivates every active add-in that says it can be deactivated.
         public void Deactivate()
         {
-            foreach (HostedAddInBase addIn in AddIns)
+            foreach (HostedAddInBase addIn in ActiveAddIns.ToList())
             {
                 string reason;
                 if (!addIn.CanDeactivate(out reason))
@@ -115,6 +126,7 @@ namespace Host
                     continue;
                 }
                 Run(addIn.GetType().Name + ".OnDeactivate", () => addIn.OnDeactivate());
+                ActiveAddIns.Remove(addIn);
                 Logger.AddMessage(addIn.GetType().Name + " deactivated");
             }
         }
