@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.App;
-using DRAVEVIO.Robotics.Process.App.Motion;
 using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.Process.Machining;
 
@@ -14,7 +13,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.Process.UIControls;
-using DRAVEVIO.Robotics.Process.UIControls.Geometry;
 using System.Threading;
 using Timer = System.Windows.Forms.Timer;
 
@@ -90,7 +88,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _freehandWrapper.OnApply = this.FreehandApply;
             // Task is static, so every instance shares the active task of the station that was
             // active when the latest instance was created.
-            Task = Station.ActiveStation.ActiveTask;
+            Task = Station.ActiveStation?.ActiveTask;
             UndoContext = new RAUndoContext();
         }
         /// <summary>
@@ -255,22 +253,23 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         private List<Matrix4> TransformByRefCoordSys(Matrix4 refCoordSys, 
             Matrix4 mat0, Matrix4 mat1, List<Matrix4> matList0)
         {
-            // Expresses both frames in the reference frame R, then takes the relative move D =
-            // inv(R⁻¹·mat0)·(R⁻¹·mat1) between the first target's old and new pose.
+            // Expresses both frames in the reference frame R, then takes the move D =
+            // (R⁻¹·mat1)·inv(R⁻¹·mat0) that carries the first target's old pose to its new one.
             Matrix4 refMatInverse = refCoordSys.Inverse();
 
             Matrix4 dest1 = (refMatInverse *  mat0);
 
             Matrix4 dest2 = (refMatInverse *  mat1);
 
-            Matrix4 changeMat = dest1.Inverse() * dest2;
+            Matrix4 changeMat = dest2 * dest1.Inverse();
             List<Matrix4> newMatList = new List<Matrix4>();
             foreach (Matrix4 matrix in matList0)
             {
-                // Each target M becomes R·(R⁻¹·M·D). Since R·R⁻¹ is identity this equals M·D, so
-                // every selected target gets the same relative move as the first one. The result
-                // has one entry per input matrix, in input order.
-                newMatList.Add( refCoordSys * (refMatInverse * matrix * changeMat));
+                // Each target M becomes R·(D·R⁻¹·M) = mat1·inv(mat0)·M, so every selected target
+                // moves with the first one as one body (a shift in the frame shifts them all
+                // alike, whatever their orientation). The result has one entry per input matrix,
+                // in input order.
+                newMatList.Add( refCoordSys * (changeMat * refMatInverse * matrix));
             }
             return newMatList;
         }
@@ -995,9 +994,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public void JumpTo(RobotTarget target)
         {
             // 如果太远点，姿态错误点，奇异点，或者机器人移动关节值异常，机械臂不转动
-            if (target.ErrorType != MotionErrorType.PositionFar
-                && target.ErrorType != MotionErrorType.AttitudeError
-                && target.ErrorType != MotionErrorType.SingularityPoint
+            if (target.ErrorType != MotionErrorType.OutsideReach
+                && target.ErrorType != MotionErrorType.OutOfReachOrientation
+                && target.ErrorType != MotionErrorType.Singularity
                  && target.Joints[0] > -9e+08)
             {
                 // The robot joints are set only for targets without these errors and whose first
