@@ -420,11 +420,11 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
                 return collection;
             }
             // The contour is only filled for these two types, and a and b are only set for
-            // eNormal, so eHLW_paint sweeps with zero wrist reach; any other type returns an empty
+            // eStandard, so eHLW_paint sweeps with zero wrist reach; any other type returns an empty
             // collection.
-            if (_robotType == eRobotType.eNormal || _robotType == eRobotType.eHLW_paint)
+            if (_robotType == eRobotType.eStandard || _robotType == eRobotType.eHLW_paint)
             {
-                if (_robotType == eRobotType.eNormal)
+                if (_robotType == eRobotType.eStandard)
                 {
                     vtool.z = vtool.z + _wsRobot.Arms[5].Length;
                     dcs = vtool.Length();
@@ -438,8 +438,8 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
                         a = _wsRobot.Arms[2].Length;
                     }
                     // b is the tilt of the third arm from its z offset over reach a; a zero a
-                    // gives atan of an infinity or NaN.
-                    b = System.Math.Atan(_wsRobot.Arms[2].Offset_z / a);
+                    // gives a quarter turn, or no tilt when the offset is zero too.
+                    b = System.Math.Atan2(_wsRobot.Arms[2].Offset_z, a);
                     de = _wsRobot.Arms[0].Length + _wsRobot.Arms[0].Offset_z;
                 }
                 // Each loop below walks one joint in 100 steps, one hundredth of the span each,
