@@ -5,7 +5,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.Math;
 using System.IO.Compression;
-using DRAVEVIO.Robotics.Math.Functions.Vector;
 using DRAVEVIO.Robotics.CAMConvert.TestFramework;
 
 namespace DRAVEVIO.Robotics.CAMConvert
@@ -19,7 +18,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
 	}
 	public delegate void PostHandler(bool acceptSetting);
 	public delegate void UpdateHandle(NodeStatus sta);
-   public delegate void HideImportDialogHandler(bool vis);
 
 	/// <summary>
 	/// e_PageType

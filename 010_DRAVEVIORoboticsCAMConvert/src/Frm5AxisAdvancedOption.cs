@@ -49,8 +49,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                           Math.Vector3 offset5)
         {
             _axis5Group.Visible = axis5GroupVisible;
-            _axis4VectorPanel.Enabled = plane4 == Param.RotoaryAxisPlane.Arbitrary;
-            _axis5VectorPanel.Enabled = plane5 == Param.RotoaryAxisPlane.Arbitrary;
+            _axis4VectorPanel.Enabled = plane4 == Param.RotoaryAxisPlane.OTHER;
+            _axis5VectorPanel.Enabled = plane5 == Param.RotoaryAxisPlane.OTHER;
 
             // Convert.ToString here and double.Parse in GetParams both use the current culture, so
             // values round-trip only while both sides run under the same culture.

@@ -12,7 +12,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Controllers.ProgramModel;
 using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
-using COSharpWPF;
 using System.Data.Common;
 
 using DRAVEVIO.Robotics.Process.Machining;

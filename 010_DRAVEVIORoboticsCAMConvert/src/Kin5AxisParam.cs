@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.Process.Machining.Kin5AxisCNCM;
+using static DRAVEVIO.Robotics.Process.Machining.Kin5AxisCNCM;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {
@@ -34,7 +34,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public Kin5AxisParam()
         {
-            this.type = MachineType.Nothing;
+            this.type = MachineType.Unknown;
         }
 
         /// <summary>

@@ -21,7 +21,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Diagnostics;
-using DRAVEVIO.Robotics.Process.AppFx;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {

@@ -18,6 +18,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
       /// listed state.
       /// </summary>
       None,
+      ToBeCalculated = None,   // a robot path not calculated yet (empty): the same state as None
       Wrong,
       OutOfTime,
       Right,

@@ -6,7 +6,6 @@ using DRAVEVIO.Robotics.Process.ToolBuilder;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Process;
 using DRAVEVIO.Robotics.Process.UIControls;
-using DRAVEVIO.Robotics.Process.AppFx;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.App;
 using System.Windows.Forms;

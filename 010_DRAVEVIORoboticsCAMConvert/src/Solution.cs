@@ -1,21 +1,11 @@
 using System;
-using DRAVEVIO.Robotics.Process.Machining.Attributes;
-using DRAVEVIO.Robotics.Process.Machining.DataModel;
-using DRAVEVIO.Robotics.Process.Machining.DataModel.Attributes;
-using DRAVEVIO.Robotics.Process.Machining.DataModel.Collections;
 using System.Windows.Forms;
-using Investor = DRAVEVIO.Robotics.Process.Project.TreeNodes.Investor;
+using Investor = DRAVEVIO.Robotics.CAMConvert.Investor;
 using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using Image = System.Drawing.Image;
-using DRAVEVIO.Robotics.Process.Calibration.Extensions;
 using DRAVEVIO.Robotics.Process.Calibration;
 using DRAVEVIO.Robotics.Process.Machining;
-using Binding = DRAVEVIO.Robotics.Process.Machining.Binding;
-using DRAVEVIO.Robotics.Process.Project.TreeNodes;
-using DRAVEVIO.Robotics.Process.Project.Tags;
-using DRAVEVIO.Robotics.Process.Project.Interface;
 using DRAVEVIO.Robotics.Process.ToolBuilder;
-using DRAVEVIO.Robotics.Process.AppFx.TreeNodes;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {    

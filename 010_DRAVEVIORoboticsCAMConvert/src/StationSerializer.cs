@@ -8,7 +8,6 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process;
 using DRAVEVIO.Robotics.Process.App;
-using DRAVEVIO.Robotics.Process.AppFx;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.PathEdit;
 using DRAVEVIO.Robotics.Process.ToolBuilder;

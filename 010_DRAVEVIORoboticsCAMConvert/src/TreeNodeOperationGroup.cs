@@ -7,10 +7,7 @@ using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.Process.Motion;
-using DRAVEVIO.Robotics.Process.Calibration.Algorithms;
 using DRAVEVIO.Robotics.Process.Calibration;
-using DRAVEVIO.Robotics.Process.PathEdit.Controller;
-using DRAVEVIO.Robotics.Process.AppFx;
 using DRAVEVIO.Robotics.Process.App; 
 using DRAVEVIO.Robotics.AppFx;
 

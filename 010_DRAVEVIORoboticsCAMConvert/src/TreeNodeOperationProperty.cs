@@ -6,14 +6,9 @@ using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.Math;
-using DRAVEVIO.Robotics.Process.Machining.ProgramPath;
 using DRAVEVIO.Robotics.Process;
-using DRAVEVIO.Robotics.Process.AppFx;
-using DRAVEVIO.Robotics.Process.Motion.Positioners;
 using DRAVEVIO.Robotics.Process.App;
-using DRAVEVIO.Robotics.Process.Calibration.Algorithms;
 using DRAVEVIO.Robotics.Process.Motion;
-using DRAVEVIO.Robotics.Process.Machining.InstructionHandlers;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {

@@ -2,10 +2,8 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.Process.Machining.CoordinateSystemsManager;
 using static DRAVEVIO.Robotics.CAMConvert.Resources;
 using DRAVEVIO.Robotics.Process.App;
-using DRAVEVIO.Robotics.Process.Machining.InstructionHandlers;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using static DRAVEVIO.Robotics.CAMConvert.Resources;
-using DRAVEVIO.Robotics.Process.AppFx;
 using DRAVEVIO.Robotics.Process.Machining;
 
 namespace DRAVEVIO.Robotics.CAMConvert

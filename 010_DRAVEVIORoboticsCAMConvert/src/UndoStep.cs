@@ -1,11 +1,11 @@
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
-using DRAVEVIO.Robotics.RobotStudio.Project;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {
 	internal class UndoStep
 	{
+		private static UndoContext UndoContext { get { return Project.UndoContext; } }
 		private static void UndoStepStart(string Name, bool AppendIfPossible)
 		{
 			Cursor.Current = Cursors.WaitCursor;

@@ -2,15 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using static DRAVEVIO.Robotics.CAMConvert.Resources;
-using DRAVEVIO.Robotics.Process.Machining.DataModel;
 using System.IO;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
-using ToolsLib.Views;
-using DRAVEVIO.Robotics.Process.Project.TreeNodes;
-using DRAVEVIO.Robotics.Process.Project.Tags;
-using DRAVEVIO.Robotics.Process.Project.Interface;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {

@@ -1,7 +1,6 @@
 using DRAVEVIO.Robotics.CAMConvert.TestFramework;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
-using DRAVEVIO.Robotics.Process.Machining.MachineLibrary;
 using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
