@@ -178,7 +178,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // speed overrides the motion speed.
             if (settings._robotConfigSettings.RotaryTable != null && IsApplyRotaryTableSpeed)
             {
-                Transform workObjToBase = settings._robotConfigSettings.WorkObject;
+                var workObjToBase = settings._robotConfigSettings.WorkObject;
                 foreach (RobotInstructionNode node in nodes)
                 {
                     Vector3 position = node.Target1.Mat.Translation;

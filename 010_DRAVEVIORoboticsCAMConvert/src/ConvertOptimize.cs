@@ -7,6 +7,7 @@ using DRAVEVIO.Robotics.Process;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.AppFx;
+using App = DRAVEVIO.Robotics.Process.App;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {
@@ -74,11 +75,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             switch (type)
             {
-                case PathGroupType.Robot:
+                case PathGroupType.RobotGroup:
                     RobotGroup robotGroup = (RobotGroup)pathGroup;
                     tem.UpdateExAxis(robotGroup.GetConvertSettings()._robotConfigSettings.ExAxisList);
 
-                    optimizer = new TargetConfigOptimizer(robotGroup.RgData.PathCollectionList, robotGroup.GetConvertSettings()._childs, PathGroupType.Robot, 0);
+                    optimizer = new TargetConfigOptimizer(robotGroup.RgData.PathCollectionList, robotGroup.GetConvertSettings()._childs, PathGroupType.RobotGroup, 0);
                     control = new UCTargetConfig(robotGroup.GetConvertSettings(), tem, null, hideFirst, robotGroup.GetToolPath(), optimizer, savehandle);
                     break;
 

@@ -443,7 +443,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         void Click_Simulate()
         {
             //begin to simulate 
-            DRAVEVIO.Robotics.AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+            ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 
             // Same fallback as in the path editor: a lone program is selected automatically. In
             // every other case a selection is required.
@@ -503,7 +503,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 MessageBox.Show("The robot group is empty!");
                 return;
             }
-            AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+            ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 
             if (currentGroup == null)
             {
@@ -593,7 +593,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             string message = null;
             // If the check did not finish OK, message stays null and the dialog shows no version
             // text.
-            if (App.VersionChecker.Result == VersionCheckResult.OK)
+            if (App.VersionChecker.Result == VersionCheckResult.Succeed)
             {
                 if (App.VersionChecker.HasNewVersion)
                 {
@@ -629,7 +629,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				MessageBox.Show("The robot group is empty!");
 				return;
 			}
-			DRAVEVIO.Robotics.AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+			ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 			if (currentGroup == null)
 			{
 				MessageBox.Show("Please select program group first!");
@@ -698,7 +698,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Shown only when the user still wants prompts and the check succeeded with a newer
             // version.
-            if (_preLoadData.PromptWhenNewVersionFound && checker.Result == VersionCheckResult.OK && checker.HasNewVersion)
+            if (_preLoadData.PromptWhenNewVersionFound && checker.Result == VersionCheckResult.Succeed && checker.HasNewVersion)
             {
                 string message = string.Format(Resources.NewVersionIsReadyDoYouWantToUpdate, checker.Version);
                 MessageBoxWithCheck frm = new MessageBoxWithCheck(

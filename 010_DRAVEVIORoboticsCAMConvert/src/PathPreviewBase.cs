@@ -221,7 +221,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             // Draws nothing if the three points give no circle, for example when they are
             // collinear.
-            if (MathFunctions.ThreePointCircle(p1, p2, p3, ref radius, ref circleCenter, ref normal))
+            if (MathFunctions.ThreePointCircle(p1, p2, p3, out radius, out circleCenter, out normal))
             {
                 Vector3 vecX = p1 - circleCenter;
                 Vector3 vecY = normal.Cross(vecX);
@@ -237,14 +237,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 double angle2 = GetPointAngleRelativeXAxis(mat, p2);
                 double angle3 = GetPointAngleRelativeXAxis(mat, p3);
 
-                double maxAngle = Math.Max(angle1, angle3);
-                double minAngle = Math.Min(angle1, angle3);
+                double maxAngle = System.Math.Max(angle1, angle3);
+                double minAngle = System.Math.Min(angle1, angle3);
                 // If p2 is outside the angle range between p1 and p3, the arc runs through angle
                 // 0, so it is drawn as two pieces: maxAngle to 2pi and 0 to minAngle. For example
                 // 300 and 60 degrees with p2 at 10 degrees gives 300 to 360 and 0 to 60.
                 if (angle2 > maxAngle || angle2 < minAngle)
                 {
-                    _tgList.Add(_station.TemporaryGraphics.DrawArc(mat, radius, maxAngle, Math.PI*2, width, color));
+                    _tgList.Add(_station.TemporaryGraphics.DrawArc(mat, radius, maxAngle, System.Math.PI*2, width, color));
                     _tgList.Add(_station.TemporaryGraphics.DrawArc(mat, radius, 0, minAngle, width, color));
                 }
                 else
@@ -274,7 +274,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // Angle() returns 0 to pi, so points with negative local y are mapped to pi to 2pi,
             // for example 90 degrees below the X axis becomes 270 degrees.
             if (fromOrigin.y < 0)
-                angle = 2*Math.PI - angle;      //angle: maximum 2*M_PI
+                angle = 2*System.Math.PI - angle;      //angle: maximum 2*M_PI
             return angle;
         }
 
@@ -287,7 +287,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             // The return value is ignored here, so a failed fit still draws with whatever radius
             // and centre result.
-            MathFunctions.ThreePointCircle(p1, p2, p3, ref radius, ref circleCenter, ref normal);
+            MathFunctions.ThreePointCircle(p1, p2, p3, out radius, out circleCenter, out normal);
 
             Vector3 vecX = p1 - circleCenter;
             Vector3 vecY = normal.Cross(vecX);

@@ -41,7 +41,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             indexNew = offset;
             for (; indexNew < nodeList.Count - 2; indexNew++)
             {
-                if (nodeList[indexNew].MotionType != MoveType.Link)
+                if (nodeList[indexNew].MotionType != MoveType.Joint)
                     break;
                 collector.Add(nodeList[indexNew]);
             }
@@ -80,7 +80,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 while (midPtIndex + 1 < nodeList.Count)
                 {
                     // A Link node on either side ends the window, so Link moves are never removed.
-                    if (nodeList[midPtIndex].MotionType != MoveType.Link && nodeList[midPtIndex + 1].MotionType != MoveType.Link
+                    if (nodeList[midPtIndex].MotionType != MoveType.Joint && nodeList[midPtIndex + 1].MotionType != MoveType.Joint
                         && ((!_orientationNeedEqual) || (_orientationNeedEqual && nodeList[midPtIndex].Target1.MatInActiveWobj.EulerXYZ == oldEulerRotation
                                               && nodeList[midPtIndex + 1].Target1.MatInActiveWobj.EulerXYZ == oldEulerRotation))
                         )
@@ -137,7 +137,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
                 while (midPtIndex + 1 < nodeList.Count)
                 {
-                    if (nodeList[midPtIndex].MotionType != MoveType.Link && nodeList[midPtIndex + 1].MotionType != MoveType.Link
+                    if (nodeList[midPtIndex].MotionType != MoveType.Joint && nodeList[midPtIndex + 1].MotionType != MoveType.Joint
                         && ((!_orientationNeedEqual) || (_orientationNeedEqual && nodeList[midPtIndex].Target1.MatInActiveWobj.EulerXYZ == oldEulerRotation
                                               && nodeList[midPtIndex + 1].Target1.MatInActiveWobj.EulerXYZ == oldEulerRotation))
                         )

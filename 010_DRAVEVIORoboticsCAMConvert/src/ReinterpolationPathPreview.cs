@@ -41,7 +41,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
                 // The path starts at the first node's end point, so the first node draws a
                 // zero-length segment; for an arc that is Target2.
-                Vector3 tempPos = GetPositionOrigin(nodelist[0].MotionType==MoveType.Arc? nodelist[0].Target2:nodelist[0].Target1);
+                Vector3 tempPos = GetPositionOrigin(nodelist[0].MotionType==MoveType.Circular? nodelist[0].Target2:nodelist[0].Target1);
                 int count = 0;
                 foreach (RobotInstructionNode node in nodelist)
                 {
@@ -62,7 +62,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             }
                             tempPos = positionTemp;
                             break;
-                        case MoveType.Arc:
+                        case MoveType.Circular:
                             Vector3 positionTemp1 = GetPositionOrigin(node.Target2);
                             DrawArc(tempPos, GetPositionOrigin(node.Target1), positionTemp1, LINE_WIDTH, COLOR);
                             tempPos = positionTemp1;

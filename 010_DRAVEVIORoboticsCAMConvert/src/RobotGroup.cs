@@ -1019,7 +1019,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 null,
                 false,
                 savehandle,
-                PathGroupType.None,
+                PathGroupType.RobotGroup,
                 this);
         }
 

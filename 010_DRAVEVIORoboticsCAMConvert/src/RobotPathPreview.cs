@@ -52,7 +52,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     return;
                 }
 
-                Vector3 tempPos = GetPositionOrigin(nodelist[0].MotionType == MoveType.Arc ? nodelist[0].Target2 : nodelist[0].Target1);
+                Vector3 tempPos = GetPositionOrigin(nodelist[0].MotionType == MoveType.Circular ? nodelist[0].Target2 : nodelist[0].Target1);
                 int count = 0;
                 foreach (RobotInstructionNode node in nodelist)
                 {
@@ -79,7 +79,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                                 _tgList.Add(_station.TemporaryGraphics.DrawSphere(positionTemp, SPHERE_RADIUS, col));
                             }
                             break;
-                        case MoveType.Arc:
+                        case MoveType.Circular:
                             Vector3 positionTemp1 = GetPositionOrigin(node.Target2);
                             Color c = TargetColor(node.Target2);
                             DrawArc(tempPos, GetPositionOrigin(node.Target1), positionTemp1, LINE_WIDTH, c);
@@ -131,7 +131,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     return;
                 }
 
-                Vector3 tempPos = GetPositionOrigin(nodelist[0].MotionType == MoveType.Arc ? nodelist[0].Target2 : nodelist[0].Target1);
+                Vector3 tempPos = GetPositionOrigin(nodelist[0].MotionType == MoveType.Circular ? nodelist[0].Target2 : nodelist[0].Target1);
                 int count = 0;
                 foreach (RobotInstructionNode node in nodelist)
                 {
@@ -152,7 +152,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             }
                             tempPos = positionTemp;
                             break;
-                        case MoveType.Arc:
+                        case MoveType.Circular:
                             Vector3 positionTemp1 = GetPositionOrigin(node.Target2);
                             DrawArc(tempPos, GetPositionOrigin(node.Target1), positionTemp1, LINE_WIDTH, TargetColor(node.Target2));
                             tempPos = positionTemp1;

@@ -245,15 +245,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
             DRAVEVIO.Robotics.RobotStudio.Stations.MotionType mt;
             switch (movetype)
             {
-                case MoveType.MoveL:
+                case MoveType.Linear:
                     mt = DRAVEVIO.Robotics.RobotStudio.Stations.MotionType.Linear;
                     break;
-                case MoveType.MoveJ:
+                case MoveType.Joint:
                     mt = DRAVEVIO.Robotics.RobotStudio.Stations.MotionType.Joint;
                     break;
                 // A MoveC instruction carries two targets; Target2 is set only when the node has a
                 // second target.
-                case MoveType.MoveC:
+                case MoveType.Circular:
                     mt = DRAVEVIO.Robotics.RobotStudio.Stations.MotionType.Circular;
                     break;
                 default:
@@ -524,7 +524,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         ++index;
                         break;
                     }
-                    else if (node.MotionType == MoveType.MoveC)
+                    else if (node.MotionType == MoveType.Circular)
                     {
                         index += 2;
                     }

@@ -72,7 +72,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
         public FileSettings()
         {
-            Status = DRAVEVIO.Robotics.Process.Project.TreeNodes.NodeStatus.Right;
+            Status = NodeStatus.Right;
         }
     }
 
@@ -124,7 +124,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         public Target_Config()
         {
             Settings = new TargetConfigSetting();
-            Status = DRAVEVIO.Robotics.Process.Project.TreeNodes.NodeStatus.Inherit;
+            Status = NodeStatus.Inherit;
             Settings.Inherit = true;
         }
         /// <summary>
@@ -134,7 +134,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         public Target_Config(TargetConfigSetting oldSettings)
         {
             Settings = new TargetConfigSetting(oldSettings);
-            Status = DRAVEVIO.Robotics.Process.Project.TreeNodes.NodeStatus.Inherit;
+            Status = NodeStatus.Inherit;
             Settings.Inherit = true;
         }
     }

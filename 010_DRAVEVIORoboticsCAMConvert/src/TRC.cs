@@ -55,18 +55,18 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         TargetInfo t1 = targets[i + 1];
                         TargetInfo t2 = targets[i + 2];
 
-                        // This relies on the enum order: every type up to SHIFT counts as a linear
+                        // This relies on the enum order: every type up to Linear counts as a linear
                         // point.
-                        if (t1.Type <= e_MotionType.SHIFT) // t1为非RCIRCLE点
+                        if (t1.Type <= e_MotionType.Linear) // t1为非RCIRCLE点
                         {
-                            if (t2.Type <= e_MotionType.SHIFT) // t2为非RCIRCLE点
+                            if (t2.Type <= e_MotionType.Linear) // t2为非RCIRCLE点
                             {
                                 CompensateLine2Line(t0, t1, t2, offset);
                                 // Together with the loop increment this moves i by two, so t2
                                 // becomes the next t0.
                                 i++;
                             }
-                            else if (t2.Type == e_MotionType.RCIRCLE)// t2为RCIRCLE点
+                            else if (t2.Type == e_MotionType.CircularVia)// t2为RCIRCLE点
                             {
                                 // This needs a point after the RCIRCLE point. If there is none,
                                 // the index throws and Compensate returns false.
@@ -86,7 +86,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                                 i += 3;
                             }
                         }
-                        else if (t1.Type == e_MotionType.RCIRCLE) // t1为RCIRCLE点
+                        else if (t1.Type == e_MotionType.CircularVia) // t1为RCIRCLE点
                         {
                             CompensateTarget(t1, offset);
 

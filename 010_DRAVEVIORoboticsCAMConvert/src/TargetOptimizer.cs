@@ -68,9 +68,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             var blePossible = false;
 
             var error = robotPathTool.CalculateSolution(cur, prev);
-            if (error == MotionErrorType.Success){
+            if (error == MotionErrorType.None){
                 if (next != null) error = robotPathTool.CalculateSolution(next, cur);
-                if (error == MotionErrorType.Success){
+                if (error == MotionErrorType.None){
                     blePossible = true;
                 }
             }
@@ -230,7 +230,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             var dis = mat1.Translation.Distance(mat0.Translation);
             // The step is half the distance, so interpolater[1] is the midpoint of t0 and t1. At
             // 40 mm apart the step is 20 mm.
-            var interpolater = new Interpolater(mat0, mat1, dis / 2.0);
+            var interpolater = new Interpolater(mat0, mat1, dis / 2.0, 0);
 
             var inter_mt = interpolater[1];
             var inter_target = t1.Clone();
@@ -241,7 +241,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             tmpList.Insert(1, inter_target);
             
             //此目标无法求解
-            if (!CalculateSolution(robotPathTool, inter_target, t0, t1) && inter_target.ErrorType == MotionErrorType.SingularityError){
+            if (!CalculateSolution(robotPathTool, inter_target, t0, t1) && inter_target.ErrorType == MotionErrorType.Singularity){
                 var tmpList1 = new List<RobotTarget>();
                 tmpList1.Add(t0);
                 tmpList1.Add(inter_target);
@@ -253,7 +253,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 tmpList.Remove(t1);
                 tmpList.InsertRange(0, tmpList1);
             }
-            if (!CalculateSolution(robotPathTool, t1, inter_target, t2) && t1.ErrorType == MotionErrorType.SingularityError){
+            if (!CalculateSolution(robotPathTool, t1, inter_target, t2) && t1.ErrorType == MotionErrorType.Singularity){
                 var tmpList1 = new List<RobotTarget>();
                 tmpList1.Add(inter_target);
                 tmpList1.Add(t1);
@@ -289,7 +289,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             var len = arc_angle * arc_radius;           
 
             var numOfPoint = 3;
-            var interpolater = new Interpolater(mat0, mat1, len / numOfPoint);      
+            var interpolater = new Interpolater(mat0, mat1, len / numOfPoint, 0);      
 
             var inter_targets = new List<RobotTarget>();
             inter_targets.Add(t0);
@@ -348,7 +348,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
                 if (TryRotateAroundZ(robotPathTool, target, prevTargetCloned, nextTargetCloned))
                 {
-                    target.ErrorType = MotionErrorType.Success;
+                    target.ErrorType = MotionErrorType.None;
                     target.UpdateMatInActiveWobj(target.MatInWobj0, convSettings);
                     if (CollisionCheck && _collisionDetector != null && target.Joints[0] > -9E08)
                     {
@@ -366,7 +366,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         //仅标记此目标Collision 否则整个程序将无法生成。
                         if (TryRotateAroundX(robotPathTool, target, prevTargetCloned, nextTargetCloned))
                         {
-                            target.ErrorType = MotionErrorType.Success;
+                            target.ErrorType = MotionErrorType.None;
                             target.UpdateMatInActiveWobj(target.MatInWobj0, convSettings);
                             if (target.Joints[0] > -9E08)
                             {

@@ -44,8 +44,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     // and moves two. Other types do not advance i, so the loop would not end.
                     switch (nodelist[i + 1].Type)
                     {
-                        case e_MotionType.Accuracy_Point:
-                        case e_MotionType.Fine_Point:
+                        case e_MotionType.Joint:
+                        case e_MotionType.Linear:
                             positionTemp = GetPositionOrigin(nodelist[i+1]);
                             if (count == 0 || count == DRAW_ARROW_PER_POINTS)
                             {
@@ -59,7 +59,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             tempPos = positionTemp;
                             i++;
                             break;
-                        case e_MotionType.Accuracy_Arc:
+                        case e_MotionType.CircularVia:
                             // Reading i + 2 throws when an arc type is last; the catch below then
                             // stops drawing.
                             Vector3 positionTemp1 = GetPositionOrigin(nodelist[i + 2]);

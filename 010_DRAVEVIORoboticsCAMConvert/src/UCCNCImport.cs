@@ -163,11 +163,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
                 else if (objDlg.FilterIndex == 2)
                 {
-                    SourceType = SourceFileType.Gcode;
+                    SourceType = SourceFileType.GCode;
                 }
                 else if (objDlg.FilterIndex == 3)
                 {
-                    SourceType = SourceFileType.Apt;
+                    SourceType = SourceFileType.APT;
                 }
 
                 // The settings keep the full path and the generator gets the name without
@@ -186,7 +186,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         private SourceFileType GetFileType(string filename)
         {
-            var fileType = SourceFileType.Gcode;
+            var fileType = SourceFileType.GCode;
             string ext = System.IO.Path.GetExtension(filename).ToUpper();
 
             //Check if this is APT file
@@ -194,7 +194,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 if (ext.Equals(item))
                 {
-                    fileType = SourceFileType.Apt;
+                    fileType = SourceFileType.APT;
                     break;
                 }
             }

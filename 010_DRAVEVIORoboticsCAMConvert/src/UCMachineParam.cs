@@ -27,10 +27,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
     public static readonly string[] AxisRotationArray = new string[]{Process.App.Resources.IMPORT_5AXIS_PARA_STANDARD,
                                                                      Process.App.Resources.IMPORT_5AXIS_PARA_REVERSE};
     /// <summary>
-    /// These stay null until a saved config is restored, a plane is picked or the advanced dialog
+    /// These stay zero vectors until a saved config is restored, a plane is picked or the advanced dialog
     /// returns OK. ValidateParams and SaveData use them without a null check.
     /// </summary>
-    private Vector3 _axis4Vector = null, _axis4Offset = null, _axis5Vector = null, _axis5Offset = null;
+    private Vector3 _axis4Vector, _axis4Offset, _axis5Vector, _axis5Offset;
 
     public UCMachineParam()
     {
@@ -63,7 +63,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
     private bool CanUseTheLastConfig()
     {
       bool isSame = false;
-      if (CAMConvertMainDatas.Instance.Kin5AxisParam.type != Kin5AxisCNCM.MachineType.INVALID)
+      if (CAMConvertMainDatas.Instance.Kin5AxisParam.type != Kin5AxisCNCM.MachineType.Unknown)
       {
         isSame = true;
         foreach (Kin5AxisCNCM.RotoaryAxisName n in _axisList)
@@ -185,12 +185,12 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
           if (_axisList.Count == 1)
           {
-            MachineType = Kin5AxisCNCM.MachineType.MACHINE_4AXIS_HEAD;
+            MachineType = Kin5AxisCNCM.MachineType._4_Axis_Head;
           }
           else
           {
             // Two or more axes default to dual head, using the first two listed axes.
-            MachineType = Kin5AxisCNCM.MachineType.MACHINE_5AXIS_DUAL_HEAD;
+            MachineType = Kin5AxisCNCM.MachineType._5_Axis_Dual_Head;
           }
           Axis4Name = _axisList[0];
           Kin5AxisCNCM.RotoaryAxisPlane plane = GetPlaneOfName(_axisList[0]);
@@ -255,17 +255,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
     {
       switch (machineType)
       {
-        case Kin5AxisCNCM.MachineType.MACHINE_5AXIS_DUAL_HEAD:
+        case Kin5AxisCNCM.MachineType._5_Axis_Dual_Head:
           _axis4TypeButton.Text = Process.App.Resources.IMPORT_5AXIS_PARA_HEAD;
           _axis5TypeButton.Text = Process.App.Resources.IMPORT_5AXIS_PARA_HEAD;
           _pictureBox.Image = Resources.ppImages.machinetool_doublehead;
           break;
-        case Kin5AxisCNCM.MachineType.MACHINE_5AXIS_DUAL_TABLE:
+        case Kin5AxisCNCM.MachineType._5_Axis_Dual_Table:
           _axis4TypeButton.Text = Process.App.Resources.IMPORT_5AXIS_PARA_TABLE;
           _axis5TypeButton.Text = Process.App.Resources.IMPORT_5AXIS_PARA_TABLE;
           _pictureBox.Image = Resources.ppImages.machinetool_doubletable;
           break;
-        case Kin5AxisCNCM.MachineType.MACHINE_5AXIS_MIX:
+        case Kin5AxisCNCM.MachineType._5_Axis_Head_Table:
           _axis4TypeButton.Text = Process.App.Resources.IMPORT_5AXIS_PARA_HEAD;
           _axis5TypeButton.Text = Process.App.Resources.IMPORT_5AXIS_PARA_TABLE;
           _pictureBox.Image = Resources.ppImages.machinetool_headtable;

@@ -78,7 +78,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 kErrorTypes = new MotionErrorType[]
                 {
                     MotionErrorType.OutsideReach,
-                    MotionErrorType.OutOfRange,
+                    MotionErrorType.OutOfJointLimits,
                     MotionErrorType.Singularity,
                     MotionErrorType.WristFlip,
                     MotionErrorType.LargeJointChange,
@@ -183,11 +183,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             if(IsCollisionChecked)
             {
-                return t.Collision || t.ErrorType != MotionErrorType.NoError;
+                return t.Collision || t.ErrorType != MotionErrorType.None;
             }
             else
             {
-                return t.ErrorType != MotionErrorType.NoError;
+                return t.ErrorType != MotionErrorType.None;
             }
         }
 
@@ -200,7 +200,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             Dictionary<MotionErrorType, int> result = new Dictionary<MotionErrorType,int>();
             result.Add(MotionErrorType.OutsideReach, 0);
-            result.Add(MotionErrorType.OutOfRange, 0);
+            result.Add(MotionErrorType.OutOfJointLimits, 0);
             result.Add(MotionErrorType.Singularity, 0);
             result.Add(MotionErrorType.WristFlip, 0);
             result.Add(MotionErrorType.LargeJointChange, 0);
@@ -215,7 +215,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     {
                         result[MotionErrorType.Collision]++;
                     }
-                    else if (t.ErrorType != MotionErrorType.NoError)
+                    else if (t.ErrorType != MotionErrorType.None)
                     {
                         result[t.ErrorType]++;
                     }

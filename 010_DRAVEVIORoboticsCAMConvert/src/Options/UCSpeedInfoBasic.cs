@@ -150,7 +150,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             if (_speedDataGrid.IsCurrentRowDirty)
             {
                 //validate speed name.Only Characters and Digits are allowed, otherwise there will an add-in exception
-                if ((row.Cells[0].Value == null)||(RASyntaxChecker.Check(InputType.SpeedName, row.Cells[0].Value.ToString()) != string.Empty))
+                if ((row.Cells[0].Value == null)||(RASyntaxChecker.Check(InputType.ProgramName, row.Cells[0].Value.ToString()) != string.Empty))
                 {
                     wrongMessage = Resources.EXPORT_SPEED_NAME_ERROR;
                 }

@@ -19,7 +19,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.Test
             // Precondition: the input yields two path entries and the second target is flagged as
             // a large joint move. Otherwise the optimizer is not exercised.
             Assert.AreEqual<int>(2, robotGroupData.RobotPath.Count);
-            Assert.AreEqual<MotionErrorType>(MotionErrorType.LargeJointMovement, robotGroupData.RobotPath[1].Target1.ErrorType);
+            Assert.AreEqual<MotionErrorType>(MotionErrorType.LargeJointChange, robotGroupData.RobotPath[1].Target1.ErrorType);
 
             RobotGroup group = CAMConvertMainDatas.Instance.RobotGroupRoot;
             group.AddList(robotGroupData);
@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.Test
             Assert.AreNotEqual<int>(2, pgData.GetRobotTargets().Count);
             foreach (var target in pgData.GetRobotTargets())
             {
-                Assert.AreNotEqual<MotionErrorType>(MotionErrorType.NoError, target.ErrorType);
+                Assert.AreNotEqual<MotionErrorType>(MotionErrorType.None, target.ErrorType);
             }
         }       
     }
