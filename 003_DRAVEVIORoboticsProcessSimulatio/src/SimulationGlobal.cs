@@ -395,6 +395,10 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 			{
 				rs = ErrorType.Collision;
 			}
+			else if (value < 32)
+			{
+				rs = ErrorType.InterWristFlip;
+			}
 			else if (value < 64)
 			{
 				rs = ErrorType.InterSingularity;
@@ -434,7 +438,7 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 				case MotionErrorType.OutsideReach:
 					rs = isInter ? ErrorType.InterOutsideReach : ErrorType.OutsideReach;
 					break;
-				case MotionErrorType.OutOfRange:
+				case MotionErrorType.OutOfJointLimits:
 					rs = isInter ? ErrorType.InterOutOfRange : ErrorType.OutOfRange;
 					break;
 				case MotionErrorType.Singularity:
