@@ -127,9 +127,9 @@ namespace DRAVEVIO.Robotics.Process.MachiningPlusLocal
 		{
 			int xFrom = 6 + m_tbStartPoint.Location.X;
 			int xTo = m_tbStartPoint.Location.X + m_tbStartPoint.Width - 40;
-			// This places the label from the slider ratio, e.g. Value 500 of Maximum 1000 gives
-			// half of xFrom + xTo. The text for 500 is "50.0%".
-			int x = (int)(((decimal)xFrom + (decimal)xTo) / m_tbStartPoint.Maximum * m_tbStartPoint.Value);
+			// This places the label from the slider ratio between xFrom and xTo, e.g. Value 500 of
+			// Maximum 1000 gives half way. The text for 500 is "50.0%".
+			int x = (int)((decimal)xFrom + ((decimal)xTo - (decimal)xFrom) / m_tbStartPoint.Maximum * m_tbStartPoint.Value);
 			m_lbPercent.Location = new System.Drawing.Point(x, m_lbPercent.Location.Y);
 			m_lbPercent.Text = $"{(((decimal)m_tbStartPoint.Value) / m_tbStartPoint.Maximum):P1}";
 		}
