@@ -263,7 +263,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // The builder asks the robot group whether a tooldata is in use and reports deleted
             // cutters back, keeping both in step.
             toolBuilder.CheckTooldataUsing += new TooldataInUseChecker(CAMConvertMainDatas.Instance.RobotGroupRoot.CheckRsTooldataUsing);
-            toolBuilder.DidDeleteCutter += new DidDeleteCutterHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.DidDeleteCutter);
+            toolBuilder.DidDeleteCutter += new ToolBuilderCtrl.DidDeleteCutterHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.DidDeleteCutter);
             ToolWindowManager.Add(cmd.Id, cmd.Caption, toolBuilder, DockStyle.Right, THIS_ADDIN_ID);
         }
 
@@ -825,6 +825,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         return false;
                 }
 
+                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged);
                 // Releases the license, hides the tool windows and clears shared data.
                 pvCloseCAMConverterPP();
                 CutterLib.Instance.RemoveAllCutterGeometry();
@@ -832,8 +833,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _app = null;
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
-
-                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged);
 
                 CCSelection.ActiveSelection = null;
 
@@ -849,6 +848,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private void OnProjectSaving(object sender, SavingProjectEventArgs e)
         {
             Logger.AddMessage("OnProjectSaving");
+            CutterLib.Instance.OnProjectSaving();
             Station ActiveStation = Station.ActiveStation;
             if (ActiveStation != null)
             {
@@ -867,7 +867,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 RSHelper.RemoveRsTargetsCreatedByPathEditor();
             }
 
-            CutterLib.Instance.OnProjectSaving();
             // The version stamp is written only when the serializer reports that it saved data.
             if (_stationSerializer.OnSave())
             {
