@@ -263,7 +263,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // The builder asks the robot group whether a tooldata is in use and reports deleted
             // cutters back, keeping both in step.
             toolBuilder.CheckTooldataUsing += new TooldataInUseChecker(CAMConvertMainDatas.Instance.RobotGroupRoot.CheckRsTooldataUsing);
-            toolBuilder.DidDeleteCutter += new DidDeleteCutterHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.DidDeleteCutter);
+            toolBuilder.DidDeleteCutter += new ToolBuilderCtrl.DidDeleteCutterHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.DidDeleteCutter);
             ToolWindowManager.Add(cmd.Id, cmd.Caption, toolBuilder, DockStyle.Right, THIS_ADDIN_ID);
         }
 
@@ -443,7 +443,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         void Click_Simulate()
         {
             //begin to simulate 
-            DRAVEVIO.Robotics.AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+            ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 
             // Same fallback as in the path editor: a lone program is selected automatically. In
             // every other case a selection is required.
@@ -503,7 +503,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 MessageBox.Show("The robot group is empty!");
                 return;
             }
-            AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+            ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 
             if (currentGroup == null)
             {
@@ -593,7 +593,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             string message = null;
             // If the check did not finish OK, message stays null and the dialog shows no version
             // text.
-            if (App.VersionChecker.Result == VersionCheckResult.OK)
+            if (App.VersionChecker.Result == VersionCheckResult.Succeed)
             {
                 if (App.VersionChecker.HasNewVersion)
                 {
@@ -629,7 +629,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				MessageBox.Show("The robot group is empty!");
 				return;
 			}
-			DRAVEVIO.Robotics.AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+			ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 			if (currentGroup == null)
 			{
 				MessageBox.Show("Please select program group first!");
@@ -698,7 +698,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Shown only when the user still wants prompts and the check succeeded with a newer
             // version.
-            if (_preLoadData.PromptWhenNewVersionFound && checker.Result == VersionCheckResult.OK && checker.HasNewVersion)
+            if (_preLoadData.PromptWhenNewVersionFound && checker.Result == VersionCheckResult.Succeed && checker.HasNewVersion)
             {
                 string message = string.Format(Resources.NewVersionIsReadyDoYouWantToUpdate, checker.Version);
                 MessageBoxWithCheck frm = new MessageBoxWithCheck(
@@ -825,6 +825,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         return false;
                 }
 
+                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged);
                 // Releases the license, hides the tool windows and clears shared data.
                 pvCloseCAMConverterPP();
                 CutterLib.Instance.RemoveAllCutterGeometry();
@@ -832,8 +833,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _app = null;
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
-
-                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged);
 
                 CCSelection.ActiveSelection = null;
 
@@ -849,6 +848,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private void OnProjectSaving(object sender, SavingProjectEventArgs e)
         {
             Logger.AddMessage("OnProjectSaving");
+            CutterLib.Instance.OnProjectSaving();
             Station ActiveStation = Station.ActiveStation;
             if (ActiveStation != null)
             {
@@ -867,7 +867,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 RSHelper.RemoveRsTargetsCreatedByPathEditor();
             }
 
-            CutterLib.Instance.OnProjectSaving();
             // The version stamp is written only when the serializer reports that it saved data.
             if (_stationSerializer.OnSave())
             {
