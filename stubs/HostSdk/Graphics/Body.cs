@@ -1,6 +1,7 @@
 // Stand-in for the host program's SDK: a body of a part, kept as data (wires, faces and the extent of its shape).
 using System.Collections.Generic;
 using System.Drawing;
+using System.Xml.Linq;
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
@@ -259,6 +260,64 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 Remove(other);
             }
             return new[] { body };
+        }
+
+        // The body as a library file element (see GraphicComponentLibrary).
+        internal XElement ToXml()
+        {
+            XElement element = new XElement("Body",
+                new XAttribute("name", Name ?? string.Empty),
+                new XAttribute("color", _color.ToArgb()),
+                new XAttribute("matrix", GraphicComponentLibrary.WriteMatrix(Transform.Matrix)));
+            foreach (Extent e in _extents)
+            {
+                element.Add(new XElement("Extent",
+                    new XAttribute("center", GraphicComponentLibrary.WritePoints(new[] { e.Center })),
+                    new XAttribute("normal", GraphicComponentLibrary.WritePoints(new[] { e.Normal })),
+                    new XAttribute("radius", GraphicComponentLibrary.Number(e.Radius))));
+            }
+            foreach (Face f in _faces)
+            {
+                element.Add(new XElement("Face", new XAttribute("points", GraphicComponentLibrary.WritePoints(f.Boundary))));
+            }
+            foreach (Wire w in _wires)
+            {
+                XElement wireElement = new XElement("Wire");
+                foreach (Edge edge in w.GetEdges())
+                {
+                    wireElement.Add(new XElement("Edge", new XAttribute("points", GraphicComponentLibrary.WritePoints(edge.Points))));
+                }
+                element.Add(wireElement);
+            }
+            return element;
+        }
+
+        internal static Body FromXml(XElement element)
+        {
+            Body body = new Body();
+            body.Name = (string)element.Attribute("name");
+            body._color = Color.FromArgb((int)element.Attribute("color"));
+            body.Transform.Matrix = GraphicComponentLibrary.ReadMatrix((string)element.Attribute("matrix"));
+            foreach (XElement e in element.Elements("Extent"))
+            {
+                Vector3 center = GraphicComponentLibrary.ReadPoints((string)e.Attribute("center"))[0];
+                Vector3 normal = GraphicComponentLibrary.ReadPoints((string)e.Attribute("normal"))[0];
+                body._extents.Add(Extent.Disc(center, normal, GraphicComponentLibrary.ReadNumber((string)e.Attribute("radius"))));
+            }
+            foreach (XElement f in element.Elements("Face"))
+            {
+                body._faces.Add(new Face(body, GraphicComponentLibrary.ReadPoints((string)f.Attribute("points"))));
+            }
+            foreach (XElement w in element.Elements("Wire"))
+            {
+                List<Vector3[]> edges = new List<Vector3[]>();
+                foreach (XElement edge in w.Elements("Edge"))
+                {
+                    edges.Add(GraphicComponentLibrary.ReadPoints((string)edge.Attribute("points")));
+                }
+                body._wires.Add(new Wire(body, edges));
+            }
+            return body;
         }
 
         private Matrix4 ParentGlobal()

@@ -25,5 +25,11 @@ namespace DRAVEVIO.Robotics.RobotStudio.Selection
         {
             _items.Clear();
         }
+
+        // A copy of the selection, in the order it was made.
+        internal static List<object> Items()
+        {
+            return new List<object>(_items);
+        }
     }
 }

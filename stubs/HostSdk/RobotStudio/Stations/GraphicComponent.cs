@@ -104,6 +104,12 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return copy;
         }
 
+        // A library whose definition is this component; it is written to a file by SaveAs.
+        public GraphicComponentLibrary MoveDefinitionToLibrary()
+        {
+            return new GraphicComponentLibrary(this, null, false);
+        }
+
         protected void CopyTo(GraphicComponent copy)
         {
             copy.Name = Name;
