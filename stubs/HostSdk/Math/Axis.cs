@@ -9,6 +9,8 @@ namespace DRAVEVIO.Robotics.Math
         Z = 3,
         Ax = X,
         Ay = Y,
-        Az = Z
+        Az = Z,
+        AxisX = X,
+        AxisZ = Z
     }
 }
