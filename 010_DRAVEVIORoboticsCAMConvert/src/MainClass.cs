@@ -21,7 +21,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Diagnostics;
-using DRAVEVIO.Robotics.Process.AppFx;
 
 namespace DRAVEVIO.Robotics.CAMConvert
 {
@@ -264,7 +263,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // The builder asks the robot group whether a tooldata is in use and reports deleted
             // cutters back, keeping both in step.
             toolBuilder.CheckTooldataUsing += new TooldataInUseChecker(CAMConvertMainDatas.Instance.RobotGroupRoot.CheckRsTooldataUsing);
-            toolBuilder.DidDeleteCutter += new DidDeleteCutterHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.DidDeleteCutter);
+            toolBuilder.DidDeleteCutter += new ToolBuilderCtrl.DidDeleteCutterHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.DidDeleteCutter);
             ToolWindowManager.Add(cmd.Id, cmd.Caption, toolBuilder, DockStyle.Right, THIS_ADDIN_ID);
         }
 
@@ -444,7 +443,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         void Click_Simulate()
         {
             //begin to simulate 
-            DRAVEVIO.Robotics.AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+            ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 
             // Same fallback as in the path editor: a lone program is selected automatically. In
             // every other case a selection is required.
@@ -504,7 +503,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 MessageBox.Show("The robot group is empty!");
                 return;
             }
-            AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+            ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 
             if (currentGroup == null)
             {
@@ -594,7 +593,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             string message = null;
             // If the check did not finish OK, message stays null and the dialog shows no version
             // text.
-            if (App.VersionChecker.Result == VersionCheckResult.OK)
+            if (App.VersionChecker.Result == VersionCheckResult.Succeed)
             {
                 if (App.VersionChecker.HasNewVersion)
                 {
@@ -630,7 +629,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				MessageBox.Show("The robot group is empty!");
 				return;
 			}
-			DRAVEVIO.Robotics.AppFx.ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
+			ProgramGroup currentGroup = Browser.GetCurrentProgramGroup();
 			if (currentGroup == null)
 			{
 				MessageBox.Show("Please select program group first!");
@@ -699,7 +698,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             // Shown only when the user still wants prompts and the check succeeded with a newer
             // version.
-            if (_preLoadData.PromptWhenNewVersionFound && checker.Result == VersionCheckResult.OK && checker.HasNewVersion)
+            if (_preLoadData.PromptWhenNewVersionFound && checker.Result == VersionCheckResult.Succeed && checker.HasNewVersion)
             {
                 string message = string.Format(Resources.NewVersionIsReadyDoYouWantToUpdate, checker.Version);
                 MessageBoxWithCheck frm = new MessageBoxWithCheck(
@@ -826,6 +825,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         return false;
                 }
 
+                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged);
                 // Releases the license, hides the tool windows and clears shared data.
                 pvCloseCAMConverterPP();
                 CutterLib.Instance.RemoveAllCutterGeometry();
@@ -833,8 +833,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _app = null;
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
-
-                UIEnvironment.ActiveRibbonTabChanged -= new EventHandler(CAMConvertMainDatas.Instance.RobotGroupRoot.UIEnvironment_ActiveRibbonTabChanged);
 
                 CCSelection.ActiveSelection = null;
 
@@ -850,6 +848,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private void OnProjectSaving(object sender, SavingProjectEventArgs e)
         {
             Logger.AddMessage("OnProjectSaving");
+            CutterLib.Instance.OnProjectSaving();
             Station ActiveStation = Station.ActiveStation;
             if (ActiveStation != null)
             {
@@ -868,7 +867,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 RSHelper.RemoveRsTargetsCreatedByPathEditor();
             }
 
-            CutterLib.Instance.OnProjectSaving();
             // The version stamp is written only when the serializer reports that it saved data.
             if (_stationSerializer.OnSave())
             {

@@ -12,7 +12,6 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.Controllers.ProgramModel;
 using DRAVEVIO.Robotics.Controllers.EventLogDomain;
 using DRAVEVIO.Robotics.Controllers.FileSystemDomain;
-using COSharpWPF;
 using System.Data.Common;
 
 using DRAVEVIO.Robotics.Process.Machining;
@@ -164,11 +163,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 }
                 else if (objDlg.FilterIndex == 2)
                 {
-                    SourceType = SourceFileType.Gcode;
+                    SourceType = SourceFileType.GCode;
                 }
                 else if (objDlg.FilterIndex == 3)
                 {
-                    SourceType = SourceFileType.Apt;
+                    SourceType = SourceFileType.APT;
                 }
 
                 // The settings keep the full path and the generator gets the name without
@@ -187,7 +186,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         private SourceFileType GetFileType(string filename)
         {
-            var fileType = SourceFileType.Gcode;
+            var fileType = SourceFileType.GCode;
             string ext = System.IO.Path.GetExtension(filename).ToUpper();
 
             //Check if this is APT file
@@ -195,7 +194,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 if (ext.Equals(item))
                 {
-                    fileType = SourceFileType.Apt;
+                    fileType = SourceFileType.APT;
                     break;
                 }
             }
