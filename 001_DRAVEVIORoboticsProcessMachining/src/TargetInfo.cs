@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Motion;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
 using ProtoBuf;
 
 namespace DRAVEVIO.Robotics.Process.Machining
@@ -116,6 +118,35 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 if (att._UDEbehavior == UDEAtt.kUDEBehaviorIgnoreTrackStrategy)
                 {
                     IgnoreLinearTrackStrategy = att._value != "0" && !string.Equals(att._value, "false", StringComparison.OrdinalIgnoreCase);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Places the target, given in the work object, into wobj0 through the work object's user
+        /// frame (metres; the target is in millimetres).
+        /// </summary>
+        public void UpdateMatInWobj0(Matrix4 userFrame)
+        {
+            TargetInfoHelper.MatM2MM(ref userFrame);
+            MatInWobj0 = userFrame.Multiply(Mat);
+        }
+
+        /// <summary>
+        /// As above; a positioner in the list (an external unit that is no track) carries the work
+        /// object, so the user frame is taken on its flange at the current axis values.
+        /// </summary>
+        public void UpdateMatInWobj0(Matrix4 userFrame, RsMechanicalUnit[] exAxes)
+        {
+            UpdateMatInWobj0(userFrame);
+            foreach (RsMechanicalUnit unit in exAxes)
+            {
+                if (unit != null && !RAHelper.IsTrack(unit))
+                {
+                    Matrix4 flange = unit.Mechanism.GetFlanges()[0].GlobalMatrix;
+                    TargetInfoHelper.MatM2MM(ref flange);
+                    MatInWobj0 = flange.Multiply(MatInWobj0);
+                    break;
                 }
             }
         }
