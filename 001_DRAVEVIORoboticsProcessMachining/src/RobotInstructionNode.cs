@@ -91,6 +91,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         public Zoneinfo Zoneinfo { get; set; }
 
+        public List<PathEvent> Pre_Events { get; set; }
+
+        public List<PathEvent> Post_Events { get; set; }
+
         /// <summary>
         /// Target1, then Target2 for a circular move.
         /// </summary>

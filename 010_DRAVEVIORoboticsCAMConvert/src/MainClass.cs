@@ -779,6 +779,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // date for this version.
             _stationSerializer.OnLoad();
             UpdaterManager updater = new UpdaterManager(App);
+            updater.Add(new Updater_2021_1_to_2021_2());
             updater.Update();
 
             _progbrowser.UpdateTree();
