@@ -582,9 +582,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         circleCL.IJKOffset = _position - _listCL.Last().Position;
 
                         _circleWaitingForGoto = true;
-                        // Every circle is recorded as clockwise. The direction is not read from
-                        // the line.
-                        circleCL.IsClockwise = true;
+                        // The tool moves counter-clockwise about the circle's axis (right-hand
+                        // rule), so the direction comes from the axis given on the line.
+                        circleCL.IsClockwise = false;
                         circleCL.RefNormal = circleNormal;
 
                         cl = circleCL;
