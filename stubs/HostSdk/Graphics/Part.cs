@@ -65,6 +65,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             return part;
         }
 
+        // The copy holds copies of the bodies too.
+        public override GraphicComponent CopyInstance()
+        {
+            Part copy = (Part)base.CopyInstance();
+            copy._color = _color;
+            copy._opacity = _opacity;
+            foreach (Body body in Bodies)
+            {
+                copy.Bodies.Add(Body.FromXml(body.ToXml()));
+            }
+            return copy;
+        }
+
         public override BoundingBox GetBoundingBox(bool globalReference)
         {
             BoundingBox box;

@@ -92,6 +92,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             GraphicComponent component = (GraphicComponent)Activator.CreateInstance(type);
             component.Name = (string)element.Attribute("name");
             component.Transform.Matrix = ReadMatrix((string)element.Attribute("matrix"));
+            component.Color = Color.FromArgb((int)element.Attribute("color"));
             Part part = component as Part;
             if (part != null)
             {
@@ -109,7 +110,6 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                     holder.GraphicComponents.Add(ReadComponent(childElement));
                 }
             }
-            component.Color = Color.FromArgb((int)element.Attribute("color"));
             component.Visible = (bool)element.Attribute("visible");
             component.Detectable = (bool)element.Attribute("detectable");
             return component;
