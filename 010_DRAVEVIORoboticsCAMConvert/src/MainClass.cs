@@ -346,9 +346,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             RsIrc5Controller RCUnit = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings()._robotConfigSettings.Robot.Task.
                 Parent as RsIrc5Controller;
             // Files go to the controller system's HOME folder, in a subfolder named after the
-            // export module. For example, SystemPath\HOME\ModuleName.
+            // export module. For example, SystemPath\HOME\ModuleName; straight in HOME while no
+            // module is named yet (no CNC file imported).
             string folder = Path.Combine(RCUnit.SystemPath, "HOME");
-            folder = Path.Combine(folder, _generator._ExportSettings.exportUserDefinedAtts.ModuleName);
+            folder = Path.Combine(folder, _generator._ExportSettings.exportUserDefinedAtts.ModuleName ?? string.Empty);
             CCCalibrationFormatter formatter = new CCCalibrationFormatter(CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection);
             List<string> exportedFiles = null;
             string errMsg = string.Empty;
@@ -803,6 +804,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CAMConvertMainDatas.Instance = null;
             LicenseChecker.ReleaseLicense();
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.HideAll();
+            // The calibration editors hold this station's collection and points: shown again
+            // later, they would add to a collection no longer in use.
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldTool");
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldWobj");
             Helper.ClearAllTGC();
         }
         public override bool OnDeactivate()
