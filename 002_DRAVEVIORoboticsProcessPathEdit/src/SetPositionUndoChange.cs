@@ -29,7 +29,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             _curMatrices = new List<Matrix4>();
             foreach (RobotTarget target in targets)
             {
-                _curMatrices.Add(target.Mat);
+                _curMatrices.Add(target.MatInActiveWobj);
             }
         }
 
