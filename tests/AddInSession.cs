@@ -79,6 +79,14 @@ namespace CAMConverter.Tests
             _host.ActiveAddIns.Add(Main);
         }
 
+        /// Activates again on the same station after a deactivation that left it open: OnActivate
+        /// stops at the licence, then the same steps as the first activation.
+        public void Reactivate()
+        {
+            Assert.False(Main.OnActivate());
+            ActivateBehindLicence();
+        }
+
         /// Clicks a ribbon or menu button as the host does.
         public static void Click(string id)
         {

@@ -753,14 +753,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
             App.VersionChecker.Start(true);
 
             // The save hooks strip path-editor targets and cutter geometry before the station is
-            // written. They are never detached in this class.
+            // written. OnDeactivate detaches them.
             Project.ActiveProject.Saving += new SavingProjectEventHandler(OnProjectSaving);
             Project.ActiveProject.Saved += new EventHandler(OnProjectSaved);
 
             ProjectObject.ProjectObjectChanged += new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
    
             // Lets OnDeactivate know when the station itself has gone away, so it can skip the
-            // save prompt.
+            // save prompt. The flag left by an earlier station is cleared.
+            _stationClosed = false;
             Station.ActiveStation.Closed += stn_Closed;
 
             // Marks the station changed as soon as the add-in is active, so the host offers to
@@ -839,6 +840,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _app = null;
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
+                // Activating again on the same station attaches these again.
+                Project.ActiveProject.Saving -= new SavingProjectEventHandler(OnProjectSaving);
+                Project.ActiveProject.Saved -= new EventHandler(OnProjectSaved);
+                Station.ActiveStation.Closed -= stn_Closed;
 
                 CCSelection.ActiveSelection = null;
 
