@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,9 +9,11 @@ using System.Xml.Serialization;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.CAMConvert.Test;
 using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using Xunit;
+using App = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace CAMConverter.Tests
 {
@@ -143,17 +146,112 @@ namespace CAMConverter.Tests
         }
 
         [Fact]
-        public void Explore()
+        public void DeactivationAsksToSaveReleasesTheLicenceHidesTheWindowsAndClearsThePreviews()
         {
             using (var s = new AddInSession())
             {
                 ImportAndConvert(s);
-                foreach (ProgramGroup pg in s.RobotGroup.Programlist)
-                {
-                    Console.WriteLine(pg.Name + " " + pg.programdata.ToolData?.Name);
-                    foreach (Operation op in pg.Operationlist)
-                        Console.WriteLine("  " + op.Name + " tp " + op.GetToolPath().Count + " rp " + op.GetRobotPath().Count + " solved " + op.CountSolvedTargetNumber());
-                }
+                MainClass.Browser.ShowToolPath();
+                Assert.NotEqual(0, s.Station.TemporaryGraphics.Count);
+                ToolWindow browser = ToolWindowManager.SearchToolWindow(MainClass.THIS_ADDIN_ID);
+                Assert.True(browser.Visible);
+
+                Deactivate("No");
+
+                Assert.Equal(new[] { DRAVEVIO.Robotics.CAMConvert.Resources.YouHaveUnsavedChangesInStation }, Messages);
+                Assert.Null(Attribute(s, "__CAM_data"));
+                Assert.DoesNotContain(s.Main, s.Host.ActiveAddIns);
+                Assert.Contains(Logger.Messages, m => m.Text == "LicenseRelease: Machining_PowerPac");
+                Assert.False(browser.Visible);
+                Assert.Equal(0, s.Station.TemporaryGraphics.Count);
+
+                // Nothing was saved; closing the station deactivates without asking.
+                s.Reactivate();
+                Assert.Empty(s.RobotGroup.Programlist);
+                Messages.Clear();
+                Answer("Yes", () => s.Station.Close());
+                Assert.Empty(Messages);
+                Assert.DoesNotContain(s.Main, s.Host.ActiveAddIns);
+            }
+        }
+
+        static TreeView Tree()
+        {
+            return MainClass.Browser.Controls.OfType<TreeView>().Single();
+        }
+
+        static List<TreeNode> Nodes<T>(TreeNode parent)
+        {
+            return parent.Nodes.Cast<TreeNode>().Where(n => n is T).ToList();
+        }
+
+        /// Right-clicks the node as the mouse does (ProgBrowser._tree_MouseDown → TreeNodeCAM.Popup)
+        /// and returns the context menu shown.
+        static ContextMenuStrip RightClick(TreeNode node)
+        {
+            TreeView tree = node.TreeView;
+            Rectangle b = node.Bounds;
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, b.X + b.Width / 2, b.Y + b.Height / 2, 0) });
+            Assert.Same(node, tree.SelectedNode);
+            var popup = typeof(TreeNodeCAM).GetField("_popup", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(node);
+            return (ContextMenuStrip)typeof(CommandBarPopup).GetField("_menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popup);
+        }
+
+        static void Choose(ContextMenuStrip menu, string caption)
+        {
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == caption).PerformClick();
+            menu.Close();
+        }
+
+        [Fact]
+        public void TreeMenusMoveAProgramDownAndDeleteAnOperationAndAProgramAndTheOrderIsSaved()
+        {
+            using (var s = new AddInSession())
+            {
+                ImportAndConvert(s);
+                TreeNode robot = Tree().Nodes[0];
+                ContextMenuStrip menu = RightClick(robot);
+                var robotCommands = new[] { App.BTN_SHOWTOOLPATH_CAP, App.BTN_DELETEALLPROGRAM_CAP, App.BTN_HIDE_PATH_PREVIEW_ID }
+                    .Concat(new[] { "BtnCncCode", "BtnCadModel", "BtnEditCollisionSet", "BtnExport" }.Select(id => CommandBarButton.FromID(id).Caption));
+                Assert.Equal(robotCommands, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                menu.Close();
+
+                ProgramGroup first = s.RobotGroup.Programlist[0], second = s.RobotGroup.Programlist[1];
+                menu = RightClick(Nodes<TreeNodeProgramGroup>(robot)[0]);
+                Assert.Equal(new[] { App.MoveUp, App.MoveDown, App.BTN_SHOWTOOLPATH_CAP, App.CONTEXT_MENU_EDIT_PATH, App.Simulate, App.BTN_CONVERT_GROUP_CAP, "Reinterpolation", App.Delete },
+                    menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new[] { false, true }, menu.Items.Cast<ToolStripItem>().Take(2).Select(i => i.Enabled));
+                Choose(menu, App.MoveDown);
+                Assert.Equal(new[] { second, first }, s.RobotGroup.Programlist);
+                Assert.Equal(new[] { second.programdata, first.programdata }, s.RobotGroup.RgData.PathCollectionList);
+                Assert.Equal(new[] { second.Name, first.Name }, Nodes<TreeNodeProgramGroup>(robot).Select(n => n.Text));
+
+                TreeNode program = Nodes<TreeNodeProgramGroup>(robot)[1];
+                menu = RightClick(Nodes<TreeNodeOperationGroup>(program)[0]);
+                Assert.Equal(new[] { App.BTN_SHOWTOOLPATH_CAP, App.CONTEXT_MENU_EDIT_PATH, App.Delete }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                Messages.Clear();
+                Answer("Yes", () => Choose(menu, App.Delete));
+                Assert.Equal(new[] { App.AreYouSureYouWantToDeleteTheSelectedItems }, Messages);
+                Assert.Equal(new[] { "Operation 2" }, first.Operationlist.Select(o => o.Name));
+                Assert.Equal(first.Operationlist.Select(o => o.theOperationData), first.programdata.OperationDataList);
+                Assert.Single(Nodes<TreeNodeOperationGroup>(program));
+
+                Choose(RightClick(program), "Reinterpolation");
+                Assert.IsType<UCReinterpolation>(ToolWindowManager.SearchToolWindow(MainClass.POP_REINTERPOLATION_ID).Control);
+
+                // Saved and activated again: the order and the operations stay.
+                List<string> before = Snapshot(s);
+                AddInSession.Click("FileSave");
+                Deactivate("No");
+                s.Reactivate();
+                Assert.Equal(before, Snapshot(s));
+
+                robot = Tree().Nodes[0];
+                Answer("Yes", () => Choose(RightClick(Nodes<TreeNodeProgramGroup>(robot)[0]), App.Delete));
+                Assert.Equal(new[] { first.Name }, s.RobotGroup.Programlist.Select(p => p.Name));
+                Assert.Equal(new[] { first.Name }, s.RobotGroup.RgData.PathCollectionList.Select(p => p.ProgName));
+                Assert.Equal(new[] { first.Name }, Nodes<TreeNodeProgramGroup>(robot).Select(n => n.Text));
             }
         }
     }

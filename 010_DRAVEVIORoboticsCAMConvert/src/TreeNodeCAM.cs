@@ -513,6 +513,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             but1 = AddPopupButton("BtnConvertGroup", DRAVEVIO.Robotics.Process.App.Resources.BTN_CONVERT_GROUP_CAP, ppImages.convert_16);
             but1.ExecuteCommand += new ExecuteCommandEventHandler(but1_ExecuteCommand);
 
+            CommandBarButton reinterpolationButton;
+            reinterpolationButton = AddPopupButton("PopReinterpolation", Resources.BTN_REINTERPOLATION_CAP, ppImages.convert_16);
+            reinterpolationButton.ExecuteCommand += new ExecuteCommandEventHandler(reinterpolationButton_ExecuteCommand);
+
             CommandBarButton commandBarButtonDeleteCurrentProgram;
             commandBarButtonDeleteCurrentProgram = AddPopupButton("BtnDeleteCurrentProgramme", Process.App.Resources.Delete, ppImages.treenode_toolpath_16);
             commandBarButtonDeleteCurrentProgram.ExecuteCommand += new ExecuteCommandEventHandler(butdeleteprogram_ExecuteCommand);
