@@ -50,6 +50,20 @@ namespace DRAVEVIO.Robotics.Process.App
             return File.Exists(file);
         }
 
+        /// <summary>
+        /// A file of this name beside the add-in assembly holds a base address (for example
+        /// http://127.0.0.1:8080/) that takes the place of the scheme, host and port of every
+        /// address the checker asks; without it the addresses above are asked as they are.
+        /// </summary>
+        public const string kBaseUrlFile = "VersionCheckBaseUrl.txt";
+
+        private static string Address(string url)
+        {
+            var file = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), kBaseUrlFile);
+            if (!File.Exists(file)) return url;
+            return new Uri(new Uri(File.ReadAllText(file).Trim()), new Uri(url).PathAndQuery).ToString();
+        }
+
         private string GetVersionCheckUrl()
         {
             string url = null;
@@ -72,9 +86,11 @@ namespace DRAVEVIO.Robotics.Process.App
             bool isTimeout;
             // Runs on the worker thread and blocks until the request finishes or the timeout
             // passes.
-            _html = RAHttpGet.Get(GetVersionCheckUrl(), kTimeout, out isTimeout);
+            _html = RAHttpGet.Get(Address(GetVersionCheckUrl()), kTimeout, out isTimeout);
             if (isTimeout) Result = VersionCheckResult.Timeout;
             else if (bg.CancellationPending) Result = VersionCheckResult.Cancelled;
+            // A failed request (no answer, an error status) gives null: no check has finished.
+            else if (_html == null) Result = VersionCheckResult.None;
             else Result = VersionCheckResult.Succeed;
             // Hands the result to the UI thread through ProgressChanged; any statistics requests
             // after this do not affect the result.
@@ -86,17 +102,17 @@ namespace DRAVEVIO.Robotics.Process.App
                 // still runs to the end.
                 if (bg.CancellationPending) return;
                 // Trial users are not counted in the licence statistics.
-                if (!LicenseChecker.IsTrial()) RAHttpGet.Get(GetLicenseStatisticUrl(), kTimeout, out isTimeout);
+                if (!LicenseChecker.IsTrial()) RAHttpGet.Get(Address(GetLicenseStatisticUrl()), kTimeout, out isTimeout);
                 if (bg.CancellationPending) return;
                 if (_app.Name == "CAMConverter")
                 {
-                    RAHttpGet.Get(kCAMConverterUrl, kTimeout, out isTimeout);
+                    RAHttpGet.Get(Address(kCAMConverterUrl), kTimeout, out isTimeout);
                 }
                 if (bg.CancellationPending) return;
                 // Detects a Chinese UI by comparing a localized resource string.
                 if (Resources.Delete == "删除")
                 {
-                    RAHttpGet.Get(kChineseUrl, kTimeout, out isTimeout);
+                    RAHttpGet.Get(Address(kChineseUrl), kTimeout, out isTimeout);
                 }
             }
         }
@@ -107,7 +123,7 @@ namespace DRAVEVIO.Robotics.Process.App
             {
                 if (Result == VersionCheckResult.Succeed)
                 {
-                    // A failed or blocked request leaves _html null, so no version is parsed.
+                    // An empty page leaves no version to parse.
                     if (string.IsNullOrEmpty(_html))
                     {
                         RALogger.Debug("html returns null");
