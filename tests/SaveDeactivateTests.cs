@@ -23,7 +23,8 @@ namespace CAMConverter.Tests
     public class SaveDeactivateTests
     {
         // G54 and G55 start a program each, every G0 approach an operation: two programs of two
-        // operations, in the robot's reach through the work offsets below (mm in wobj0).
+        // operations, placed by the work offsets below (mm in wobj0). With tool0 (no tool mapped)
+        // the conversion finds no joint solution: the robot paths keep their targets and errors.
         const string GCode = "G90 G17 G71\nG54 G0 X0 Y0 Z50\nG1 Z0 F600\nX100 F1200\nG0 X0 Y50 Z50\nG1 Z0\nX100\n"
             + "G55 G0 X0 Y0 Z50\nG1 Z0 F300\nX100\nG0 X0 Y50 Z50\nG1 Z0\nX100\n";
 
@@ -49,6 +50,7 @@ namespace CAMConverter.Tests
             File.WriteAllText(file, GCode);
             var data = new RobotGroupData();
             Assert.True(parser.ParseSingleFile(file, data));
+            OperationData.MergeOperationEnabled = UICAMConverterSettings.Instance.Options.MergeOperationEnabled;
             foreach (ProgramGroupData pg in data.PathCollectionList)
                 pg.ToolData = CAMConvertMainDatas.Instance.ToolSetup.GetToolData(pg.CutterTag);
             s.RobotGroup.AddList(data);
@@ -104,7 +106,7 @@ namespace CAMConverter.Tests
                 lines.Add(pg.Name + " " + pg.programdata.ProgName + " " + pg.programdata.ToolData.Name);
                 foreach (Operation op in pg.Operationlist)
                 {
-                    lines.Add(op.Name + " " + op.theOperationData.OperationName);
+                    lines.Add(op.Name + " " + op.theOperationData.OperationName + " " + op.ToolPath.Status + " " + op.Robotpath.Status);
                     lines.AddRange(op.GetToolPath().Select(t => t.Type + " " + t.Mat.Translation.x + " " + t.Mat.Translation.y + " " + t.Mat.Translation.z));
                     lines.AddRange(op.GetRobotPath().Select(n => n.Target1.ErrorType + " " + n.Target1.MatInWobj0.Translation.x + " " + n.Target1.MatInWobj0.Translation.z + " " + n.SpeedName + " " + string.Join(",", n.Target1.Joints ?? new float[0])));
                 }
@@ -240,7 +242,12 @@ namespace CAMConverter.Tests
                 Choose(RightClick(program), "Reinterpolation");
                 Assert.IsType<UCReinterpolation>(ToolWindowManager.SearchToolWindow(MainClass.POP_REINTERPOLATION_ID).Control);
 
-                // Saved and activated again: the order and the operations stay.
+                TreeNode robotPath = Nodes<TreeNodeOperationRobotpath>(Nodes<TreeNodeOperationGroup>(program)[0]).Single();
+                Choose(RightClick(robotPath), App.BTN_LOCK_CAP);
+                Assert.Equal(NodeStatus.UserEdited, first.Operationlist[0].Robotpath.Status);
+                Assert.Equal((int)Images.NodeProgramDataTypes_Path_Edited, robotPath.ImageIndex);
+
+                // Saved and activated again: the order, the operations and the lock stay.
                 List<string> before = Snapshot(s);
                 AddInSession.Click("FileSave");
                 Deactivate("No");
