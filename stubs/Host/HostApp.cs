@@ -125,9 +125,13 @@ namespace Host
                     Logger.AddMessage(new LogMessage(addIn.GetType().Name + " cannot be deactivated: " + reason, LogMessageSeverity.Warning));
                     continue;
                 }
-                Run(addIn.GetType().Name + ".OnDeactivate", () => addIn.OnDeactivate());
-                ActiveAddIns.Remove(addIn);
-                Logger.AddMessage(addIn.GetType().Name + " deactivated");
+                bool done = false;
+                Run(addIn.GetType().Name + ".OnDeactivate", () => done = addIn.OnDeactivate());
+                if (done)
+                {
+                    ActiveAddIns.Remove(addIn);
+                }
+                Logger.AddMessage(addIn.GetType().Name + (done ? " deactivated" : " stays active"));
             }
         }
 
