@@ -147,9 +147,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                 rdr = new System.IO.StreamReader(filename);
 
-                // Nothing here is null-checked except the TCP rule. A missing axis-name rule, or
-                // no Coord rules at all, throws inside the try. The empty catch then returns
-                // whatever was gathered up to that point.
+                // A library without TCP-mode or axis-name rule skips those checks. No Coord rules
+                // at all throws inside the try; the empty catch then returns what was gathered.
                 GcodeRule ruleTCPMode = _ruleLibrary.GetTCPModeRule();
                 GcodeRule ruleKin5DName = _ruleLibrary.GetKin5AxisNameRule();
                 List<GcodeRule> coordRules = _ruleLibrary.GetSubCoordRules();
@@ -164,7 +163,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 if (ruleTCPMode != null)
                     RegexTCPMode = new Regex(string.Format(@"{0}{1}", ruleTCPMode._keyWord, ruleTCPMode._keynumber).Replace(".", @"\."), RegexOptions.Compiled);
                 
-                Regex RegexKin5DName = new Regex(string.Format(@"\s+([{0}][\+-]?\d*\.?\d+)", ruleKin5DName._keyWord), RegexOptions.Compiled);
+                Regex RegexKin5DName = ruleKin5DName == null ? null : new Regex(string.Format(@"\s+([{0}][\+-]?\d*\.?\d+)", ruleKin5DName._keyWord), RegexOptions.Compiled);
                 // The pattern matches the first Coord rule's keyword followed by any one of the
                 // Coord rule numbers. All Coord rules are assumed to use the same keyword letter.
                 Regex RegexCoorRuleIndex = new Regex(string.Format(@"{0}({1})", coordRules[0]._keyWord, string.Join(@"|", listSubCoordParameterIndex.ToArray())), RegexOptions.Compiled);
@@ -197,7 +196,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // At most two rotary axis letters are collected. Together with X, Y and Z this
                     // gives five axes. After sorting, the order is alphabetical, for example B
                     // before C.
-                    if (_digest.AxisList.Count < 2) //Wants to limit to 5 Axis
+                    if (RegexKin5DName != null && _digest.AxisList.Count < 2) //Wants to limit to 5 Axis
                     {
                         matches = RegexKin5DName.Matches(strLine);
                         foreach (Match match in matches)

@@ -214,7 +214,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public GcodeRule GetKin5AxisNameRule()
         {
             // If several rules have the AxisName behavior, only the first is returned. Returns
-            // null if none exists, and PreProcess depends on one existing.
+            // null if none exists; PreProcess then skips the rotary axis check.
             GcodeRule rule = null;
             foreach (GcodeRule item in _rules)
             {

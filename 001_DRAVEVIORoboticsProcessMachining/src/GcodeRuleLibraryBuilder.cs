@@ -408,9 +408,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 Directory.CreateDirectory(dirPath);
             }
-            // The file name is appended with a backslash, so strControllerDir must not already end
-            // with one.
-            string filePath = strControllerDir + "\\" + strFileName;
+            string filePath = Path.Combine(strControllerDir, strFileName);
             GcodeRuleLibrary library = ReadXmlTemplate(filePath);
 
             if (library == null)

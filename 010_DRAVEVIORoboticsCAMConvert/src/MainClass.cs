@@ -952,7 +952,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 // The help and data folder sits beside the assembly folder, one level up, named
                 // "CAM Converter".
-                return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..\\CAM Converter");
+                return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "CAM Converter");
             }
         }
 

@@ -78,7 +78,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     {
                         // Only the file name is listed, e.g. "C:\Rules\mill.xml" becomes
                         // "mill.xml". The folder comes from ImportTemplatePath.
-                        string name = library.Substring(library.LastIndexOf('\\') + 1);
+                        string name = System.IO.Path.GetFileName(library);
                         m_cmbCNClib.Items.Add(name);
                     }
                 }
@@ -141,7 +141,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             }
             else
             {
-                m_txtImportedFile.Text = filename.Substring(filename.LastIndexOf('\\') + 1);
+                m_txtImportedFile.Text = System.IO.Path.GetFileName(filename);
             }
 
             m_txtImportedFile.ReadOnly = true;
@@ -175,7 +175,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 UICAMConverterSettings.Instance.FilePathName = objDlg.FileName;
                 UIItems.Instance.Generator.SetCNCFileName(UICAMConverterSettings.Instance.FileNameWithoutExt);
                 string fileName = UICAMConverterSettings.Instance.FilePathName;
-                m_txtImportedFile.Text = fileName.Substring(fileName.LastIndexOf('\\') + 1);
+                m_txtImportedFile.Text = System.IO.Path.GetFileName(fileName);
             }
 
         }

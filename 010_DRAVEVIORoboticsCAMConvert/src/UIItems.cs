@@ -44,7 +44,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 if (m_generator.BaseDir != MainClass.AppDir)
                 {
                     m_generator.BaseDir = MainClass.AppDir;
-                    m_generator.TemplateDir = Path.Combine(m_generator.BaseDir, @"CAMConvertTemplate\Export_Template");
+                    m_generator.TemplateDir = Path.Combine(m_generator.BaseDir, "CAMConvertTemplate", "Export_Template");
                 }
 
                 return m_generator;
