@@ -951,8 +951,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             get
             {
                 // The help and data folder sits beside the assembly folder, one level up, named
-                // "CAM Converter".
-                return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "CAM Converter");
+                // "CAM Converter". CodeBase is where the assembly was loaded from, also when the
+                // host runs a shadow copy.
+                return Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), "..", "CAM Converter");
             }
         }
 
