@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
@@ -9,7 +11,9 @@ using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.Simulation;
+using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 using Xunit.Abstractions;
@@ -49,26 +53,71 @@ namespace CAMConverter.Tests
             }
             foreach (ProgramGroupData pg in data.PathCollectionList)
                 pg.ToolData = CAMConvertMainDatas.Instance.ToolSetup.GetRsToolDataByName(tool);
+            UIItems.Instance.Generator.SetCNCFileName("part");
             s.RobotGroup.AddList(data);
             s.RobotGroup.EnsureEmptyConvertSettings();
             Assert.True(ImportConvertTests.ConvertAll(s));
             MainClass.Browser.UpdateTree();
         }
 
+        static UCProcessBar Bar()
+        {
+            return (UCProcessBar)ToolWindowManager.SearchToolWindow(Simulation.kSimulationWindowStringId).Control;
+        }
+
+        /// Clicks a button of the simulation window's tool bar.
+        static void Press(UCProcessBar bar, string id)
+        {
+            var strip = bar.Controls.OfType<ToolBarControl>().Single();
+            strip.CommandBar.Controls.OfType<CommandBarButton>().Single(b => b.Id == id).Execute();
+        }
+
+        static void WaitIdle(Simulation sim)
+        {
+            var watch = Stopwatch.StartNew();
+            while (sim.State == SimulationState.Running && watch.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(1);
+            }
+            Assert.NotEqual(SimulationState.Running, sim.State);
+        }
+
+        static Color TargetBarColour(UCProcessBar bar, EditPoint point)
+        {
+            var targetBar = (UCTargetBar)bar.Controls.Find("_targetBar", true).Single();
+            var line = (PictureBox)targetBar.Controls.Find("_targetLine", true).Single();
+            float step = (float)line.Width / (bar.Simulate.Data.ShowPoints.Count - 1);
+            int x = Math.Max(0, Math.Min(line.Width - 1, (int)(point.totalIndex * step)));
+            return ((Bitmap)line.Image).GetPixel(x, line.Height / 2);
+        }
+
         [Fact]
-        public void Scratch()
+        public void ConvertedProgramSimulatesToItsEndWithTheRobotOnTheLastTargetsJoints()
         {
             using (var s = new AddInSession())
             {
                 ImportAndConvert(s, "tMill");
-                foreach (ProgramGroup pg in s.RobotGroup.Programlist)
-                    foreach (Operation op in pg.Operationlist)
-                    {
-                        _out.WriteLine(op.Name + " " + op.Robotpath.Status + " " + pg.programdata.ToolData?.Name);
-                        foreach (var t in op.GetRobotTargets())
-                            _out.WriteLine("  " + t.ErrorType + " z=" + t.Mat.GetAxisVector(DRAVEVIO.Robotics.Math.Axis.Z) + " x=" + t.Mat.GetAxisVector(DRAVEVIO.Robotics.Math.Axis.X) + " w0z=" + t.MatInRobotFrame.GetAxisVector(DRAVEVIO.Robotics.Math.Axis.Z) + " " + t.Mat.Translation.x + "," + t.Mat.Translation.y + "," + t.Mat.Translation.z + " j=" + string.Join(",", t.Joints ?? new float[0]));
-                    }
-                _out.WriteLine(string.Join("\n", ImportConvertTests.Messages));
+                ProgramGroup program = s.RobotGroup.Programlist.Single();
+                Mechanism robot = s.Station.ActiveTask.Mechanism;
+
+                AddInSession.Click(MainClass.BTN_SIMULATE_ID);
+
+                UCProcessBar bar = Bar();
+                Assert.Same(program.Sim.ProcessBar, bar);
+                Assert.Same(program, s.RobotGroup.SimulationProgram);
+                Assert.True(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
+                Simulation sim = bar.Simulate;
+                Assert.Equal(program.GetRobotTargets().Count, sim.Data.ShowPoints.Count);
+                Press(bar, "Start");
+                WaitIdle(sim);
+
+                RobotTarget last = program.GetRobotTargets().Last();
+                double[] joints = robot.GetJointValues();
+                for (int i = 0; i < 6; i++)
+                    Assert.Equal(last.Joints[i], joints[i], 4);
+                Assert.All(sim.Data.ShowPoints, p => Assert.True(p.IsReady && p.mError == ErrorType.None, p.Name + " " + p.mError));
+                Assert.All(sim.Data.ShowPoints, p => Assert.Equal(Color.Green.ToArgb(), TargetBarColour(bar, p).ToArgb()));
             }
         }
     }

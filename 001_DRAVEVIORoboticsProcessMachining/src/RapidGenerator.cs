@@ -85,10 +85,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				{
 					if (ExportRuleLibraryBuilder.CheckExportLibrary(item))
 					{
-						// Only the file name after the last backslash is kept, and the first XML
-						// file in the folder that passes the library check becomes the template.
-						// If none passes, the template name is left unchanged.
-						this.TemplateFileName = item.Substring(item.LastIndexOf('\\') + 1);
+						// Only the file name is kept, and the first XML file in the folder that
+						// passes the library check becomes the template. If none passes, the
+						// template name is left unchanged.
+						this.TemplateFileName = Path.GetFileName(item);
 						return;
 					}
 				}
