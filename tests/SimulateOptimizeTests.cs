@@ -10,6 +10,7 @@ using DRAVEVIO.Robotics.CAMConvert.Test;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Simulation;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
@@ -118,6 +119,118 @@ namespace CAMConverter.Tests
                     Assert.Equal(last.Joints[i], joints[i], 4);
                 Assert.All(sim.Data.ShowPoints, p => Assert.True(p.IsReady && p.mError == ErrorType.None, p.Name + " " + p.mError));
                 Assert.All(sim.Data.ShowPoints, p => Assert.Equal(Color.Green.ToArgb(), TargetBarColour(bar, p).ToArgb()));
+            }
+        }
+    
+
+        /// Runs act while a timer answers the first open form of type T with answer.
+        static void WithForm<T>(Action<T> answer, Action act) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Stop();
+                    answer(form);
+                }
+            };
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+        }
+
+        static Part Sphere(Station station, string name, Vector3 centre, double radius)
+        {
+            var part = new Part { Name = name };
+            part.Bodies.Add(Body.CreateSolidSphere(centre, radius));
+            station.GraphicComponents.Add(part);
+            return part;
+        }
+
+        [Fact]
+        public void CollisionSetFromItsFormStopsTheRunAtAnObstacleAndItsToleranceRecalculatesTheSimulationJoints()
+        {
+            using (var s = new AddInSession())
+            {
+                ImportAndConvert(s, "tMill");
+                ProgramGroup program = s.RobotGroup.Programlist.Single();
+                Mechanism robot = s.Station.ActiveTask.Mechanism;
+                // A ball on the flange; the obstacle where the flange passes halfway along X100.
+                Part spindle = Sphere(s.Station, "Spindle", Vector3.ZeroVector, 0.02);
+                robot.GetFlanges()[0].Attach(spindle, true);
+                Vector3 middle = new Vector3(1.05, 0, 0.65);
+                Sphere(s.Station, "Obstacle", middle, 0.02);
+                double tolerance = UICAMConverterSettings.Instance.Options.SimTolerance;
+
+                WithForm<FrmEditCS>(f =>
+                {
+                    var lists = f.Controls.OfType<CheckedListBox>().ToList();
+                    lists[0].SetItemChecked(lists[0].Items.IndexOf("Spindle"), true);
+                    lists[1].SetItemChecked(lists[1].Items.IndexOf("Obstacle"), true);
+                    f.Tolerance = 5;
+                    ((Button)f.AcceptButton).PerformClick();
+                }, () => AddInSession.Click(MainClass.BTN_EDITCOLLISIONSET_ID));
+
+                CollisionSet set = SimulationGlobal.GetStationCollisionSet();
+                Assert.Equal(new[] { "Spindle" }, set.ObjectsA.Cast<GraphicComponent>().Select(c => c.Name));
+                Assert.Equal(new[] { "Obstacle" }, set.ObjectsB.Cast<GraphicComponent>().Select(c => c.Name));
+                Assert.Equal(5, UICAMConverterSettings.Instance.Options.SimTolerance);
+                Assert.Equal(5, ConvertCalculator.SimTolerance);
+                // The simulation joints put the tool 5 mm back along its axis (up).
+                RsToolData tool = program.GetRsToolData();
+                foreach (RobotTarget t in program.GetRobotTargets())
+                {
+                    robot.SetJointValues(t.SimJoints.Select(j => (double)j).ToArray(), false);
+                    Vector3 back = tool.Frame.GlobalMatrix.Translation - t.MatInRobotFrame.Translation / 1000;
+                    Assert.True((back - new Vector3(0, 0, 0.005)).Length() < 1e-5, back.ToString());
+                }
+                UICAMConverterSettings.Instance.Options.SimTolerance = ConvertCalculator.SimTolerance = tolerance;
+
+                AddInSession.Click(MainClass.BTN_SIMULATE_ID);
+                UCProcessBar bar = Bar();
+                Press(bar, "Stop when collision");
+                Press(bar, "Start");
+                WaitIdle(bar.Simulate);
+
+                SimOperationData data = bar.Simulate.Data;
+                Assert.InRange(data.CurrentIndex, 1, data.InPoints.Count - 2);
+                EditPoint reached = data.InPoints[data.CurrentIndex - 1].EditPoint;
+                Assert.Equal(ErrorType.InterCollision, reached.mError & ErrorType.InterCollision);
+                Assert.True(robot.GetFlanges()[0].GlobalMatrix.Translation.Distance(middle) < 0.04);
+                Assert.False(data.ShowPoints.Last().IsReady);
+            }
+        }
+
+        [Fact]
+        public void VirtualControllerModeLoadsTheGeneratedModule()
+        {
+            using (var s = new AddInSession())
+            {
+                ImportAndConvert(s, "tMill");
+                AddInSession.Click(MainClass.BTN_SIMULATE_ID);
+                UCProcessBar bar = Bar();
+                string module = Path.Combine(Path.GetTempPath(), "RAPID", SimulationGlobal.VCModulename + ".mod");
+                Assert.True(File.Exists(module), module);
+                Assert.Contains("PROC " + SimulationGlobal.VCEntryPoint, File.ReadAllText(module));
+
+                var strip = bar.Controls.OfType<ToolBarControl>().Single();
+                strip.CommandBar.Controls.OfType<CommandBarComboBox>().First().SelectedIndex = 1;
+                Assert.False(bar.Simulate.IsQuickSimulatorOn);
+                Press(bar, "Start");
+
+                var task = SimulationGlobal.TASK;
+                Assert.Contains(task.GetModules(), m => m.Name == SimulationGlobal.VCModulename && m.GetRoutines().Any(r => r.Name == SimulationGlobal.VCEntryPoint));
+                Assert.Equal(SimulationGlobal.VCEntryPoint, s.Station.ActiveTask.EntryPoint);
+                Press(bar, "Stop");
+                Assert.Equal(SimulationState.Idle, bar.Simulate.State);
             }
         }
     }

@@ -863,7 +863,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			List<string> retList = new List<string>();
 			// With bActiveSubPath set, the file goes into the module-named folder created by Init.
 			string curDir = bActiveSubPath?(settings.exportUserDefinedAtts.ModuleName + "\\"):"";
-			string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + settings.exportUserDefinedAtts.ModuleName + ".mod");	
+			string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir + settings.exportUserDefinedAtts.ModuleName + ".mod"));	
 			retList.Insert(0, settings.exportUserDefinedAtts.ModuleName);
 			
 			StreamWriter sw = new StreamWriter(curFile);
@@ -965,7 +965,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 		{
 			string curDir = bActiveSubPath?(settings.exportUserDefinedAtts.ModuleName + "\\"):"";
 			
-			string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + settings.exportUserDefinedAtts.ModuleName + ".mod");	
+			string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir + settings.exportUserDefinedAtts.ModuleName + ".mod"));	
 			// This holds the number of files already generated, so the main module's keywords can
 			// refer to the sub files.
 			exportUserLocalAtts._SplitNum = this.ListExportFiles.Count();
@@ -1205,10 +1205,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				this.exportUserLocalAtts.CurrentSubRoutineName = curSubModuleName.Replace("Group", "Path"); 
 
 				string curDir = bActiveSubPath?(settings.exportUserDefinedAtts.ModuleName + "\\"):"";
-				string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + curSubModuleName + ".mod");	
+				string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir + curSubModuleName + ".mod"));	
 				
 				//定义target定义文件
-				string curTargetFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + settings.exportUserDefinedAtts.TargetFileName + curSubModuleName + ".mod");
+				string curTargetFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir + settings.exportUserDefinedAtts.TargetFileName + curSubModuleName + ".mod"));
 
 				// write data into a file.
 				StreamWriter sw = new StreamWriter(curFile);

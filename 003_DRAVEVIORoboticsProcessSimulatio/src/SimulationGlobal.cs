@@ -22,7 +22,9 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 	            var assemblyFolder =
 	                System.Reflection.Assembly.GetExecutingAssembly().Location;
 	            // Builds a RAPID folder at the root of the drive that holds the executing
-	            // assembly, taking the drive letter from the first character of its path.
+	            // assembly, taking the drive letter from the first character of its path; without
+	            // a drive letter (no Windows path) the RAPID folder is in the temp folder.
+	            if (assemblyFolder.Length < 2 || assemblyFolder[1] != ':') return Path.Combine(Path.GetTempPath(), "RAPID");
 	            return string.Format(@"{0}:\RAPID\", assemblyFolder[0]);
 
 	        }
