@@ -7,6 +7,7 @@ using System.IO;
 using System.Reflection;
 using System.Xml.Serialization;
 using DRAVEVIO.Robotics.CAMConvert.Test;
+using DRAVEVIO.Robotics.Process.Motion;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Process.Machining;
@@ -231,6 +232,116 @@ namespace CAMConverter.Tests
                 Assert.Equal(SimulationGlobal.VCEntryPoint, s.Station.ActiveTask.EntryPoint);
                 Press(bar, "Stop");
                 Assert.Equal(SimulationState.Idle, bar.Simulate.State);
+            }
+        }
+    
+
+        /// Turns the target about its tool axis by degrees and solves it again from prev: beyond a
+        /// quarter turn joint 6 changes too much from prev's.
+        static MotionErrorType Turn(Operation op, RobotTarget target, RobotTarget prev, double degrees)
+        {
+            TargetOptimizer.RotateMatrixLocal(ref target.MatInWobj0, Axis.Z, degrees * Math.PI / 180);
+            var tc = new TargetConfiguration();
+            tc.PrepareCalculation(op.GetConvertSettings());
+            return target.ErrorType = tc.CalculateSolution(target, prev);
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void TargetOptimizerTurnsATargetInErrorAboutTheToolAxisAndConfirmWritesItIntoThePathAndTheSimulation()
+        {
+            using (var s = new AddInSession())
+            {
+                ImportAndConvert(s, "tMill");
+                ProgramGroup program = s.RobotGroup.Programlist.Single();
+                Operation op = program.Operationlist.Single();
+                List<RobotTarget> targets = program.GetRobotTargets();
+                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 150));
+                Assert.False(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
+                AddInSession.Click(MainClass.BTN_SIMULATE_ID);
+                Assert.True(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
+                MainClass.Browser.SelectNode(MainClass.Browser.GetFirstProgramGroup());
+
+                AddInSession.Click(MainClass.POP_TARGETOPTIMIZE_ID);
+                var ui = (UCTargetOptimize)ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID).Control;
+                Find<NumericUpDown>(ui, "_zStepNum").Value = 10;
+                Find<NumericUpDown>(ui, "_zMinNum").Value = -90;
+                Find<NumericUpDown>(ui, "_zMaxNum").Value = 90;
+                Find<Button>(ui, "_previewButton").PerformClick();
+                DataGridView grid = Find<DataGridView>(ui, "_dataGrid");
+                // Before and after: one error, none.
+                Assert.Equal(new[] { "1>0" }, grid.Rows.Cast<DataGridViewRow>().Where(r => (string)r.Cells[2].Value != "0" || (string)r.Cells[3].Value != "0")
+                    .Select(r => r.Cells[2].Value + ">" + r.Cells[3].Value));
+                Assert.Equal(MotionErrorType.LargeJointChange, targets[2].ErrorType);
+
+                SaveDeactivateTests.Messages.Clear();
+                WithForm<Form>(f => f.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
+                    () => Find<Button>(ui, "_confirmButton").PerformClick());
+
+                Assert.Equal(MotionErrorType.None, targets[2].ErrorType);
+                // Turned back by 70 degrees, the first turn from which the next target is in reach too.
+                Assert.Equal(80 * Math.PI / 180, targets[2].Joints[5], 3);
+                EditPoint point = program.Sim.Simulate.Data.ShowPoints[2];
+                Assert.Equal(ErrorType.None, point.mError & ~ErrorType.Allok);
+                Assert.Equal(targets[2].DoubleJoints(), point.OpPoint.Joints);
+                Assert.True(point.MatInWobj0.AlmostEquals(TargetMetres(targets[2]), 1e-9));
+            }
+        }
+
+        static DRAVEVIO.Robotics.Math.Matrix4 TargetMetres(RobotTarget t)
+        {
+            var m = t.MatInRobotFrame;
+            TargetInfoHelper.MatMM2M(ref m);
+            return m;
+        }
+
+        /// Straight to 010's optimizer: a target in error between two good ones.
+        static TargetOptimizer Optimizer(AddInSession s, double min, double max, out List<RobotTarget> targets, out Operation op)
+        {
+            ImportAndConvert(s, "tMill");
+            ProgramGroup program = s.RobotGroup.Programlist.Single();
+            op = program.Operationlist.Single();
+            targets = program.GetRobotTargets();
+            foreach (RobotTarget t in targets)
+                t.OperationIndex = 0;
+            return new TargetOptimizer(program) { ZStep = 10, ZAxisMinAngle = min, ZAxisMaxAngle = max };
+        }
+
+        [Fact]
+        public void OptimizerKeepsTheTurnWithinTheAngleRange()
+        {
+            using (var s = new AddInSession())
+            {
+                List<RobotTarget> targets;
+                Operation op;
+                TargetOptimizer optimizer = Optimizer(s, 0, 90, out targets, out op);
+                // 100 degrees off: 10 back would clear it, but the range allows forward turns only.
+                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 100));
+                optimizer.Optimize(new List<RobotTarget> { targets[2] }, targets[1], targets[3]);
+                Assert.NotEqual(MotionErrorType.None, optimizer.clonedTargets[0].ErrorType);
+            }
+        }
+    
+
+        [Fact]
+        public void OptimizerSolvesEachTargetFromTheOneBeforeAsOptimized()
+        {
+            using (var s = new AddInSession())
+            {
+                List<RobotTarget> targets;
+                Operation op;
+                TargetOptimizer optimizer = Optimizer(s, -60, 60, out targets, out op);
+                // Joint 6 at about 145 and 173 degrees after 0: the first needs a turn of -60,
+                // then the second is within reach of it, but not of the target before both.
+                Turn(op, targets[2], targets[1], 145);
+                Turn(op, targets[3], targets[2], 170);
+                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 0));
+                optimizer.Optimize(new List<RobotTarget> { targets[2], targets[3] }, targets[1], null);
+                Assert.All(optimizer.clonedTargets, t => Assert.Equal(MotionErrorType.None, t.ErrorType));
             }
         }
     }

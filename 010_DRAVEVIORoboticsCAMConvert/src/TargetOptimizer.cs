@@ -105,7 +105,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         break;
                     }
                 }
-                if (i >= XAxisMinAngle)
+                if (-i >= XAxisMinAngle)
                 {
                     // Going from +i to -i applies -2·i relative to the current pose. From +10° to
                     // -10° that is a -20° turn.
@@ -172,7 +172,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         }
                     }
                 }
-                if (i >= ZAxisMinAngle)
+                if (-i >= ZAxisMinAngle)
                 {
                     RotateMatrixLocal(ref target.MatInWobj0, Axis.Z, (-rotatedAngle - i) * System.Math.PI / 180);
                     rotatedAngle = -i;
@@ -382,8 +382,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             target.ErrorType = robotPathTool.CalculateSolution(target, prevTargetCloned);
                         }                        
                     }
-                    prevTargetCloned = clonedTargets[i];
                 }   
+                prevTargetCloned = clonedTargets[i];
             }
         }        
 
