@@ -64,7 +64,6 @@ namespace CAMConverter.Tests
                     {
                         try
                         {
-                            File.AppendAllText("/tmp/drive.log", f.GetType().FullName + " " + f.Visible + " " + f.Enabled + " " + f.Text + "\n");
                             if (!f.IsDisposed && f.Visible && !step(f) && f.GetType().Name.Contains("MessageBox"))
                             {
                                 Messages.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
@@ -151,6 +150,11 @@ namespace CAMConverter.Tests
         {
             AddInSession.Click(MainClass.BTN_TOOLSETUP_ID);
             var setup = (UCToolSetupOnly)ToolWindowManager.SearchToolWindow(MainClass.BTN_TOOLSETUP_ID).Control;
+            // The session shows no main window; a form shows the tool window's control as the
+            // host's dock would, which fills its grid.
+            var dock = new Form();
+            dock.Controls.Add(setup);
+            dock.Show();
             DataGridView grid = Find<DataGridView>(setup, "dataGridView_ToolMap");
             Assert.NotEqual(0, grid.Rows.Count);
             foreach (DataGridViewRow row in grid.Rows)
@@ -158,6 +162,7 @@ namespace CAMConverter.Tests
                 row.Cells[1].Value = toolName;
             }
             Find<Button>(setup, "btnOK").PerformClick();
+            dock.Close();
         }
 
         /// Clicks BtnConvert and converts every listed operation in the convert dialog. Returns
@@ -208,6 +213,48 @@ namespace CAMConverter.Tests
                 List<TreeNodeProgramGroup> nodes = tree.Nodes[0].Nodes.OfType<TreeNodeProgramGroup>().ToList();
                 Assert.Equal(new[] { "Program 1 (part.nc)", "Program 2 (part.nc)" }, nodes.Select(n => n.Text));
                 Assert.All(nodes, n => Assert.Single(n.Nodes.OfType<TreeNodeOperationGroup>()));
+            }
+        }
+
+        /// Brings each robot target's joints through the mechanism's forward kinematics and
+        /// returns the largest distance (mm) of the tool's TCP from its tool path point in wobj.
+        public static double LargestTcpError(Operation op, string tool = "tMill", string wobj = "wobj0")
+        {
+            RsTask task = Station.ActiveStation.ActiveTask;
+            Mechanism robot = task.Mechanism;
+            RsToolData toolData = StationEntity.GetToolData(task, tool);
+            Matrix4 wobjFrame = StationEntity.GetWorkObject(task, wobj).ObjectFrame.GlobalMatrix;
+            List<TargetInfo> toolPath = op.GetToolPath();
+            double largest = 0;
+            foreach (RobotTarget target in op.GetRobotPath().SelectMany(n => n.Targets))
+            {
+                Assert.True(robot.SetJointValues(target.Joints.Select(j => (double)j).ToArray(), false, true));
+                Vector3 wanted = wobjFrame.MultiplyPoint(toolPath[target.TargetInfoIndex].Mat.Translation / 1000);
+                largest = Math.Max(largest, (toolData.Frame.GlobalMatrix.Translation - wanted).Length() * 1000);
+            }
+            return largest;
+        }
+
+        [Fact]
+        public void ConvertedRobotPathBringsTheToolOntoTheToolPath()
+        {
+            using (var s = new AddInSession())
+            {
+                ImportGCode(s);
+                MapTools();
+                Assert.True(ConvertAll(s));
+
+                foreach (Operation op in Programs(s).SelectMany(p => p.Operationlist))
+                {
+                    Assert.Equal(NodeStatus.Right, op.Robotpath.Status);
+                    Assert.Equal(op.GetToolPath().Count, op.GetRobotTargets().Count);
+                    // Large joint changes (the wrist turning with the path) are warnings, not errors.
+                    Assert.All(op.GetRobotTargets(), t => Assert.Contains(t.ErrorType, new[] { MotionErrorType.None, MotionErrorType.LargeJointChange }));
+                    Assert.Equal(0, op.ConvertResult.OutsideReach);
+                    Assert.Equal(0, op.ConvertResult.OutOfRange_Singularity);
+                    double error = LargestTcpError(op);
+                    Assert.True(error < 0.1, op.Name + ": TCP " + error + " mm from the tool path");
+                }
             }
         }
     }
