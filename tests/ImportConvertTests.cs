@@ -257,5 +257,37 @@ namespace CAMConverter.Tests
                 }
             }
         }
+        [Fact]
+        public void PathPartlyOutOfReachMarksThoseTargets()
+        {
+            using (var s = new AddInSession())
+            {
+                ImportGCode(s, "T1 M6\nG54 G0 X0 Y0 Z50\nG1 Z0 F600\nX100\nX3000\n", Offsets);
+                MapTools();
+                Assert.True(ConvertAll(s));
+
+                Operation op = Programs(s).Single().Operationlist.Single();
+                List<RobotTarget> targets = op.GetRobotTargets();
+                Assert.Equal(MotionErrorType.OutsideReach, targets.Last().ErrorType);
+                Assert.All(targets.Take(3), t => Assert.NotEqual(MotionErrorType.OutsideReach, t.ErrorType));
+                Assert.Equal(1, op.ConvertResult.OutsideReach);
+                Assert.Equal(NodeStatus.Wrong, op.Robotpath.Status);
+            }
+        }
+
+        [Fact]
+        public void ConvertWithNoToolMappedWarnsAndConvertsNothing()
+        {
+            using (var s = new AddInSession())
+            {
+                // T7 is mapped by no test (the tool setup keeps mappings by tag).
+                ImportGCode(s, "T7 M6\nG54 G0 X0 Y0 Z50\nG1 Z0 F600\nX100\n", Offsets);
+                Messages.Clear();
+                Assert.False(ConvertAll(s));
+
+                Assert.Single(Messages);
+                Assert.All(Programs(s).SelectMany(p => p.Operationlist), op => Assert.Empty(op.GetRobotPath()));
+            }
+        }
     }
 }

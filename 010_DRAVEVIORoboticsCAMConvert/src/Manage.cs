@@ -415,7 +415,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         public bool CheckTool()
         {
-            return true;
+            // A CNC tool with no station tool mapped gets the base tooling (ToolSetup.GetToolData).
+            RsToolData tool = this._progrpdata.ToolData;
+            return tool != null && tool != GetConvertSettings()._robotConfigSettings.BaseTooling;
         }
         public string GetToolingName()
         {
