@@ -56,7 +56,7 @@ namespace CAMConverter.Tests
                 Answer("No");
                 AddInSession.Click("DeactivatePowerPac");
                 Assert.Empty(tool.AdditionalComponents);
-                Reactivate(s);
+                s.Reactivate();
                 ctrl = OpenToolBuilder(window);
 
                 Cutter back = CutterLib.Instance.CutterList.Single();
@@ -160,16 +160,6 @@ namespace CAMConverter.Tests
         static System.Collections.Generic.IEnumerable<Control> All(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-        }
-
-        /// Activates the add-in again on the same station, through the same MainClass members the
-        /// session's first activation runs.
-        static void Reactivate(AddInSession s)
-        {
-            string reason;
-            Assert.True(s.Main.CanActivate(out reason));
-            Assert.False(s.Main.OnActivate());
-            typeof(AddInSession).GetMethod("ActivateBehindLicence", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, null);
         }
     }
 }

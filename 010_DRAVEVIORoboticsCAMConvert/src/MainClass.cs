@@ -805,9 +805,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CAMConvertMainDatas.Instance = null;
             LicenseChecker.ReleaseLicense();
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.HideAll();
-            // The calibration editors hold this station's collection and points: shown again
-            // later, they would add to a collection no longer in use.
+            // The calibration editors hold this station's collection and points, and the tool
+            // builder this robot group's handlers: shown again later, they would work on data no
+            // longer in use.
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldTool");
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove(BTN_TOOLBUILDER_ID);
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldWobj");
             Helper.ClearAllTGC();
         }
