@@ -74,6 +74,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public static string GetRsTargetName(RobotTarget target)
         {
             string name = String.Empty;
+            // Converted paths leave their instructions unnamed: those go by the target's index.
+            string instructionName = target.Instruction.Name ?? "Target_" + target.TargetInfoIndex;
 
             // A circular move has two targets, so the suffix tells them apart: Target2 gets "_t2"
             // and any other target gets "_t1".
@@ -81,16 +83,16 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 if (target == target.Instruction.Target2)
                 {
-                    name = target.Instruction.Name + "_t2";
+                    name = instructionName + "_t2";
                 }
                 else
                 {
-                    name = target.Instruction.Name + "_t1";
+                    name = instructionName + "_t1";
                 }
             }
             else
             {
-                name = target.Instruction.Name;
+                name = instructionName;
             }
 
             return PathEdit.GetValidName(name, "_", 1);

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
@@ -144,7 +145,8 @@ namespace Host
             Register("SimulationPlay", Simulator.Start);
             Register("SimulationReset", Simulator.Stop);
             Register("FileImportGeometry", ImportGeometry);
-            foreach (string id in new[] { "WorkEnvelope", "ToolSetPosition", "ToolMechanismJointJog", "EditCopy", "EditCut", "EditDelete", "EditPaste", "EditRename", "FileDisconnectLibrary", "FileSaveAsLibrary", "ViewExamine", "ViewVisible" })
+            Register("ToolSetPosition", ShowSetPosition);
+            foreach (string id in new[] { "WorkEnvelope", "ToolMechanismJointJog", "EditCopy", "EditCut", "EditDelete", "EditPaste", "EditRename", "FileDisconnectLibrary", "FileSaveAsLibrary", "ViewExamine", "ViewVisible" })
             {
                 Register(id, null);
             }
@@ -157,6 +159,69 @@ namespace Host
                 Logger.AddMessage("Host command: " + e.Id);
                 action?.Invoke();
             };
+        }
+
+        // The Set Position tool window: the selected object's pose in the chosen reference frame;
+        // Apply places the object at the pose entered.
+        private static void ShowSetPosition()
+        {
+            ToolWindow window = UIEnvironment.Windows.OfType<ToolWindow>().FirstOrDefault(w => w.HelpId == "ToolSetPosition");
+            if (window == null)
+            {
+                var reference = new ReferenceComboBox();
+                var apply = new Button { Text = "Apply" };
+                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, Dock = DockStyle.Fill };
+                panel.Controls.AddRange(new Control[] { reference, new PositionControl(), new OrientationControl(), apply });
+                reference.SelectedIndexChanged += (s, e) => ShowPose(panel);
+                apply.Click += (s, e) => ApplyPose(panel);
+                window = new ToolWindow("ToolSetPosition", panel, "Set Position") { HelpId = "ToolSetPosition" };
+                UIEnvironment.Windows.Add(window);
+            }
+            window.Visible = true;
+            ShowPose(window.Control);
+        }
+
+        private static void ShowPose(Control panel)
+        {
+            Transform moved = SelectedTransform();
+            if (moved != null)
+            {
+                Matrix4 pose = ReferenceFrame(moved, panel).Inverse() * moved.GlobalMatrix;
+                panel.Controls.OfType<PositionControl>().Single().Value = pose.Translation;
+                panel.Controls.OfType<OrientationControl>().Single().Value = pose.EulerZYX;
+            }
+        }
+
+        private static void ApplyPose(Control panel)
+        {
+            Transform moved = SelectedTransform();
+            if (moved != null)
+            {
+                Vector3 position = panel.Controls.OfType<PositionControl>().Single().Value;
+                Vector3 orientation = panel.Controls.OfType<OrientationControl>().Single().Value;
+                moved.GlobalMatrix = ReferenceFrame(moved, panel) * new Matrix4(position, orientation);
+            }
+        }
+
+        private static Transform SelectedTransform()
+        {
+            object selected = DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.SingleSelectedObject;
+            return selected is RsTarget target ? target.Transform : (selected as GraphicComponent)?.Transform;
+        }
+
+        // Local: the object's own pose; Parent: the frame the object is placed in.
+        private static Matrix4 ReferenceFrame(Transform moved, Control panel)
+        {
+            RefCoordSysItem reference = panel.Controls.OfType<ReferenceComboBox>().Single().RefCoordSys.Current;
+            if (reference is LocalRefCoordSys)
+            {
+                return moved.GlobalMatrix;
+            }
+            if (reference is ParentRefCoordSys)
+            {
+                return moved.GlobalMatrix * moved.Matrix.Inverse();
+            }
+            return reference is UcsRefCoordSys ? Station.ActiveStation.UCS.GlobalMatrix : Matrix4.Identity;
         }
 
         private void ImportGeometry()

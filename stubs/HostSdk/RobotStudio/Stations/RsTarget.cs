@@ -1,4 +1,4 @@
-// Stand-in for the host program's SDK: a robtarget shown in a work object; its Transform is the robtarget's frame under the object frame.
+// Stand-in for the host program's SDK: a robtarget shown in a work object; its Transform is the robtarget's frame under the object frame (a move through it is a change of the target).
 using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.RobotStudio.Stations
@@ -11,7 +11,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             RobTarget = robTarget;
             Name = robTarget != null ? robTarget.Name : null;
             Visible = true;
-            Transform = new Transform(WorkObjectFrame, robTarget != null ? robTarget.Frame : new Transform(null, NotifyChanged));
+            Transform = new Transform(WorkObjectFrame, robTarget != null ? robTarget.Frame : new Transform(null, (System.Action)null), NotifyChanged);
         }
 
         public RsWorkObject WorkObject { get; set; }

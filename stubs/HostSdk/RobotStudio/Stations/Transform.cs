@@ -18,11 +18,13 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             _changed = changed;
         }
 
-        // A view of another transform's local matrix placed under a different parent.
-        internal Transform(Func<Matrix4> parentGlobal, Transform shared)
+        // A view of another transform's local matrix placed under a different parent; changed
+        // (may be null) runs after a change made through the view.
+        internal Transform(Func<Matrix4> parentGlobal, Transform shared, Action changed)
         {
             _parentGlobal = parentGlobal;
             _shared = shared;
+            _changed = changed;
         }
 
         // Local matrix, relative to the parent.
@@ -34,6 +36,7 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
                 if (_shared != null)
                 {
                     _shared.Matrix = value;
+                    _changed?.Invoke();
                     return;
                 }
                 _local = value;

@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DRAVEVIO.Robotics.CAMConvert;
+using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.PathEdit;
+using DRAVEVIO.Robotics.Process.UIControls;
+using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.RobotStudio.Stations;
+using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace CAMConverter.Tests
+{
+    [Collection("station")]
+    public class PathEditorTests
+    {
+        readonly ITestOutputHelper _out;
+        public PathEditorTests(ITestOutputHelper output) { _out = output; }
+
+        // A CL file of one tool path in wobjFixture: eight points on a line about 1 m in front of the
+        // robot, 0.6 m up, the tool pointing down.
+        static readonly string[] Apt =
+        {
+            "TOOL PATH/OP1,TOOL,MILL", "LOADTL/1", "FEDRAT/MMPM,1200",
+            "GOTO/-240.0,350.0,0.0,0.0,0.0,-1.0", "GOTO/-230.0,340.0,0.0,0.0,0.0,-1.0",
+            "GOTO/-220.0,330.0,0.0,0.0,0.0,-1.0", "GOTO/-210.0,320.0,0.0,0.0,0.0,-1.0",
+            "GOTO/-200.0,310.0,0.0,0.0,0.0,-1.0", "GOTO/-190.0,300.0,0.0,0.0,0.0,-1.0",
+            "GOTO/-180.0,290.0,0.0,0.0,0.0,-1.0", "GOTO/-170.0,280.0,0.0,0.0,0.0,-1.0", "END",
+        };
+
+        // Imports the CL file as the import dialog does (APTParser, tool data by cutter tag,
+        // RobotGroup.AddList) and converts it through the conversion dialog (BtnConvert).
+        static Operation ImportAndConvert(AddInSession s)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "pe16_" + Guid.NewGuid().ToString("N") + ".apt");
+            File.WriteAllLines(file, Apt);
+            var data = new RobotGroupData();
+            Assert.True(new APTParser().ParseSingleFile(file, data));
+            foreach (ProgramGroupData pg in data.PathCollectionList)
+                pg.ToolData = CAMConvertMainDatas.Instance.ToolSetup.GetToolData(pg.CutterTag);
+            s.RobotGroup.AddList(data);
+            s.RobotGroup.EnsureEmptyConvertSettings();
+            MainClass.Browser.UpdateTree();
+
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                Form form = Application.OpenForms.OfType<FrmConvertOptimize>().FirstOrDefault();
+                if (form == null)
+                    return;
+                timer.Stop();
+                ((Button)form.Controls.Find("btnConvert", true)[0]).PerformClick();
+                form.Close();
+            };
+            timer.Start();
+            AddInSession.Click(MainClass.BTN_CONVERT_ID);
+            timer.Stop();
+            return s.RobotGroup.Programlist.Single().Operationlist.Single();
+        }
+
+        // The work object of the program: wobjFixture, turned 90 degrees about z, so a move along its
+        // x axis is a move along the world's y axis.
+        static RsWorkObject UseFixture(AddInSession s)
+        {
+            RsWorkObject fixture = PathEdit.GetWobjByName(s.Station.ActiveTask, "wobjFixture");
+            s.RobotGroup.Property.RobotConfig.Robotconfig.WorkObject = fixture;
+            return fixture;
+        }
+
+        // Selects the operation's node in the browser and clicks Path editor as the host does.
+        static UCTargetListView OpenEditor()
+        {
+            TreeNode node = MainClass.Browser.GetFirstProgramGroup().Nodes.OfType<TreeNodeOperationGroup>().Single();
+            MainClass.Browser.SelectNode(node);
+            UIEnvironment.ActiveRibbonTab = UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID];
+            AddInSession.Click(MainClass.POP_PATHEDITOR_ID);
+            return (UCTargetListView)ToolWindowManager.SearchToolWindow("OperationInstructions").Control;
+        }
+
+        static void SelectRows(UCTargetListView view, params int[] rows)
+        {
+            view.DataGrid.ClearSelection();
+            foreach (int row in rows)
+                view.DataGrid.Rows[row].Selected = true;
+        }
+
+        static void ClickMenu(UCTargetListView view, string text)
+        {
+            view.DataGrid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+        }
+
+        // The target's pose in the world (mm) from its joints, with the operation's tool.
+        static Vector3 ReachedByJoints(Operation op, RobotTarget target)
+        {
+            Mechanism robot = op.GetConvertSettings()._robotConfigSettings.Robot.Task.Mechanism;
+            robot.SetJointValues(target.DoubleJoints(), false);
+            Matrix4 tcp = op.GetConvertSettings().ToolData.Frame.GlobalMatrix;
+            return tcp.Translation * 1000;
+        }
+
+        [Fact]
+        public void EditorMovesATargetInTheWorkObjectThenUndoesAndRedoesIt()
+        {
+            using (var s = new AddInSession())
+            {
+                RsWorkObject fixture = UseFixture(s);
+                Operation op = ImportAndConvert(s);
+                Assert.Equal(NodeStatus.Right, op.Robotpath.Status);
+                List<RobotInstructionNode> path = op.GetRobotPath();
+                UCTargetListView view = OpenEditor();
+                Assert.Equal(path.Count, view.DataGrid.Rows.Count);
+
+                SelectRows(view, 2, 3, 4);
+                Assert.Equal(new[] { path[2].Target1, path[3].Target1, path[4].Target1 }, CCSelection.SelectedTargets);
+                var station = (RsTarget)DRAVEVIO.Robotics.RobotStudio.Selection.SelectedObjects.SingleSelectedObject;
+                Assert.True(station.Transform.GlobalMatrix.Translation.Distance(ReachedByJoints(op, path[2].Target1) / 1000) < 1e-6);
+
+                // Set Position on one target: 10 mm along x of the work object (the target's parent).
+                RobotTarget target = path[3].Target1;
+                Matrix4 before = target.MatInActiveWobj;
+                Vector3 worldBefore = target.MatInWobj0.Translation;
+                SelectRows(view, 3);
+                ClickMenu(view, "Set Position");
+                Control tool = UIEnvironment.Windows.OfType<ToolWindow>().Single(w => w.HelpId == "ToolSetPosition").Control;
+                var reference = tool.Controls.OfType<ReferenceComboBox>().Single();
+                reference.SelectedItem = reference.Items.OfType<ParentRefCoordSys>().Single();
+                var position = tool.Controls.OfType<PositionControl>().Single();
+                Assert.True(position.Value.Distance(before.Translation / 1000) < 1e-9);
+                position.Value = position.Value + new Vector3(0.01, 0, 0);
+                tool.Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+
+                Vector3 moved = before.Translation + new Vector3(10, 0, 0);
+                Assert.True(target.MatInActiveWobj.Translation.Distance(moved) < 1e-6);
+                Assert.True(target.MatInWobj0.Translation.Distance(worldBefore + new Vector3(0, 10, 0)) < 1e-6);
+                Assert.True(ReachedByJoints(op, target).Distance(worldBefore + new Vector3(0, 10, 0)) < 1e-3);
+                Assert.Equal(moved.x.ToString("0.###", CultureInfo.InvariantCulture), view.DataGrid.Rows[3].Cells[4].Value);
+
+                Assert.True(Project.UndoContext.Undo());
+                Assert.True(target.MatInActiveWobj.AlmostEquals(before, 1e-6));
+                Assert.True(ReachedByJoints(op, target).Distance(worldBefore) < 1e-3);
+                Assert.Equal(before.Translation.x.ToString("0.###", CultureInfo.InvariantCulture), view.DataGrid.Rows[3].Cells[4].Value);
+
+                Assert.True(Project.UndoContext.Redo());
+                Assert.True(target.MatInActiveWobj.Translation.Distance(moved) < 1e-6);
+                Assert.True(ReachedByJoints(op, target).Distance(worldBefore + new Vector3(0, 10, 0)) < 1e-3);
+            }
+        }
+    }
+}
