@@ -152,5 +152,80 @@ namespace CAMConverter.Tests
                 Assert.True(ReachedByJoints(op, target).Distance(worldBefore + new Vector3(0, 10, 0)) < 1e-3);
             }
         }
+
+        // The player steps the robot through every instruction's target; at the end of the path it
+        // winds its bar back to the start, and the robot with it (as Stop does): bar and robot agree.
+        [Fact]
+        public void PlayerPlaysThePathToItsEndThenWindsBackToTheStart()
+        {
+            using (var s = new AddInSession())
+            {
+                UseFixture(s);
+                Operation op = ImportAndConvert(s);
+                List<RobotInstructionNode> path = op.GetRobotPath();
+                UCTargetListView view = OpenEditor();
+                UCPathPlayer player = view.Controls.OfType<UCPathPlayer>().Single();
+                Mechanism robot = s.Station.ActiveTask.Mechanism;
+                var reached = new List<double[]>();
+                player.ValueChanged += () => reached.Add(robot.GetJointValues());
+
+                ((Button)player.Controls.Find("_playButton", true).Single()).PerformClick();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while ((player.State != PathPlayerState.Idle || reached.Count == 0) && watch.Elapsed < TimeSpan.FromSeconds(20))
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(5);
+                }
+
+                Assert.Equal(PathPlayerState.Idle, player.State);
+                Assert.Equal(path.Count + 1, reached.Count);
+                for (int i = 0; i < path.Count; i++)
+                    Assert.Equal(path[i].Target1.DoubleJoints(), reached[i], new JointComparer());
+                Assert.Equal(path[0].Target1.DoubleJoints(), reached.Last(), new JointComparer());
+                Assert.Equal(0, player.Value);
+            }
+        }
+
+        class JointComparer : IEqualityComparer<double[]>
+        {
+            public bool Equals(double[] a, double[] b) { return a.Zip(b, (x, y) => Math.Abs(x - y)).Max() < 1e-6; }
+            public int GetHashCode(double[] a) { return 0; }
+        }
+
+        // Set Tool Contact Height on three instructions: their targets go 20 mm along their tool axis
+        // (RobotGroup's IPathEdit members), the others stay; the heights are kept on the instructions.
+        [Fact]
+        public void ToolContactHeightMovesTheTargetsAlongTheToolAxis()
+        {
+            using (var s = new AddInSession())
+            {
+                UseFixture(s);
+                s.RobotGroup.Property.RobotConfig.Robotconfig.BaseTooling = (RsToolData)s.Station.ActiveTask.FindDataDeclarationsByType(typeof(RsToolData)).Single(t => t.Name == "tMill");
+                Operation op = ImportAndConvert(s);
+                Assert.Equal("tMill", op.GetConvertSettings().ToolData.Name);
+                List<RobotInstructionNode> path = op.GetRobotPath();
+                Matrix4[] before = path.Select(n => n.Target1.MatInActiveWobj).ToArray();
+                Vector3[] world = path.Select(n => n.Target1.MatInWobj0.Translation).ToArray();
+                UCTargetListView view = OpenEditor();
+
+                SelectRows(view, 1, 2, 3);
+                ClickMenu(view, "Set Tool Contact Height");
+                var panel = (UCSetToolContact)ToolWindowManager.SearchToolWindow("SetToolContact").Control;
+                panel.Controls.OfType<SliderEx>().Single().Value = 20;
+                panel.Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+
+                for (int i = 0; i < path.Count; i++)
+                {
+                    bool selected = i >= 1 && i <= 3;
+                    Vector3 shift = before[i].GetAxisVector(Axis.Z) * (selected ? 20 : 0);
+                    Assert.True(path[i].Target1.MatInActiveWobj.Translation.Distance(before[i].Translation + shift) < 1e-6);
+                    Assert.True(path[i].Target1.MatInActiveWobj.GetAxisVector(Axis.Z).Distance(before[i].GetAxisVector(Axis.Z)) < 1e-9);
+                    Assert.Equal(selected ? 20 : 0, path[i].ToolContactHeight);
+                }
+                // The tool points down: 20 mm lower in the world, and the robot's joints reach it.
+                Assert.True(path[2].Target1.MatInWobj0.Translation.Distance(world[2] - new Vector3(0, 0, 20)) < 1e-6);
+                Assert.True(ReachedByJoints(op, path[2].Target1).Distance(world[2] - new Vector3(0, 0, 20)) < 1e-3);
+            }
+        }
     }
 }

@@ -153,7 +153,10 @@ namespace DRAVEVIO.Robotics.Process.PathEdit {
                     break;
                 }
                 // Sets the track bar directly rather than through Value, so every playback step
-                // raises ValueChanged.
+                // raises ValueChanged; the first step may find the bar there already (at the start).
+                if(this._processBar.Value == i) {
+                    this._processBar_ValueChanged(this._processBar, EventArgs.Empty);
+                }
                 this._processBar.Value = i;
                 GraphicControl.UpdateAll();
                 if(sleepTime > 0) {

@@ -257,7 +257,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
 		private void _applyButton_Click(object sender, EventArgs e)
 		{
-			if(OnApply != null) OnApply(Nodes, _values, _fixedAxisCombo.SelectedIndex == 1);
+			if(OnApply != null) OnApply(Nodes, _values, _fixedAxisCombo.SelectedIndex == 0);
 
 			// The key flags are stored on the nodes so that the next ReloadData restores them.
 			for (int i = 0; i < _keyNodeFlags.Length; ++i)

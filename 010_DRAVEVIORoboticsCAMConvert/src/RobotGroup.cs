@@ -538,11 +538,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </param>
         void IPathEdit.GetToolInfo(int operationId, out Part toolPart, out bool sideMachining, out double hLimit)
         {
-            // Tool info is not supplied: there is no tool part, no side machining and a limit of
-            // 0.
+            // No tool part and no side machining; the contact height can reach from the tool's tip
+            // up to the flange, so its limit is the TCP's distance from the flange (metres).
             toolPart = null;
             sideMachining = false;
-            hLimit = 0.0;
+            hLimit = this.GetCurrentEditOperation(operationId).GetConvertSettings().ToolData.Frame.Matrix.Translation.Length();
         }
         
         /// <summary>
@@ -605,6 +605,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// <param name="toolAxisFixed"> The flag of whether tool axis fixed or not. </param>
         public void TargetsHValuesUpdated(int operationId, List<RobotInstructionNode> nodes, double[] hValues, bool toolAxisFixed)
         {
+            List<Matrix4> matrices;
+            this.TargetsConvertHValue(operationId, nodes, hValues, toolAxisFixed, out matrices);
+            this.TargetsUpdated(operationId, PathEdit.GetRobotTargets(nodes), matrices);
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                nodes[i].ToolContactHeight = hValues[i];
+            }
         }
 
         /// <summary>
@@ -617,7 +624,21 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// <param name="matrices"> The output H values converted Matrix4 collection. </param>
         public void TargetsConvertHValue(int operationId, List<RobotInstructionNode> nodes, double[] hValues, bool toolAxisFixed, out List<Matrix4> matrices)
         {
+            // The contact point lies h (mm) up the tool from its tip, against the target's z axis.
+            // Keeping it on the path point moves the target by the change of h along its z axis (the
+            // tool axis), or along the tool path's own axis (the surface normal) when that is fixed.
+            List<TargetInfo> toolPath = this.GetCurrentEditOperation(operationId).GetToolPath();
             matrices = new List<Matrix4>();
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                foreach (RobotTarget target in nodes[i].Targets)
+                {
+                    Vector3 axis = toolAxisFixed ? target.MatInActiveWobj.GetAxisVector(Axis.Z) : toolPath[target.TargetInfoIndex].Mat.GetAxisVector(Axis.Z);
+                    Matrix4 mat = target.MatInActiveWobj;
+                    mat.Translation = mat.Translation + axis * (hValues[i] - nodes[i].ToolContactHeight);
+                    matrices.Add(mat);
+                }
+            }
         }
 
         /// <summary>
@@ -628,6 +649,13 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// <param name="angles"> The updated nodes angle collection. </param>
         public void TargetsRotationUpdated(int operationId, List<RobotInstructionNode> nodes, double[] angles)
         {
+            List<Matrix4> matrices;
+            this.TargetsConvertContactAngle(operationId, nodes, angles, out matrices);
+            this.TargetsUpdated(operationId, PathEdit.GetRobotTargets(nodes), matrices);
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                nodes[i].ToolContactAngle = angles[i];
+            }
         }
 
         /// <summary>
@@ -639,7 +667,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// <param name="matrices"> The output angles converted Matrix4 collection. </param>
         public void TargetsConvertContactAngle(int operationId, List<RobotInstructionNode> nodes, double[] angles, out List<Matrix4> matrices)
         {
+            // The tool turns about its own axis (the target's z axis) by the change of the angle
+            // (radians); the contact point on that axis stays where it is.
             matrices = new List<Matrix4>();
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                foreach (RobotTarget target in nodes[i].Targets)
+                {
+                    matrices.Add(target.MatInActiveWobj * new Matrix4(Vector3.ZeroVector, new Vector3(0, 0, angles[i] - nodes[i].ToolContactAngle)));
+                }
+            }
         }
 
         /// <summary>
