@@ -14,15 +14,12 @@ using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace CAMConverter.Tests
 {
     [Collection("station")]
     public class PathEditorTests
     {
-        readonly ITestOutputHelper _out;
-        public PathEditorTests(ITestOutputHelper output) { _out = output; }
 
         // A CL file of one tool path in wobjFixture: eight points on a line about 1 m in front of the
         // robot, 0.6 m up, the tool pointing down.
