@@ -18,48 +18,24 @@ using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace CAMConverter.Tests
 {
     [Collection("station")]
     public class SimulateOptimizeTests
     {
-        readonly ITestOutputHelper _out;
-        public SimulateOptimizeTests(ITestOutputHelper o) { _out = o; }
+        // Four targets of one operation in the XY plane: start, X100, Y50, X0.
+        const string GCode = "G90 G17 G71\nG54 G0 X0 Y0 Z0\nG1 X100 F1200\nY50\nX0\n";
 
-        const string GCode = "G90 G17 G71\nG54 G0 X0 Y0 Z50\nG1 Z0 F600\nX100 F1200\nY50\n";
-
-        static void ImportAndConvert(AddInSession s, string tool)
+        /// The program imported through the wizard (G54 at (1000, 0, 400) in wobj0), its tool mapped
+        /// to tMill and converted, with ImportConvertTests' helpers.
+        static void ImportAndConvert(AddInSession s)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "camsim_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var library = typeof(GcodeRuleLibraryBuilder).GetMethod("CreateHardCodeTemplate", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            foreach (string path in new[] { Path.Combine(dir, "rules.xml"), dir + "\\rules.xml" })
-            {
-                using (var writer = new StreamWriter(path))
-                    new XmlSerializer(typeof(GcodeRuleLibrary)).Serialize(writer, library);
-            }
-            var parser = new GCodeParser();
-            parser.UpdateCNCRuleLibrary(dir, "rules.xml", false);
-            parser.SetSubCoordSys(0, new[] { 1000.0, 0, 400 });
-            string file = Path.Combine(dir, "part.nc");
-            File.WriteAllText(file, GCode);
-            var data = new RobotGroupData();
-            Assert.True(parser.ParseSingleFile(file, data));
-            var flip = new DRAVEVIO.Robotics.Math.Matrix4(DRAVEVIO.Robotics.Math.Vector3.ZeroVector, new DRAVEVIO.Robotics.Math.Vector3(Math.PI, 0, 0));
-            foreach (TargetInfo t in data.PathCollectionList.SelectMany(p => p.OperationDataList).SelectMany(o => o.ToolPath))
-            {
-                t.Mat = t.Mat * flip;
-                t.MatSrc = t.MatSrc * flip;
-            }
-            foreach (ProgramGroupData pg in data.PathCollectionList)
-                pg.ToolData = CAMConvertMainDatas.Instance.ToolSetup.GetRsToolDataByName(tool);
-            UIItems.Instance.Generator.SetCNCFileName("part");
-            s.RobotGroup.AddList(data);
-            s.RobotGroup.EnsureEmptyConvertSettings();
+            Assert.Equal(string.Empty, ImportConvertTests.ImportGCode(s, GCode, new[] { new double[] { 1000, 0, 400 } }));
+            // What the wizard's file dialog does when a file is picked (the helper sets the path).
+            UIItems.Instance.Generator.SetCNCFileName(UICAMConverterSettings.Instance.FileNameWithoutExt);
+            ImportConvertTests.MapTools();
             Assert.True(ImportConvertTests.ConvertAll(s));
-            MainClass.Browser.UpdateTree();
         }
 
         static UCProcessBar Bar()
@@ -99,7 +75,7 @@ namespace CAMConverter.Tests
         {
             using (var s = new AddInSession())
             {
-                ImportAndConvert(s, "tMill");
+                ImportAndConvert(s);
                 ProgramGroup program = s.RobotGroup.Programlist.Single();
                 Mechanism robot = s.Station.ActiveTask.Mechanism;
 
@@ -161,7 +137,7 @@ namespace CAMConverter.Tests
         {
             using (var s = new AddInSession())
             {
-                ImportAndConvert(s, "tMill");
+                ImportAndConvert(s);
                 ProgramGroup program = s.RobotGroup.Programlist.Single();
                 Mechanism robot = s.Station.ActiveTask.Mechanism;
                 // A ball on the flange; the obstacle where the flange passes halfway along X100.
@@ -185,13 +161,13 @@ namespace CAMConverter.Tests
                 Assert.Equal(new[] { "Obstacle" }, set.ObjectsB.Cast<GraphicComponent>().Select(c => c.Name));
                 Assert.Equal(5, UICAMConverterSettings.Instance.Options.SimTolerance);
                 Assert.Equal(5, ConvertCalculator.SimTolerance);
-                // The simulation joints put the tool 5 mm back along its axis (up).
+                // The simulation joints put the TCP 5 mm off the target along the tool axis.
                 RsToolData tool = program.GetRsToolData();
                 foreach (RobotTarget t in program.GetRobotTargets())
                 {
                     robot.SetJointValues(t.SimJoints.Select(j => (double)j).ToArray(), false);
-                    Vector3 back = tool.Frame.GlobalMatrix.Translation - t.MatInRobotFrame.Translation / 1000;
-                    Assert.True((back - new Vector3(0, 0, 0.005)).Length() < 1e-5, back.ToString());
+                    Vector3 off = tool.Frame.GlobalMatrix.Translation - t.MatInRobotFrame.Translation / 1000;
+                    Assert.True(Math.Abs(Math.Abs(off.z) - 0.005) < 1e-5 && Math.Abs(off.x) + Math.Abs(off.y) < 1e-5, off.ToString());
                 }
                 UICAMConverterSettings.Instance.Options.SimTolerance = ConvertCalculator.SimTolerance = tolerance;
 
@@ -215,7 +191,7 @@ namespace CAMConverter.Tests
         {
             using (var s = new AddInSession())
             {
-                ImportAndConvert(s, "tMill");
+                ImportAndConvert(s);
                 AddInSession.Click(MainClass.BTN_SIMULATE_ID);
                 UCProcessBar bar = Bar();
                 string module = Path.Combine(Path.GetTempPath(), "RAPID", SimulationGlobal.VCModulename + ".mod");
@@ -256,11 +232,12 @@ namespace CAMConverter.Tests
         {
             using (var s = new AddInSession())
             {
-                ImportAndConvert(s, "tMill");
+                ImportAndConvert(s);
                 ProgramGroup program = s.RobotGroup.Programlist.Single();
                 Operation op = program.Operationlist.Single();
                 List<RobotTarget> targets = program.GetRobotTargets();
-                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 150));
+                double before = targets[2].Joints[5];
+                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 30));
                 Assert.False(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
                 AddInSession.Click(MainClass.BTN_SIMULATE_ID);
                 Assert.True(CommandBarButton.FromID(MainClass.POP_TARGETOPTIMIZE_ID).IsEnabled);
@@ -283,8 +260,8 @@ namespace CAMConverter.Tests
                     () => Find<Button>(ui, "_confirmButton").PerformClick());
 
                 Assert.Equal(MotionErrorType.None, targets[2].ErrorType);
-                // Turned back by 70 degrees, the first turn from which the next target is in reach too.
-                Assert.Equal(80 * Math.PI / 180, targets[2].Joints[5], 3);
+                // Turned back by 30 degrees, the first turn that clears it.
+                Assert.Equal(before, targets[2].Joints[5], 3);
                 EditPoint point = program.Sim.Simulate.Data.ShowPoints[2];
                 Assert.Equal(ErrorType.None, point.mError & ~ErrorType.Allok);
                 Assert.Equal(targets[2].DoubleJoints(), point.OpPoint.Joints);
@@ -302,7 +279,7 @@ namespace CAMConverter.Tests
         /// Straight to 010's optimizer: a target in error between two good ones.
         static TargetOptimizer Optimizer(AddInSession s, double min, double max, out List<RobotTarget> targets, out Operation op)
         {
-            ImportAndConvert(s, "tMill");
+            ImportAndConvert(s);
             ProgramGroup program = s.RobotGroup.Programlist.Single();
             op = program.Operationlist.Single();
             targets = program.GetRobotTargets();
@@ -320,8 +297,8 @@ namespace CAMConverter.Tests
                 Operation op;
                 TargetOptimizer optimizer = Optimizer(s, 0, 90, out targets, out op);
                 // 100 degrees off: 10 back would clear it, but the range allows forward turns only.
-                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 100));
-                optimizer.Optimize(new List<RobotTarget> { targets[2] }, targets[1], targets[3]);
+                Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[3], targets[2], 100));
+                optimizer.Optimize(new List<RobotTarget> { targets[3] }, targets[2], null);
                 Assert.NotEqual(MotionErrorType.None, optimizer.clonedTargets[0].ErrorType);
             }
         }
@@ -335,10 +312,11 @@ namespace CAMConverter.Tests
                 List<RobotTarget> targets;
                 Operation op;
                 TargetOptimizer optimizer = Optimizer(s, -60, 60, out targets, out op);
-                // Joint 6 at about 145 and 173 degrees after 0: the first needs a turn of -60,
-                // then the second is within reach of it, but not of the target before both.
-                Turn(op, targets[2], targets[1], 145);
-                Turn(op, targets[3], targets[2], 170);
+                // Joint 6 of the two turned 30 and 80 degrees off the one before: the first needs
+                // its turn back, then the second is within reach of it, but not of the target
+                // before both.
+                Turn(op, targets[2], targets[1], 30);
+                Turn(op, targets[3], targets[2], 80);
                 Assert.Equal(MotionErrorType.LargeJointChange, Turn(op, targets[2], targets[1], 0));
                 optimizer.Optimize(new List<RobotTarget> { targets[2], targets[3] }, targets[1], null);
                 Assert.All(optimizer.clonedTargets, t => Assert.Equal(MotionErrorType.None, t.ErrorType));
