@@ -325,8 +325,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 Directory.CreateDirectory(controllerFold);
             }
-            // Joined with a backslash, so strControllerDir should not already end with one.
-            string FileFullPath = strControllerDir + "\\" + strFileName;
+            string FileFullPath = Path.Combine(strControllerDir, strFileName);
             ExportRuleLibrary library = ReadXmlTemplate(FileFullPath);
             if (library == null)
             {

@@ -85,10 +85,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				{
 					if (ExportRuleLibraryBuilder.CheckExportLibrary(item))
 					{
-						// Only the file name after the last backslash is kept, and the first XML
+						// Only the file name is kept, and the first XML
 						// file in the folder that passes the library check becomes the template.
 						// If none passes, the template name is left unchanged.
-						this.TemplateFileName = item.Substring(item.LastIndexOf('\\') + 1);
+						this.TemplateFileName = Path.GetFileName(item);
 						return;
 					}
 				}
@@ -319,13 +319,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				                                 	int lineNumber = 0;
 				                                 	
 				                                 	program.OperationDataList.ForEach(op => { // Lambda expression list all RAPID instruction to be pass in and append to the list.
-				                                 	                                  	_listInstructionText.AddRange(pvPrepareRapidProgram(program, op, _ExportSettings, out instotargetDic, out lineNumber));});
+				                                 	                                  	_listInstructionText.AddRange(pvPrepareRapidProgram(program, op, _ExportSettings, out instotargetDic, out lineNumber));
 				                                 	
 				                                 	for(int i = 0; i < lineNumber; i++)
 				                                 	{
 				                                 		Dic.Add(index, instotargetDic[i]);
 				                                 		index++;
-				                                 	}
+				                                 	}});
 				                                 });
 				
 				_listExportFiles.AddRange(SaveMainRapidFileWithPaths(_listInstructionText, _ExportSettings, true));
@@ -841,7 +841,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				List<string> InstructionText = pvPrepareRapidProgram(robotGroup.PathCollectionList[0], robotGroup.PathCollectionList[0].OperationDataList[0], settings,out instotargetDic, out lineNumber);
 				if (InstructionText.Count > 1000)
 					InstructionText = InstructionText.Take(1000).ToList();
-				string testFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + "test" + ".mod");	
+				string testFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, "test.mod"));	
 				StreamWriter sw = new StreamWriter(testFile);
 				InstructionText.ForEach(item =>
 				                           {
@@ -862,8 +862,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 		{
 			List<string> retList = new List<string>();
 			// With bActiveSubPath set, the file goes into the module-named folder created by Init.
-			string curDir = bActiveSubPath?(settings.exportUserDefinedAtts.ModuleName + "\\"):"";
-			string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + settings.exportUserDefinedAtts.ModuleName + ".mod");	
+			string curDir = bActiveSubPath?settings.exportUserDefinedAtts.ModuleName:"";
+			string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, settings.exportUserDefinedAtts.ModuleName + ".mod"));	
 			retList.Insert(0, settings.exportUserDefinedAtts.ModuleName);
 			
 			StreamWriter sw = new StreamWriter(curFile);
@@ -951,7 +951,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				string baseDir = GetEventFile(_listCopyFiles[i]);
 				if (baseDir != null)
 				{
-					File.Copy(baseDir, System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + _listCopyFiles[i] + ".mod"),true);
+					File.Copy(baseDir, System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, _listCopyFiles[i] + ".mod")),true);
 				}
 			}
 			retList.AddRange(this._listCopyFiles);
@@ -963,9 +963,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
 		// the homeTargetDeclare is for target declaration.
 		private List<string> SaveMainRapidFileWithoutPaths(List<string> homeInstruction, List<string> homeTargetDeclare, ExportSettings settings, bool bActiveSubPath)
 		{
-			string curDir = bActiveSubPath?(settings.exportUserDefinedAtts.ModuleName + "\\"):"";
+			string curDir = bActiveSubPath?settings.exportUserDefinedAtts.ModuleName:"";
 			
-			string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + settings.exportUserDefinedAtts.ModuleName + ".mod");	
+			string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, settings.exportUserDefinedAtts.ModuleName + ".mod"));	
 			// This holds the number of files already generated, so the main module's keywords can
 			// refer to the sub files.
 			exportUserLocalAtts._SplitNum = this.ListExportFiles.Count();
@@ -1058,7 +1058,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				string baseDir = GetEventFile(_listCopyFiles[i]);
 				if (baseDir != null)
 				{
-					File.Copy(baseDir, System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + _listCopyFiles[i] + ".mod"),true);
+					File.Copy(baseDir, System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, _listCopyFiles[i] + ".mod")),true);
 				}
 			}
 			retList.AddRange(this._listCopyFiles);
@@ -1138,8 +1138,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			}
 			
 			//生成target定义子程序的文件名
-			string curDir = bActiveSubPath ? (settings.exportUserDefinedAtts.ModuleName + "\\") : String.Empty;
-			string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + filename + ".mod");
+			string curDir = bActiveSubPath ? settings.exportUserDefinedAtts.ModuleName : String.Empty;
+			string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, filename + ".mod"));
 
 			
 			StreamWriter sw = new StreamWriter(curFile);
@@ -1204,11 +1204,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
 				// For example, Group_003_012_000 becomes the routine Path_003_012_000.
 				this.exportUserLocalAtts.CurrentSubRoutineName = curSubModuleName.Replace("Group", "Path"); 
 
-				string curDir = bActiveSubPath?(settings.exportUserDefinedAtts.ModuleName + "\\"):"";
-				string curFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + curSubModuleName + ".mod");	
+				string curDir = bActiveSubPath?settings.exportUserDefinedAtts.ModuleName:"";
+				string curFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, curSubModuleName + ".mod"));	
 				
 				//定义target定义文件
-				string curTargetFile = System.IO.Path.GetFullPath(settings.exportBaseAtts._fileFord + "\\" + curDir + settings.exportUserDefinedAtts.TargetFileName + curSubModuleName + ".mod");
+				string curTargetFile = System.IO.Path.GetFullPath(Path.Combine(settings.exportBaseAtts._fileFord, curDir, settings.exportUserDefinedAtts.TargetFileName + curSubModuleName + ".mod"));
 
 				// write data into a file.
 				StreamWriter sw = new StreamWriter(curFile);

@@ -102,7 +102,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 bool isOk = ExportRuleLibraryBuilder.CheckExportLibrary(file);
                 if (isOk == false)
                     continue;
-                string name = file.Substring(file.LastIndexOf('\\') + 1);
+                string name = Path.GetFileName(file);
                 m_CmbTemplate.Items.Add(name);
             }
             // With no valid template the combo stays empty and only a warning is shown; OK still
@@ -377,7 +377,7 @@ namespace DRAVEVIO.Robotics.AppFx
             {
                 RAHelper.RACreateDirectory(m_txtFolder.Text);
             }
-            // Stored as the combo text, which is the bare file name taken after the last backslash
+            // Stored as the combo text, which is the bare file name
             // in InitTemplate; InitTemplate compares against the same form to restore the
             // selection.
             _generator.TemplateFileName = m_CmbTemplate.Text;

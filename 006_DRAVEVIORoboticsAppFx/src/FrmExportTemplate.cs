@@ -63,9 +63,9 @@ namespace DRAVEVIO.Robotics.AppFx
                 // folder are skipped.
                 if (ExportRuleLibraryBuilder.CheckExportLibrary(file_i))
                 {
-                    // Keeps only the part after the last backslash, so each item is a bare file
+                    // Keeps only the file name, so each item is a bare file
                     // name that can be compared with TemplateFileName.
-                    string fileName = file_i.Substring(file_i.LastIndexOf('\\') + 1);
+                    string fileName = Path.GetFileName(file_i);
                     m_CmbTemplate.Items.Add(fileName);
                 }
 			 

@@ -198,7 +198,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			RsIrc5Controller controller = robotConfigSettings.Robot.Task.Parent as RsIrc5Controller;
 			// The export folder is always reset to the controller's HOME folder, overwriting any
 			// earlier value, before the module subfolder is derived from it.
-			UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord = Path.GetFullPath(controller.SystemPath + "\\HOME");
+			UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord = Path.GetFullPath(Path.Combine(controller.SystemPath, "HOME"));
 			string text5 = Path.Combine(UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
 			bool flag3 = ExportEntity.CheckFolder(text5);
 			// Duplicate names are checked after the folder has already been created, so a rejected
