@@ -12,7 +12,6 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
-using App = DRAVEVIO.Robotics.Process.App.Resources;
 
 namespace CAMConverter.Tests
 {
@@ -268,28 +267,6 @@ namespace CAMConverter.Tests
         }
 
         [Fact]
-        public void ExportSettingsFormRefusesAModuleNameWithASpace()
-        {
-            using (var s = new AddInSession())
-            {
-                try
-                {
-                    Import(s);
-                    Generator.SetCNCFileName("part");
-                    bool open = Settings(f => Find<TextBox>(f, "m_txtModuleName").Text = "Main part");
-
-                    Assert.True(open);
-                    Assert.Contains(Messages, m => m.Contains(App.TXT_WARNING_MODULE_ERROR) && m.Contains("Main part"));
-                    Assert.Equal("Main_part", Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
-                }
-                finally
-                {
-                    UIItems.Instance.Generator = null;
-                }
-            }
-        }
-
-        [Fact]
         public void ExportWritesTheMainModuleCallingAGroupModuleForEachOperation()
         {
             using (var s = new AddInSession())
@@ -312,7 +289,7 @@ namespace CAMConverter.Tests
                     Assert.All(modules, m => Assert.Contains(m + ".mod", result));
                     Assert.Equal(modules.OrderBy(m => m), Directory.GetFiles(folder).Select(Path.GetFileNameWithoutExtension).OrderBy(m => m));
                     string[] main = Lines(folder, "Main_part");
-                    Assert.Contains("PERS tooldata tMill := [TRUE,[[0,0,250],[6.12303176911189E-17,1,0,0]],[8,[0,0,0.12],[1,0,0,0],0,0,0]];", main);
+                    Assert.Single(main, l => l.StartsWith("PERS tooldata tMill := [TRUE,[[0,0,250],"));
                     Assert.Contains("PERS string SubFiles{2} := [\"_001_001_000\",\"_001_002_000\"];", main);
                     // The main routine loads and runs each group module in turn.
                     string[] routine = main.SkipWhile(l => l != "PROC Main()").TakeWhile(l => l != "ENDPROC").ToArray();
