@@ -33,7 +33,7 @@ namespace CAMConverter.Tests
                 Assert.Equal(new[] { "tool0", "tMill" }, Items(editor, "_comboTool"));
                 Assert.Equal(new[] { "wobjFixture" }, Items(editor, "_comboWobj"));
                 Choose(editor, "tMill", "wobjFixture");
-                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, fixture.UserFrame.GlobalMatrix);
+                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, fixture.UserFrame.GlobalMatrix, true);
                 Get<Button>(editor, "_buttonCreate").PerformClick();
 
                 // Robot holds wobjGripper: its origin touches the fixed tool tFixed.
@@ -96,7 +96,7 @@ namespace CAMConverter.Tests
                 RsTask task = s.Station.ActiveTask;
                 CreateCalibEditor editor = OpenEditor(window, false);
                 Choose(editor, "tMill", "wobjFixture");
-                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, ((RsWorkObject)task.DataDeclarations["wobjFixture"]).UserFrame.GlobalMatrix);
+                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, ((RsWorkObject)task.DataDeclarations["wobjFixture"]).UserFrame.GlobalMatrix, true);
                 Get<Button>(editor, "_buttonCreate").PerformClick();
                 CCCalibration made = s.RobotGroup.Property.CalibrationCollection.Calibrations.Single();
 
@@ -136,13 +136,14 @@ namespace CAMConverter.Tests
         }
 
         /// Jogs the robot so that its pointer (given on the flange) touches the frame's origin, a
-        /// point on its X axis and a point in its XY plane, pointing down, and records each.
-        static void Touch(CreateCalibEditor editor, RsTask task, Matrix4 pointerOnFlange, Matrix4 frame)
+        /// point on its X axis and a point in its XY plane, pointing down, and records each. The
+        /// pointer's z runs out of its tip, or up from the tip to the spindle when zUp (tMill).
+        static void Touch(CreateCalibEditor editor, RsTask task, Matrix4 pointerOnFlange, Matrix4 frame, bool zUp = false)
         {
             Mechanism robot = task.Mechanism;
             foreach (Vector3 local in new[] { Vector3.ZeroVector, new Vector3(0.1, 0, 0), new Vector3(0.03, 0.08, 0) })
             {
-                Matrix4 target = robot.Transform.GlobalMatrix.Inverse() * new Matrix4(frame.MultiplyPoint(local), new Vector3(0, Math.PI, 0));
+                Matrix4 target = robot.Transform.GlobalMatrix.Inverse() * new Matrix4(frame.MultiplyPoint(local), new Vector3(0, zUp ? 0 : Math.PI, 0));
                 double[] joints;
                 Assert.True(robot.CalculateInverseKinematics(target, pointerOnFlange, false, out joints));
                 robot.SetJointValues(joints, true);

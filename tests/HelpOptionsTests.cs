@@ -57,8 +57,9 @@ namespace CAMConverter.Tests
         {
             using (new AddInSession())
             {
-                // The help folder "CAM Converter" sits one level above the add-in's folder.
-                string dir = Path.Combine(Path.GetDirectoryName(typeof(MainClass).Assembly.Location), "..", "CAM Converter");
+                // The help folder "CAM Converter" sits one level above the folder the add-in was
+                // loaded from (its CodeBase; Location is the test runner's shadow copy).
+                string dir = Path.Combine(Path.GetDirectoryName(new Uri(typeof(MainClass).Assembly.CodeBase).LocalPath), "..", "CAM Converter");
                 string file = Path.Combine(dir, CamResources.CPP_HELP_CHM_FILE);
                 Assert.False(File.Exists(file));
                 ClickAndCloseMessageBox(MainClass.BTN_GENERALHELP_CONTENTS_ID);

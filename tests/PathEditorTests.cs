@@ -26,14 +26,15 @@ namespace CAMConverter.Tests
         static readonly string[] Apt =
         {
             "TOOL PATH/OP1,TOOL,MILL", "LOADTL/1", "FEDRAT/MMPM,1200",
-            "GOTO/-240.0,350.0,0.0,0.0,0.0,-1.0", "GOTO/-230.0,340.0,0.0,0.0,0.0,-1.0",
-            "GOTO/-220.0,330.0,0.0,0.0,0.0,-1.0", "GOTO/-210.0,320.0,0.0,0.0,0.0,-1.0",
-            "GOTO/-200.0,310.0,0.0,0.0,0.0,-1.0", "GOTO/-190.0,300.0,0.0,0.0,0.0,-1.0",
-            "GOTO/-180.0,290.0,0.0,0.0,0.0,-1.0", "GOTO/-170.0,280.0,0.0,0.0,0.0,-1.0", "END",
+            "GOTO/-240.0,350.0,0.0,0.0,0.0,1.0", "GOTO/-230.0,340.0,0.0,0.0,0.0,1.0",
+            "GOTO/-220.0,330.0,0.0,0.0,0.0,1.0", "GOTO/-210.0,320.0,0.0,0.0,0.0,1.0",
+            "GOTO/-200.0,310.0,0.0,0.0,0.0,1.0", "GOTO/-190.0,300.0,0.0,0.0,0.0,1.0",
+            "GOTO/-180.0,290.0,0.0,0.0,0.0,1.0", "GOTO/-170.0,280.0,0.0,0.0,0.0,1.0", "END",
         };
 
         // Imports the CL file as the import dialog does (APTParser, tool data by cutter tag,
-        // RobotGroup.AddList) and converts it through the conversion dialog (BtnConvert).
+        // RobotGroup.AddList), maps its cutter to tMill in the tool setup (a cutter left on the base
+        // tooling is refused by the convert check) and converts it through the conversion dialog (BtnConvert).
         static Operation ImportAndConvert(AddInSession s)
         {
             string file = Path.Combine(Path.GetTempPath(), "pe16_" + Guid.NewGuid().ToString("N") + ".apt");
@@ -45,6 +46,7 @@ namespace CAMConverter.Tests
             s.RobotGroup.AddList(data);
             s.RobotGroup.EnsureEmptyConvertSettings();
             MainClass.Browser.UpdateTree();
+            ImportConvertTests.MapTools("tMill");
 
             var timer = new Timer { Interval = 50 };
             timer.Tick += (o, e) =>
@@ -189,15 +191,15 @@ namespace CAMConverter.Tests
             public int GetHashCode(double[] a) { return 0; }
         }
 
-        // Set Tool Contact Height on three instructions: their targets go 20 mm along their tool axis
-        // (RobotGroup's IPathEdit members), the others stay; the heights are kept on the instructions.
+        // Set Tool Contact Height on three instructions: their targets go 20 mm down their tool axis
+        // (z, tip to spindle; RobotGroup's IPathEdit members), the others stay; the heights are kept
+        // on the instructions.
         [Fact]
         public void ToolContactHeightMovesTheTargetsAlongTheToolAxis()
         {
             using (var s = new AddInSession())
             {
                 UseFixture(s);
-                s.RobotGroup.Property.RobotConfig.Robotconfig.BaseTooling = (RsToolData)s.Station.ActiveTask.FindDataDeclarationsByType(typeof(RsToolData)).Single(t => t.Name == "tMill");
                 Operation op = ImportAndConvert(s);
                 Assert.Equal("tMill", op.GetConvertSettings().ToolData.Name);
                 List<RobotInstructionNode> path = op.GetRobotPath();
@@ -214,7 +216,7 @@ namespace CAMConverter.Tests
                 for (int i = 0; i < path.Count; i++)
                 {
                     bool selected = i >= 1 && i <= 3;
-                    Vector3 shift = before[i].GetAxisVector(Axis.Z) * (selected ? 20 : 0);
+                    Vector3 shift = before[i].GetAxisVector(Axis.Z) * (selected ? -20 : 0);
                     Assert.True(path[i].Target1.MatInActiveWobj.Translation.Distance(before[i].Translation + shift) < 1e-6);
                     Assert.True(path[i].Target1.MatInActiveWobj.GetAxisVector(Axis.Z).Distance(before[i].GetAxisVector(Axis.Z)) < 1e-9);
                     Assert.Equal(selected ? 20 : 0, path[i].ToolContactHeight);

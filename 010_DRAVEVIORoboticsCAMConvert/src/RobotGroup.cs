@@ -624,9 +624,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// <param name="matrices"> The output H values converted Matrix4 collection. </param>
         public void TargetsConvertHValue(int operationId, List<RobotInstructionNode> nodes, double[] hValues, bool toolAxisFixed, out List<Matrix4> matrices)
         {
-            // The contact point lies h (mm) up the tool from its tip, against the target's z axis.
-            // Keeping it on the path point moves the target by the change of h along its z axis (the
-            // tool axis), or along the tool path's own axis (the surface normal) when that is fixed.
+            // The contact point lies h (mm) up the tool from its tip, along the target's z axis.
+            // Keeping it on the path point moves the target by the change of h against its z axis (the
+            // tool axis), or against the tool path's own axis (the surface normal) when that is fixed.
             List<TargetInfo> toolPath = this.GetCurrentEditOperation(operationId).GetToolPath();
             matrices = new List<Matrix4>();
             for (int i = 0; i < nodes.Count; i++)
@@ -635,7 +635,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     Vector3 axis = toolAxisFixed ? target.MatInActiveWobj.GetAxisVector(Axis.Z) : toolPath[target.TargetInfoIndex].Mat.GetAxisVector(Axis.Z);
                     Matrix4 mat = target.MatInActiveWobj;
-                    mat.Translation = mat.Translation + axis * (hValues[i] - nodes[i].ToolContactHeight);
+                    mat.Translation = mat.Translation - axis * (hValues[i] - nodes[i].ToolContactHeight);
                     matrices.Add(mat);
                 }
             }
