@@ -27,6 +27,8 @@ namespace CAMConverter.Tests
 
         /// Messages of the message boxes the helpers closed.
         public static readonly List<string> Messages = new List<string>();
+        /// The check page's warning and overview text at the last ImportFile.
+        public static string CheckWarnings, CheckOverview;
 
         public static string WriteFile(string name, string text)
         {
@@ -131,6 +133,8 @@ namespace CAMConverter.Tests
                 if (check != null)
                 {
                     errors = Find<RichTextBox>(check, "m_richtextError").Text;
+                    CheckWarnings = Find<RichTextBox>(check, "m_richtextWarning").Text;
+                    CheckOverview = Find<RichTextBox>(check, "m_richtextOverview").Text;
                     Button accept = Find<Button>(f, "btnAccept");
                     (accept.Enabled ? accept : Find<Button>(f, "btnCancel")).PerformClick();
                 }
@@ -213,6 +217,45 @@ namespace CAMConverter.Tests
                 List<TreeNodeProgramGroup> nodes = tree.Nodes[0].Nodes.OfType<TreeNodeProgramGroup>().ToList();
                 Assert.Equal(new[] { "Program 1 (part.nc)", "Program 2 (part.nc)" }, nodes.Select(n => n.Text));
                 Assert.All(nodes, n => Assert.Single(n.Nodes.OfType<TreeNodeOperationGroup>()));
+            }
+        }
+
+        [Fact]
+        public void AptImportsIntoProgramGroupsAndOperations()
+        {
+            using (var s = new AddInSession())
+            {
+                // Two tools, a quarter circle about +z from (1100, 0) to (1150, 50); PPRINT is a word the parser does not know.
+                Assert.Equal(string.Empty, ImportFile(WriteFile("part.cls", "TOOL PATH/OP1\nLOADTL/1\nFEDRAT/1200,MMPM\nRAPID\n"
+                    + "GOTO/1000,0,450,0,0,1\nGOTO/1000,0,400,0,0,1\nGOTO/1100,0,400,0,0,1\nCIRCLE/1100,50,400,0,0,1,50\n"
+                    + "GOTO/1150,50,400,0,0,1\nPPRINT/DONE\nLOADTL/2\nGOTO/1000,200,450,0,0,1\nGOTO/1100,200,400,0,0,1\nEND\n")));
+
+                Assert.Contains("(PPRINT) " + DRAVEVIO.Robotics.Process.App.Resources.IMPORT_CHECK_LINE + ":10", CheckWarnings);
+                List<ProgramGroup> programs = Programs(s);
+                Assert.Equal(new[] { 5, 2 }, programs.Select(p => p.GetToolPath().Count));
+                Assert.Equal(e_MotionType.CircularVia, programs[0].GetToolPath()[3].Type);
+                Assert.True((programs[0].GetToolPath()[3].Mat.Translation - new Vector3(1100 + 50 * Math.Sqrt(0.5), 50 - 50 * Math.Sqrt(0.5), 400)).Length() < 0.01);
+                var tree = MainClass.Browser.Controls.OfType<TreeView>().Single();
+                List<TreeNodeProgramGroup> nodes = tree.Nodes[0].Nodes.OfType<TreeNodeProgramGroup>().ToList();
+                Assert.Equal(new[] { "Program 1 (part.cls)", "Program 2 (part.cls)" }, nodes.Select(n => n.Text));
+                Assert.All(nodes, n => Assert.Single(n.Nodes.OfType<TreeNodeOperationGroup>()));
+            }
+        }
+
+        [Fact]
+        public void CheckPageReportsAnUnknownWordAndAnEmptyFile()
+        {
+            using (var s = new AddInSession())
+            {
+                int logged = DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Count;
+                Assert.Equal(string.Empty, ImportGCode(s, "G0 X0 Y0 Z50\nG1 Z0 F600\nX100 Q5\n"));
+                Assert.Contains("(Q5) " + DRAVEVIO.Robotics.Process.App.Resources.IMPORT_CHECK_LINE + ":3", CheckWarnings);
+                Assert.Single(Programs(s));
+
+                Assert.Equal(string.Empty, ImportGCode(s, ""));
+                Assert.Contains("0 lines are read.", CheckOverview);
+                Assert.Single(Programs(s));
+                Assert.Empty(DRAVEVIO.Robotics.RobotStudio.Logger.Messages.Skip(logged));
             }
         }
 
