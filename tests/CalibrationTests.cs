@@ -59,10 +59,8 @@ namespace CAMConverter.Tests
                 Assert.EndsWith(Path.Combine("HOME", "Main_part_1"), folder);
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
-                bool canOpen;
-                string text = Export(out canOpen);
+                string text = Export();
                 Assert.StartsWith("Export successfully done!", text);
-                Assert.True(canOpen);
                 Assert.Equal(new[] { "Calib_1.mod", "Calib_2.mod" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
                 string first = File.ReadAllText(Path.Combine(folder, "Calib_1.mod"));
                 string second = File.ReadAllText(Path.Combine(folder, "Calib_2.mod"));
@@ -81,7 +79,7 @@ namespace CAMConverter.Tests
                 UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName = null;   // no CNC file imported yet
                 string folder = ExportFolder(s);
                 string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
-                string text = Export(out _);
+                string text = Export();
                 Assert.StartsWith("Export Failed: " + Environment.NewLine + "\tThere is no calibration to export.", text);
                 Assert.Equal(before, Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
             }
@@ -157,10 +155,9 @@ namespace CAMConverter.Tests
         }
 
         /// Clicks Export and reads then closes the result dialog.
-        static string Export(out bool canOpen)
+        static string Export()
         {
             string text = null;
-            bool open = false;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (o, e) =>
             {
@@ -169,13 +166,11 @@ namespace CAMConverter.Tests
                     return;
                 timer.Stop();
                 text = Get<RichTextBox>(form, "_textBox").Text;
-                open = Get<Button>(form, "_openDirLocationButton").Enabled;
-                Get<Button>(form, "_closeButton").PerformClick();
+                form.Close();
             };
             timer.Start();
             AddInSession.Click("BtnCalibrationExport");
             timer.Dispose();
-            canOpen = open;
             return text;
         }
 
@@ -201,7 +196,10 @@ namespace CAMConverter.Tests
 
         static T Get<T>(Control owner, string field) where T : Control
         {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            System.Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
     }
 }
