@@ -346,10 +346,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             RsIrc5Controller RCUnit = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings()._robotConfigSettings.Robot.Task.
                 Parent as RsIrc5Controller;
             // Files go to the controller system's HOME folder, in a subfolder named after the
-            // export module. For example, SystemPath\HOME\ModuleName; straight in HOME while no
-            // module is named yet (no CNC file imported).
+            // export module. For example, SystemPath\HOME\ModuleName.
             string folder = Path.Combine(RCUnit.SystemPath, "HOME");
-            folder = Path.Combine(folder, _generator._ExportSettings.exportUserDefinedAtts.ModuleName ?? string.Empty);
+            folder = Path.Combine(folder, _generator._ExportSettings.exportUserDefinedAtts.ModuleName);
             CCCalibrationFormatter formatter = new CCCalibrationFormatter(CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection);
             List<string> exportedFiles = null;
             string errMsg = string.Empty;
@@ -753,15 +752,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
             App.VersionChecker.Start(true);
 
             // The save hooks strip path-editor targets and cutter geometry before the station is
-            // written. OnDeactivate detaches them.
+            // written. They are never detached in this class.
             Project.ActiveProject.Saving += new SavingProjectEventHandler(OnProjectSaving);
             Project.ActiveProject.Saved += new EventHandler(OnProjectSaved);
 
             ProjectObject.ProjectObjectChanged += new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
    
             // Lets OnDeactivate know when the station itself has gone away, so it can skip the
-            // save prompt. The flag left by an earlier station is cleared.
-            _stationClosed = false;
+            // save prompt.
             Station.ActiveStation.Closed += stn_Closed;
 
             // Marks the station changed as soon as the add-in is active, so the host offers to
@@ -805,10 +803,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CAMConvertMainDatas.Instance = null;
             LicenseChecker.ReleaseLicense();
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.HideAll();
-            // The calibration editors hold this station's collection and points: shown again
-            // later, they would add to a collection no longer in use.
-            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldTool");
-            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldWobj");
             Helper.ClearAllTGC();
         }
         public override bool OnDeactivate()
@@ -840,10 +834,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _app = null;
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
-                // Activating again on the same station attaches these again.
-                Project.ActiveProject.Saving -= new SavingProjectEventHandler(OnProjectSaving);
-                Project.ActiveProject.Saved -= new EventHandler(OnProjectSaved);
-                Station.ActiveStation.Closed -= stn_Closed;
 
                 CCSelection.ActiveSelection = null;
 
@@ -961,8 +951,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
             get
             {
                 // The help and data folder sits beside the assembly folder, one level up, named
-                // "CAM Converter".
-                return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "CAM Converter");
+                // "CAM Converter". CodeBase is where the assembly was loaded from, also when the
+                // host runs a shadow copy.
+                return Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), "..", "CAM Converter");
             }
         }
 
