@@ -346,9 +346,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             RsIrc5Controller RCUnit = CAMConvertMainDatas.Instance.RobotGroupRoot.GetConvertSettings()._robotConfigSettings.Robot.Task.
                 Parent as RsIrc5Controller;
             // Files go to the controller system's HOME folder, in a subfolder named after the
-            // export module. For example, SystemPath\HOME\ModuleName.
+            // export module. For example, SystemPath\HOME\ModuleName; straight in HOME while no
+            // module is named yet (no CNC file imported).
             string folder = Path.Combine(RCUnit.SystemPath, "HOME");
-            folder = Path.Combine(folder, _generator._ExportSettings.exportUserDefinedAtts.ModuleName);
+            folder = Path.Combine(folder, _generator._ExportSettings.exportUserDefinedAtts.ModuleName ?? string.Empty);
             CCCalibrationFormatter formatter = new CCCalibrationFormatter(CAMConvertMainDatas.Instance.RobotGroupRoot.Property.CalibrationCollection);
             List<string> exportedFiles = null;
             string errMsg = string.Empty;
@@ -752,14 +753,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
             App.VersionChecker.Start(true);
 
             // The save hooks strip path-editor targets and cutter geometry before the station is
-            // written. They are never detached in this class.
+            // written. OnDeactivate detaches them.
             Project.ActiveProject.Saving += new SavingProjectEventHandler(OnProjectSaving);
             Project.ActiveProject.Saved += new EventHandler(OnProjectSaved);
 
             ProjectObject.ProjectObjectChanged += new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
    
             // Lets OnDeactivate know when the station itself has gone away, so it can skip the
-            // save prompt.
+            // save prompt. The flag left by an earlier station is cleared.
+            _stationClosed = false;
             Station.ActiveStation.Closed += stn_Closed;
 
             // Marks the station changed as soon as the add-in is active, so the host offers to
@@ -803,6 +805,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CAMConvertMainDatas.Instance = null;
             LicenseChecker.ReleaseLicense();
             DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.HideAll();
+            // The calibration editors hold this station's collection and points: shown again
+            // later, they would add to a collection no longer in use.
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldTool");
+            DRAVEVIO.Robotics.Process.UIControls.ToolWindowManager.Remove("CalibrationCreateEditorIdRobotHoldWobj");
             Helper.ClearAllTGC();
         }
         public override bool OnDeactivate()
@@ -834,6 +840,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _app = null;
 
                 ProjectObject.ProjectObjectChanged -= new ProjectObjectChangedEventHandler(ProjectObject_ProjectObjectChanged);
+                // Activating again on the same station attaches these again.
+                Project.ActiveProject.Saving -= new SavingProjectEventHandler(OnProjectSaving);
+                Project.ActiveProject.Saved -= new EventHandler(OnProjectSaved);
+                Station.ActiveStation.Closed -= stn_Closed;
 
                 CCSelection.ActiveSelection = null;
 
