@@ -1,12 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using DRAVEVIO.Robotics.AppFx;
 using DRAVEVIO.Robotics.CAMConvert;
-using DRAVEVIO.Robotics.CAMConvert.Test;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.UIControls;
@@ -22,35 +18,11 @@ namespace CAMConverter.Tests
     [Collection("station")]
     public class StationSetupTests
     {
-        // Two programs, one a CNC tool (T1, T2), of one operation each, in wobj0 (mm).
-        const string GCode = "G90 G17 G71\nT1 M6\nG54 G0 X0 Y0 Z50\nG1 Z0 F600\nX100 F1200\n"
-            + "T2 M6\nG0 X0 Y50 Z50\nG1 Z0 F300\nX100\n";
-
-        /// A program set up as 010's Test/TestHelper does: parsed with the rule library the add-in
-        /// builds in code, added with RobotGroup.AddList, converted.
-        static void ImportAndConvert(AddInSession s)
+        /// The import job's program: two programs, tools T1 and T2, through BtnCncCode.
+        static void Import(AddInSession s)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "camstation_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var library = typeof(GcodeRuleLibraryBuilder).GetMethod("CreateHardCodeTemplate", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            foreach (string path in new[] { Path.Combine(dir, "rules.xml"), dir + "\\rules.xml" })
-            {
-                using (var writer = new StreamWriter(path))
-                    new XmlSerializer(typeof(GcodeRuleLibrary)).Serialize(writer, library);
-            }
-            var parser = new GCodeParser();
-            parser.UpdateCNCRuleLibrary(dir, "rules.xml", false);
-            parser.SetSubCoordSys(0, new[] { 1000.0, 0, 400 });
-            string file = Path.Combine(dir, "part.nc");
-            File.WriteAllText(file, GCode);
-            var data = new RobotGroupData();
-            Assert.True(parser.ParseSingleFile(file, data));
-            foreach (ProgramGroupData pg in data.PathCollectionList)
-                pg.ToolData = CAMConvertMainDatas.Instance.ToolSetup.GetToolData(pg.CutterTag);
-            s.RobotGroup.AddList(data);
-            s.RobotGroup.EnsureEmptyConvertSettings();
-            TestHelper.ConvertWithDefaultSetting(s.RobotGroup.RgData);
-            MainClass.Browser.UpdateTree();
+            Assert.Equal(string.Empty, ImportConvertTests.ImportGCode(s));
+            Assert.Equal(2, s.RobotGroup.Programlist.Count);
         }
 
         /// Runs act while a timer hands each shown form of type T to answer.
@@ -82,6 +54,18 @@ namespace CAMConverter.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
+        /// The control of the tool window id, docked in a shown form as the host's main window
+        /// shows it (the session has no main window).
+        static Control Shown(string id)
+        {
+            Control control = ToolWindowManager.SearchToolWindow(id).Control;
+            var form = new Form { ShowInTaskbar = false };
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            form.Show();
+            return control;
+        }
+
         static StationSetting Station(AddInSession s)
         {
             return s.RobotGroup.GetConvertSettings()._robotConfigSettings;
@@ -92,7 +76,7 @@ namespace CAMConverter.Tests
         {
             using (var s = new AddInSession())
             {
-                ImportAndConvert(s);
+                Import(s);
                 string[] tasks = null, tools = null, wobjs = null;
                 WithDialog<FrmEditStation>(f =>
                 {
@@ -114,7 +98,7 @@ namespace CAMConverter.Tests
                     Assert.Equal("wobjFixture", settings._robotConfigSettings.WorkObject.Name);
                 }
                 Assert.Equal("wobjFixture", s.Station.ActiveTask.ActiveWorkObject.Name);
-                Assert.All(s.RobotGroup.Programlist.SelectMany(p => p.Operationlist), op => Assert.Equal(NodeStatus.OutOfTime, op.Robotpath.Status));
+                Assert.Equal(NodeStatus.OutOfTime, s.RobotGroup.Property.TargetconfigSettings.Status);
             }
         }
 
@@ -123,9 +107,9 @@ namespace CAMConverter.Tests
         {
             using (var s = new AddInSession())
             {
-                ImportAndConvert(s);
+                Import(s);
                 AddInSession.Click("BtnConvertToolSetup");
-                var setup = (UCToolSetupOnly)ToolWindowManager.SearchToolWindow("BtnConvertToolSetup").Control;
+                var setup = (UCToolSetupOnly)Shown("BtnConvertToolSetup");
                 DataGridView grid = Find<DataGridView>(setup, "dataGridView_ToolMap");
                 Assert.Equal(new[] { "T1", "T2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
                 Assert.Equal(new object[] { "tool0", "tMill", "tFixed" }, ((DataGridViewComboBoxCell)grid.Rows[1].Cells[1]).Items.Cast<object>());
@@ -141,6 +125,10 @@ namespace CAMConverter.Tests
                 ToolMapping mapping;
                 Assert.True(CAMConvertMainDatas.Instance.ToolSetup.Validate(out mapping));
                 Assert.Equal("tMill", CAMConvertMainDatas.Instance.ToolSetup.GetToolData("T2").Name);
+                // Shown again, the window keeps the mapping.
+                AddInSession.Click("BtnConvertToolSetup");
+                grid = Find<DataGridView>(Shown("BtnConvertToolSetup"), "dataGridView_ToolMap");
+                Assert.Equal(new object[] { "tool0", "tMill" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
             }
         }
     }
