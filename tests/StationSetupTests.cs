@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.AppFx;
 using DRAVEVIO.Robotics.CAMConvert;
@@ -7,9 +9,11 @@ using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
 using DRAVEVIO.Robotics.Process.UIControls;
 using DRAVEVIO.Robotics.RobotStudio;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using DRAVEVIO.Robotics.RobotStudio.Stations.Forms;
 using Xunit;
+using App = DRAVEVIO.Robotics.Process.App;
 
 namespace CAMConverter.Tests
 {
@@ -129,6 +133,70 @@ namespace CAMConverter.Tests
                 AddInSession.Click("BtnConvertToolSetup");
                 grid = Find<DataGridView>(Shown("BtnConvertToolSetup"), "dataGridView_ToolMap");
                 Assert.Equal(new object[] { "tool0", "tMill" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+            }
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// Runs the tree node's context menu command caption, as a right-click and a choice do.
+        static void Menu(TreeNode node, string caption)
+        {
+            TreeView tree = node.TreeView;
+            node.EnsureVisible();
+            Rectangle b = node.Bounds;
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, b.X + b.Width / 2, b.Y + b.Height / 2, 0) });
+            Assert.Same(node, tree.SelectedNode);
+            var menu = Field<ContextMenuStrip>(Field<CommandBarPopup>(node, "_popup"), "_menu");
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == caption).PerformClick();
+            menu.Close();
+        }
+
+        [Fact]
+        public void TargetConfigurationSavesTheRobotConfigurationAndAnOperationsToolRoll()
+        {
+            using (var s = new AddInSession())
+            {
+                Import(s);
+                int jogs = Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog");
+                AddInSession.Click("BtnTargetConfigure");
+                string robotTag = App.Resources.TREENODE_PROP_TARGET;
+                ToolWindow window = ToolWindowManager.SearchToolWindow(robotTag);
+                var config = (UCTargetConfig)Shown(robotTag);
+                TabControl tabs = Find<TabControl>(config, "m_tab");
+                Assert.Equal(new[] { "_tabRobotConfig", "_tabAxis" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Name));
+                Assert.Equal(jogs + 1, Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog"));
+                var robot = Find<UCTargetConfigRobot>(config, "_robotConfigurationControl");
+                Field<NumericUpDown>(robot, "_numCf1").Value = -1;
+                Field<NumericUpDown>(robot, "_numCfx").Value = 2;
+                Find<Button>(config, "m_BtnOK").PerformClick();
+
+                Assert.False(window.Visible);
+                Assert.Null(ToolWindowManager.SearchToolWindow(robotTag));
+                Assert.Equal(NodeStatus.Right, s.RobotGroup.Property.TargetconfigSettings.Status);
+                Operation first = s.RobotGroup.Programlist[0].Operationlist[0];
+                Assert.Equal(new[] { -1, 0, 2 }, first.GetConvertSettings()._targetConfigSettings.Config.config.Take(3));
+
+                // An operation's own tool roll, from its Targetcfg node.
+                TreeNode program = MainClass.Browser.Controls.OfType<TreeView>().Single().Nodes[0].Nodes.OfType<TreeNodeProgramGroup>().First();
+                TreeNode node = program.Nodes.OfType<TreeNodeOperationGroup>().First().Nodes.OfType<TreeNodeOperationProperty>().Single().Nodes.OfType<TreeNodeOperationTargetcfg>().Single();
+                Menu(node, App.Resources.Edit);
+                config = (UCTargetConfig)Shown("Program1 " + first.Name);
+                Assert.Equal(new[] { "_tabAxis" }, Find<TabControl>(config, "m_tab").TabPages.Cast<TabPage>().Select(p => p.Name));
+                Find<Button>(config, "btInherit").PerformClick();
+                var axis = Find<UCTargetConfigToolAxis>(config, "_toolAxisControl");
+                axis.m_cmbType.SelectedIndex = (int)ToolRollInterpolationType.FIXED_TOOL_AXIS;
+                axis.m_numAngleZ.Value = 30;
+                Find<Button>(config, "m_BtnOK").PerformClick();
+
+                TargetConfigSetting saved = first.GetConvertSettings()._targetConfigSettings;
+                Assert.Equal(ToolRollInterpolationType.FIXED_TOOL_AXIS, saved.AxisSettings.Type);
+                Assert.Equal(30, saved.AxisSettings.AngleZ);
+                Assert.Equal(NodeStatus.Right, first.Property.TargetconfigSettings.Status);
+                Assert.NotEqual(ToolRollInterpolationType.FIXED_TOOL_AXIS, s.RobotGroup.Programlist[1].Operationlist[0].GetConvertSettings()._targetConfigSettings.AxisSettings.Type);
             }
         }
     }
