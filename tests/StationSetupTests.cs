@@ -75,6 +75,19 @@ namespace CAMConverter.Tests
             return s.RobotGroup.GetConvertSettings()._robotConfigSettings;
         }
 
+        /// Chooses the tool and work object in the station form (BtnEditStation), then OK.
+        static void EditStation(string tool, string wobj, Action<FrmEditStation> look = null)
+        {
+            WithDialog<FrmEditStation>(f =>
+            {
+                look?.Invoke(f);
+                ComboBox tools = Find<ComboBox>(f, "cmbTool"), wobjs = Find<ComboBox>(f, "cmbWobj");
+                tools.SelectedItem = tools.Items.Cast<RsToolData>().Single(t => t.Name == tool);
+                wobjs.SelectedItem = wobjs.Items.Cast<RsWorkObject>().Single(w => w.Name == wobj);
+                Find<Button>(f, "btnOK").PerformClick();
+            }, () => AddInSession.Click("BtnEditStation"));
+        }
+
         [Fact]
         public void EditStationChoosesTheToolAndWorkObjectConvertReads()
         {
@@ -82,16 +95,12 @@ namespace CAMConverter.Tests
             {
                 Import(s);
                 string[] tasks = null, tools = null, wobjs = null;
-                WithDialog<FrmEditStation>(f =>
+                EditStation("tMill", "wobjFixture", f =>
                 {
                     tasks = Find<ComboBox>(f, "cmbTask").Items.Cast<RsTask>().Select(t => t.Name).ToArray();
-                    ComboBox tool = Find<ComboBox>(f, "cmbTool"), wobj = Find<ComboBox>(f, "cmbWobj");
-                    tools = tool.Items.Cast<RsToolData>().Select(t => t.Name).ToArray();
-                    wobjs = wobj.Items.Cast<RsWorkObject>().Select(w => w.Name).ToArray();
-                    tool.SelectedItem = tool.Items.Cast<RsToolData>().Single(t => t.Name == "tMill");
-                    wobj.SelectedItem = wobj.Items.Cast<RsWorkObject>().Single(w => w.Name == "wobjFixture");
-                    Find<Button>(f, "btnOK").PerformClick();
-                }, () => AddInSession.Click("BtnEditStation"));
+                    tools = Find<ComboBox>(f, "cmbTool").Items.Cast<RsToolData>().Select(t => t.Name).ToArray();
+                    wobjs = Find<ComboBox>(f, "cmbWobj").Items.Cast<RsWorkObject>().Select(w => w.Name).ToArray();
+                });
 
                 Assert.Equal(new[] { "T_ROB1" }, tasks);
                 Assert.Equal(new[] { "tool0", "tMill", "tFixed" }, tools);
@@ -197,6 +206,46 @@ namespace CAMConverter.Tests
                 Assert.Equal(30, saved.AxisSettings.AngleZ);
                 Assert.Equal(NodeStatus.Right, first.Property.TargetconfigSettings.Status);
                 Assert.NotEqual(ToolRollInterpolationType.FIXED_TOOL_AXIS, s.RobotGroup.Programlist[1].Operationlist[0].GetConvertSettings()._targetConfigSettings.AxisSettings.Type);
+            }
+        }
+
+        [Fact]
+        public void StationLayoutMovesTheWorkObjectKeepsItOnOkAndRestoresItOnCancel()
+        {
+            using (var s = new AddInSession())
+            {
+                Import(s);
+                EditStation("tMill", "wobjFixture");
+                RsWorkObject wobj = s.Station.ActiveTask.ActiveWorkObject;
+                Assert.Equal("wobjFixture", wobj.Name);
+                int jogs = Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog");
+                AddInSession.Click("BtnStartStationLayout");
+                var layout = (UCDesignLayout)Shown("BtnStartStationLayout");
+                Assert.Equal(jogs + 1, Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog"));
+                PositionControl position = Find<PositionControl>(Find<UCMatrix>(layout, "ucMatrixUF"), "positionControl1");
+                Assert.True(position.Enabled);
+
+                position[0].Value = 1400;
+                Assert.Equal(new Vector3(1.4, 0.2, 0.6), wobj.UserFrame.Matrix.Translation);
+                // Dragged in the graphics, the window follows.
+                Matrix4 dragged = wobj.UserFrame.Matrix;
+                dragged.Translation = new Vector3(1.4, 0.5, 0.6);
+                wobj.UserFrame.Matrix = dragged;
+                Assert.Equal(500, position[1].Value, 6);
+                Find<Button>(layout, "_btOK").PerformClick();
+
+                Assert.False(ToolWindowManager.SearchToolWindow("BtnStartStationLayout")?.Visible ?? false);
+                Assert.Equal(new Vector3(1.4, 0.5, 0.6), wobj.UserFrame.Matrix.Translation);
+                Assert.Equal(new Vector3(1.4, 0.5, 0.6), Station(s).WorkObject.UserFrame.Matrix.Translation);
+                Assert.Equal(NodeStatus.OutOfTime, s.RobotGroup.Property.TargetconfigSettings.Status);
+
+                // Moved again and cancelled: the frame goes back.
+                AddInSession.Click("BtnStartStationLayout");
+                layout = (UCDesignLayout)Shown("BtnStartStationLayout");
+                Find<PositionControl>(Find<UCMatrix>(layout, "ucMatrixUF"), "positionControl1")[2].Value = 900;
+                Assert.Equal(0.9, wobj.UserFrame.Matrix.Translation.z, 6);
+                Find<Button>(layout, "_btCancel").PerformClick();
+                Assert.Equal(new Vector3(1.4, 0.5, 0.6), wobj.UserFrame.Matrix.Translation);
             }
         }
     }

@@ -148,6 +148,16 @@ namespace Host
             Register("SimulationPlay", Simulator.Start);
             Register("SimulationReset", Simulator.Stop);
             Register("FileImportGeometry", ImportGeometry);
+            // The Home tab's Freehand group (the drag modes), which add-ins borrow while dragging.
+            CommandBarComboBox freehand = new CommandBarComboBox("Freehand");
+            foreach (string mode in new[] { "Select", "Move", "Rotate", "Jog joint", "Jog linear" })
+            {
+                freehand.Items.Add(new CommandBarComboBoxItem(mode));
+            }
+            RibbonTab home = new RibbonTab("Home", "Home");
+            home.Groups.Add(new RibbonGroup("Freehand", "Freehand"));
+            home.Groups["Freehand"].Controls.Add(freehand);
+            UIEnvironment.RibbonTabs.Add(home);
             foreach (string id in new[] { "WorkEnvelope", "ToolSetPosition", "ToolMechanismJointJog", "EditCopy", "EditCut", "EditDelete", "EditPaste", "EditRename", "FileDisconnectLibrary", "FileSaveAsLibrary", "ViewExamine", "ViewVisible" })
             {
                 Register(id, null);
