@@ -70,6 +70,14 @@ namespace CAMConverter.Tests
             return control;
         }
 
+        /// Whether each button of the add-in's ribbon tab is enabled, popups' buttons included.
+        static bool[] Ribbon()
+        {
+            return UIEnvironment.RibbonTabs[MainClass.THIS_ADDIN_ID].Groups.SelectMany(g => g.Controls.Cast<CommandBarControl>())
+                .SelectMany(c => c is CommandBarGalleryPopup p ? new[] { p.ClickButton }.Concat(p.GalleryControls.OfType<CommandBarButton>()) : c is CommandBarButton b ? new[] { b } : new CommandBarButton[0])
+                .Select(b => b.IsEnabled).ToArray();
+        }
+
         static StationSetting Station(AddInSession s)
         {
             return s.RobotGroup.GetConvertSettings()._robotConfigSettings;
@@ -219,9 +227,14 @@ namespace CAMConverter.Tests
                 RsWorkObject wobj = s.Station.ActiveTask.ActiveWorkObject;
                 Assert.Equal("wobjFixture", wobj.Name);
                 int jogs = Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog");
+                double frameSize = wobj.FrameSize;
+                // A simulation's start enables the target optimizer.
+                UIItems.SetEnableByID(MainClass.THIS_ADDIN_ID, MainClass.POP_TARGETOPTIMIZE_ID, true);
+                bool[] ribbon = Ribbon();
                 AddInSession.Click("BtnStartStationLayout");
                 var layout = (UCDesignLayout)Shown("BtnStartStationLayout");
                 Assert.Equal(jogs + 1, Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog"));
+                Assert.DoesNotContain(true, Ribbon());
                 PositionControl position = Find<PositionControl>(Find<UCMatrix>(layout, "ucMatrixUF"), "positionControl1");
                 Assert.True(position.Enabled);
 
@@ -238,14 +251,20 @@ namespace CAMConverter.Tests
                 Assert.Equal(new Vector3(1.4, 0.5, 0.6), wobj.UserFrame.Matrix.Translation);
                 Assert.Equal(new Vector3(1.4, 0.5, 0.6), Station(s).WorkObject.UserFrame.Matrix.Translation);
                 Assert.Equal(NodeStatus.OutOfTime, s.RobotGroup.Property.TargetconfigSettings.Status);
+                Assert.Equal(ribbon, Ribbon());
+                Assert.Equal(frameSize, wobj.FrameSize, 9);
 
-                // Moved again and cancelled: the frame goes back.
+                // Moved again and cancelled: the frame goes back. The ribbon comes back as it was
+                // when the window opened (the simulation's end disabled the optimizer).
+                UIItems.SetEnableByID(MainClass.THIS_ADDIN_ID, MainClass.POP_TARGETOPTIMIZE_ID, false);
+                ribbon = Ribbon();
                 AddInSession.Click("BtnStartStationLayout");
                 layout = (UCDesignLayout)Shown("BtnStartStationLayout");
                 Find<PositionControl>(Find<UCMatrix>(layout, "ucMatrixUF"), "positionControl1")[2].Value = 900;
                 Assert.Equal(0.9, wobj.UserFrame.Matrix.Translation.z, 6);
                 Find<Button>(layout, "_btCancel").PerformClick();
                 Assert.Equal(new Vector3(1.4, 0.5, 0.6), wobj.UserFrame.Matrix.Translation);
+                Assert.Equal(ribbon, Ribbon());
             }
         }
     }

@@ -17,6 +17,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		}
 		public void BackupRibbonState(string tabid)
 		{
+			// A backup not yet restored is kept: a nested disable would record only disabled buttons.
+			if (_enabledRibbonStatus.Count > 0)
+			{
+				return;
+			}
 			foreach (RibbonTab tab in UIEnvironment.RibbonTabs)
 			{
 				if (tab.Id != tabid)
@@ -106,6 +111,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 					}
 				}
 			}
+			_enabledRibbonStatus.Clear();
 		}
 	}
 }
