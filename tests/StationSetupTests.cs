@@ -186,6 +186,7 @@ namespace CAMConverter.Tests
                 TabControl tabs = Find<TabControl>(config, "m_tab");
                 Assert.Equal(new[] { "_tabRobotConfig", "_tabAxis" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Name));
                 Assert.Equal(jogs + 1, Logger.Messages.Count(m => m.Text == "Host command: ToolMechanismJointJog"));
+                Assert.Equal(UICAMConverterSettings.Instance.Options.ExAxisPreviewHeight / 1000.0, config.LinearTrackPreviewHeight);
                 var robot = Find<UCTargetConfigRobot>(config, "_robotConfigurationControl");
                 Field<NumericUpDown>(robot, "_numCf1").Value = -1;
                 Field<NumericUpDown>(robot, "_numCfx").Value = 2;

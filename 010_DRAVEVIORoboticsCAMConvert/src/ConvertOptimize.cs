@@ -136,9 +136,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 control.CloseEvent += new EventHandler(TargetConfigSettings_CloseEvent);
                 control.EnableUI = new Action<bool>(MainClass.EnableUI);
                 control.StationSetting = CAMConvertMainDatas.Instance.RobotGroupRoot.Property.RobotConfig.Robotconfig;
-                // The preview height is divided by 1000, for example 500 gives 0.5; if the option
-                // is an integer type this division truncates first.
-                control.LinearTrackPreviewHeight = (double)(UICAMConverterSettings.Instance.Options.ExAxisPreviewHeight / 1000);
+                // The preview height option is in millimetres, for example 500 gives 0.5 m.
+                control.LinearTrackPreviewHeight = UICAMConverterSettings.Instance.Options.ExAxisPreviewHeight / 1000.0;
             }
 
             // Any existing window under the same tag is removed first, so each tag keeps at most

@@ -355,10 +355,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             Station s = Station.ActiveStation;
             Selection.SelectedObjects.Clear();
             RsWorkObject rswobj = SearchRsWobj(_monitoredObject);
-            // This reverses the tripling done in StartMonitoring. It applies even when a part was
-            // attached and the frame was never enlarged, so the frame ends up a third of its size
-            // in that case. The test frame is then removed.
-            rswobj.FrameSize = rswobj.FrameSize/3;
+            // This reverses the tripling done in StartMonitoring, only when the frame itself was
+            // picked (no part attached). The test frame is then removed.
+            if (_pickerMode != SelectionModes.Component)
+                rswobj.FrameSize = rswobj.FrameSize/3;
             if (_monitoredObject == TestFrame) 
             {
                 RemoveRsDataDeclaration(TestFrame);
