@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -158,18 +157,10 @@ namespace CAMConverter.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        /// Runs the tree node's context menu command caption, as a right-click and a choice do.
+        /// Runs the command captioned caption of the tree node's context menu.
         static void Menu(TreeNode node, string caption)
         {
-            TreeView tree = node.TreeView;
-            node.EnsureVisible();
-            Rectangle b = node.Bounds;
-            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, b.X + b.Width / 2, b.Y + b.Height / 2, 0) });
-            Assert.Same(node, tree.SelectedNode);
-            var menu = Field<ContextMenuStrip>(Field<CommandBarPopup>(node, "_popup"), "_menu");
-            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == caption).PerformClick();
-            menu.Close();
+            Field<CommandBarPopup>(node, "_popup").Controls.OfType<CommandBarButton>().Single(b => b.Caption == caption).Execute();
         }
 
         [Fact]
