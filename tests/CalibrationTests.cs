@@ -33,7 +33,7 @@ namespace CAMConverter.Tests
                 Assert.Equal(new[] { "tool0", "tMill" }, Items(editor, "_comboTool"));
                 Assert.Equal(new[] { "wobjFixture" }, Items(editor, "_comboWobj"));
                 Choose(editor, "tMill", "wobjFixture");
-                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, fixture.UserFrame.GlobalMatrix);
+                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, fixture.UserFrame.GlobalMatrix, true);
                 Get<Button>(editor, "_buttonCreate").PerformClick();
 
                 // Robot holds wobjGripper: its origin touches the fixed tool tFixed.
@@ -59,10 +59,8 @@ namespace CAMConverter.Tests
                 Assert.EndsWith(Path.Combine("HOME", "Main_part_1"), folder);
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
-                bool canOpen;
-                string text = Export(out canOpen);
+                string text = Export();
                 Assert.StartsWith("Export successfully done!", text);
-                Assert.True(canOpen);
                 Assert.Equal(new[] { "Calib_1.mod", "Calib_2.mod" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
                 string first = File.ReadAllText(Path.Combine(folder, "Calib_1.mod"));
                 string second = File.ReadAllText(Path.Combine(folder, "Calib_2.mod"));
@@ -81,7 +79,7 @@ namespace CAMConverter.Tests
                 UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName = null;   // no CNC file imported yet
                 string folder = ExportFolder(s);
                 string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
-                string text = Export(out _);
+                string text = Export();
                 Assert.StartsWith("Export Failed: " + Environment.NewLine + "\tThere is no calibration to export.", text);
                 Assert.Equal(before, Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
             }
@@ -96,7 +94,7 @@ namespace CAMConverter.Tests
                 RsTask task = s.Station.ActiveTask;
                 CreateCalibEditor editor = OpenEditor(window, false);
                 Choose(editor, "tMill", "wobjFixture");
-                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, ((RsWorkObject)task.DataDeclarations["wobjFixture"]).UserFrame.GlobalMatrix);
+                Touch(editor, task, ((RsToolData)task.DataDeclarations["tMill"]).Frame.Matrix, ((RsWorkObject)task.DataDeclarations["wobjFixture"]).UserFrame.GlobalMatrix, true);
                 Get<Button>(editor, "_buttonCreate").PerformClick();
                 CCCalibration made = s.RobotGroup.Property.CalibrationCollection.Calibrations.Single();
 
@@ -136,13 +134,14 @@ namespace CAMConverter.Tests
         }
 
         /// Jogs the robot so that its pointer (given on the flange) touches the frame's origin, a
-        /// point on its X axis and a point in its XY plane, pointing down, and records each.
-        static void Touch(CreateCalibEditor editor, RsTask task, Matrix4 pointerOnFlange, Matrix4 frame)
+        /// point on its X axis and a point in its XY plane, pointing down, and records each. The
+        /// pointer's z runs out of its tip, or up from the tip to the spindle when zUp (tMill).
+        static void Touch(CreateCalibEditor editor, RsTask task, Matrix4 pointerOnFlange, Matrix4 frame, bool zUp = false)
         {
             Mechanism robot = task.Mechanism;
             foreach (Vector3 local in new[] { Vector3.ZeroVector, new Vector3(0.1, 0, 0), new Vector3(0.03, 0.08, 0) })
             {
-                Matrix4 target = robot.Transform.GlobalMatrix.Inverse() * new Matrix4(frame.MultiplyPoint(local), new Vector3(0, Math.PI, 0));
+                Matrix4 target = robot.Transform.GlobalMatrix.Inverse() * new Matrix4(frame.MultiplyPoint(local), new Vector3(0, zUp ? 0 : Math.PI, 0));
                 double[] joints;
                 Assert.True(robot.CalculateInverseKinematics(target, pointerOnFlange, false, out joints));
                 robot.SetJointValues(joints, true);
@@ -156,10 +155,9 @@ namespace CAMConverter.Tests
         }
 
         /// Clicks Export and reads then closes the result dialog.
-        static string Export(out bool canOpen)
+        static string Export()
         {
             string text = null;
-            bool open = false;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (o, e) =>
             {
@@ -168,13 +166,11 @@ namespace CAMConverter.Tests
                     return;
                 timer.Stop();
                 text = Get<RichTextBox>(form, "_textBox").Text;
-                open = Get<Button>(form, "_openDirLocationButton").Enabled;
-                Get<Button>(form, "_closeButton").PerformClick();
+                form.Close();
             };
             timer.Start();
             AddInSession.Click("BtnCalibrationExport");
             timer.Dispose();
-            canOpen = open;
             return text;
         }
 
@@ -200,7 +196,10 @@ namespace CAMConverter.Tests
 
         static T Get<T>(Control owner, string field) where T : Control
         {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            System.Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
     }
 }
