@@ -100,13 +100,13 @@ namespace CAMConverter.Tests
         }
     
 
-        /// Runs act while a timer answers the first open form of type T with answer.
-        static void WithForm<T>(Action<T> answer, Action act) where T : Form
+        /// Runs act while a timer answers the first open form of type T whose type name holds name.
+        static void WithForm<T>(Action<T> answer, Action act, string name = "") where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (o, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains(name));
                 if (form != null)
                 {
                     timer.Stop();
@@ -255,9 +255,8 @@ namespace CAMConverter.Tests
                     .Select(r => r.Cells[2].Value + ">" + r.Cells[3].Value));
                 Assert.Equal(MotionErrorType.LargeJointChange, targets[2].ErrorType);
 
-                SaveDeactivateTests.Messages.Clear();
                 WithForm<Form>(f => f.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
-                    () => Find<Button>(ui, "_confirmButton").PerformClick());
+                    () => Find<Button>(ui, "_confirmButton").PerformClick(), "MessageBox");
 
                 Assert.Equal(MotionErrorType.None, targets[2].ErrorType);
                 // Turned back by 30 degrees, the first turn that clears it.
