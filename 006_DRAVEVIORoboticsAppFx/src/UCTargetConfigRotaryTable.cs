@@ -13,7 +13,7 @@ namespace DRAVEVIO.Robotics.AppFx
     {
         public SetDatas ResetHandle;
         private PositionerInterpolationSetting ActivePositioner;
-        private bool _blockTrackBarEvent = false, _blockNumericUpDownEvent = false;
+        private bool _blockNumericUpDownEvent = false;
 
         #region Properties
 
@@ -126,11 +126,6 @@ namespace DRAVEVIO.Robotics.AppFx
 
         private void m_barAngle_Scroll(object sender, EventArgs e)
         {
-            if (_blockTrackBarEvent)
-            {
-                _blockTrackBarEvent = false;
-                return;
-            }
             // Setting the number below raises its ValueChanged; this flag makes that handler skip
             // once so it does not write back to the trackbar.
             _blockNumericUpDownEvent = true;

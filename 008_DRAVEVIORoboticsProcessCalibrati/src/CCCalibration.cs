@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DRAVEVIO.Robotics.Math;
+using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 namespace DRAVEVIO.Robotics.Process.Calibration
@@ -185,14 +186,7 @@ namespace DRAVEVIO.Robotics.Process.Calibration
                 return false;
             }
             string name = RobotHoldWobj ? ToolName : WobjName;
-            RsDataDeclaration data = null;
-            foreach (RsDataDeclaration item in task.DataDeclarations)
-            {
-                if (string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase))
-                {
-                    data = item;
-                }
-            }
+            RsDataDeclaration data = RobotHoldWobj ? (RsDataDeclaration)RAHelper.GetToolData(task, name) : RAHelper.GetWorkObject(task, name);
             Matrix4 world = ControllerWorld(task);
             Matrix4 result = world * ToMatrix(Result);
             if (RobotHoldWobj && data is RsToolData)
@@ -217,16 +211,10 @@ namespace DRAVEVIO.Robotics.Process.Calibration
         /// </summary>
         public static Matrix4 ControllerWorld(RsTask task)
         {
-            if (task != null)
+            RsWorkObject wobj0 = task != null ? RAHelper.GetWorkObject(task, "wobj0") : null;
+            if (wobj0 != null)
             {
-                foreach (RsDataDeclaration item in task.DataDeclarations)
-                {
-                    RsWorkObject wobj0 = item as RsWorkObject;
-                    if (wobj0 != null && string.Equals(wobj0.Name, "wobj0", StringComparison.OrdinalIgnoreCase))
-                    {
-                        return wobj0.ObjectFrame.GlobalMatrix;
-                    }
-                }
+                return wobj0.ObjectFrame.GlobalMatrix;
             }
             return Matrix4.Identity;
         }

@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using DRAVEVIO.Robotics.RobotStudio;
 using DRAVEVIO.Robotics.RobotStudio.Environment;
+using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 
 namespace DRAVEVIO.Robotics.Process.Calibration
@@ -87,19 +88,7 @@ namespace DRAVEVIO.Robotics.Process.Calibration
         private static RsWorkObject FindWorkObject(string name)
         {
             Station station = Station.ActiveStation;
-            if (station == null || station.ActiveTask == null)
-            {
-                return null;
-            }
-            foreach (RsDataDeclaration item in station.ActiveTask.DataDeclarations)
-            {
-                RsWorkObject wobj = item as RsWorkObject;
-                if (wobj != null && string.Equals(wobj.Name, name, StringComparison.OrdinalIgnoreCase))
-                {
-                    return wobj;
-                }
-            }
-            return null;
+            return station == null || station.ActiveTask == null ? null : RAHelper.GetWorkObject(station.ActiveTask, name);
         }
 
         private void Apply_ExecuteCommand(object sender, ExecuteCommandEventArgs e)

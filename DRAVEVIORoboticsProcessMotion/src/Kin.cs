@@ -260,7 +260,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                 msg = "The robot kinematics is not supported.";
                 return false;
             }
-            Vector3 wc = Point(FlangeOf(target), _wrist0Flange);
+            Vector3 wc = FlangeOf(target).MultiplyPoint(_wrist0Flange);
             foreach (bool back in new[] { false, true })
             {
                 double theta1, r, v;
@@ -293,7 +293,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
             System.Array.Copy(joints, q, 6);
             Matrix4 arm = Rot(0, q[0]) * Rot(1, q[1]) * Rot(2, q[2]);
             Vector3 h = _h0 * System.Math.Cos(q[0]) + _n0 * System.Math.Sin(q[0]);
-            double r = (Point(arm, _wrist0) - _p[0]).Dot(h);
+            double r = (arm.MultiplyPoint(_wrist0) - _p[0]).Dot(h);
             double gamma = _phiB - _phiA - _sign3 * q[2];
             SetConfig(q, r < 0, System.Math.Sin(gamma) * _elbow0 < 0);
             config[0] = (int)q[6];
@@ -358,7 +358,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
                 return false;
             }
             _wrist0 = w;
-            _wrist0Flange = Point(_flange0.Inverse(), w);
+            _wrist0Flange = _flange0.Inverse().MultiplyPoint(w);
             _sw = (w - _p[0]).Dot(_n0);
             double sr, sv, er, ev, wr, wv;
             Plane(_p[1], out sr, out sv);
@@ -428,7 +428,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
         MotionErrorType SolveBranch(Matrix4 flange, bool back, bool elbowFlip, bool wristFlip, out double[] q)
         {
             q = new double[10];
-            Vector3 wc = Point(flange, _wrist0Flange);
+            Vector3 wc = flange.MultiplyPoint(_wrist0Flange);
             double r, v;
             MotionErrorType error = ArmPlane(wc, back, out q[0], out r, out v);
             if (error != MotionErrorType.None)
@@ -450,7 +450,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
             q[1] = _phiA - psi;
             q[2] = _sign3 * (_phiB - _phiA - gamma);
             Matrix4 arm = Rot(0, q[0]) * Rot(1, q[1]) * Rot(2, q[2]);
-            if ((Point(arm, _wrist0) - wc).Length() > 1e-6 * (1 + wc.Length()))
+            if ((arm.MultiplyPoint(_wrist0) - wc).Length() > 1e-6 * (1 + wc.Length()))
             {
                 return MotionErrorType.KinProgram;
             }
@@ -461,7 +461,7 @@ namespace DRAVEVIO.Robotics.Process.Motion
             double[,] m = new double[3, 3];
             for (int j = 0; j < 3; j++)
             {
-                Vector3 gw = Vector(g, w[j]);
+                Vector3 gw = g.MultiplyVector(w[j]);
                 for (int i = 0; i < 3; i++)
                 {
                     m[i, j] = w[i].Dot(gw);
@@ -573,29 +573,9 @@ namespace DRAVEVIO.Robotics.Process.Motion
         /// </summary>
         Matrix4 Rot(int i, double angle)
         {
-            Vector3 u = _u[i];
-            double c = System.Math.Cos(angle), s = System.Math.Sin(angle);
-            Vector3 ex = Rodrigues(Vector3.XVector, u, c, s);
-            Vector3 ey = Rodrigues(Vector3.YVector, u, c, s);
-            Vector3 ez = Rodrigues(Vector3.ZVector, u, c, s);
-            Vector3 p = _p[i];
-            Vector3 rp = ex * p.x + ey * p.y + ez * p.z;
-            return new Matrix4(ex, ey, ez, p - rp);
-        }
-
-        static Vector3 Rodrigues(Vector3 v, Vector3 u, double c, double s)
-        {
-            return v * c + u.Cross(v) * s + u * (u.Dot(v) * (1 - c));
-        }
-
-        static Vector3 Point(Matrix4 m, Vector3 p)
-        {
-            return Vector(m, p) + m.Translation;
-        }
-
-        static Vector3 Vector(Matrix4 m, Vector3 v)
-        {
-            return new Vector3(m.x) * v.x + new Vector3(m.y) * v.y + new Vector3(m.z) * v.z;
+            Matrix4 m = Matrix4.Identity;
+            m.Rotate(_p[i], _u[i], angle);
+            return m;
         }
 
         static bool Near(Matrix4 a, Matrix4 b)
