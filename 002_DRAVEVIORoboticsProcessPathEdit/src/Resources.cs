@@ -12,9 +12,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         public static string MenuSmoothToolContactHeight => "Smooth Tool Contact Height";
         public static string SelectedTargets => "Selected targets";
         public static string SetPosition => "Set Position";
-        public static Bitmap info => new Bitmap(16, 16);
-        public static Bitmap player_pause => new Bitmap(16, 16);
-        public static Bitmap player_start => new Bitmap(16, 16);
-        public static Bitmap player_stop => new Bitmap(16, 16);
+        public static Bitmap info { get; } = new Bitmap(16, 16);
+        public static Bitmap player_pause { get; } = new Bitmap(16, 16);
+        public static Bitmap player_start { get; } = new Bitmap(16, 16);
+        public static Bitmap player_stop { get; } = new Bitmap(16, 16);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using DRAVEVIO.Robotics.Process.Machining;
 using System.Xml.Serialization;
 
 namespace DRAVEVIO.Robotics.CAMConvert
@@ -26,13 +27,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             {
                 if (File.Exists(FilePath))
                 {
-                    using (StreamReader reader = new StreamReader(FilePath))
+                    PreLoadData data = XMLSerializer<PreLoadData>.Load(FilePath);
+                    if (data != null)
                     {
-                        PreLoadData data = new XmlSerializer(typeof(PreLoadData)).Deserialize(reader) as PreLoadData;
-                        if (data != null)
-                        {
-                            return data;
-                        }
+                        return data;
                     }
                 }
             }
