@@ -29,8 +29,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private bool _hasCampara;
         private bool _checked;
         private bool _accepted;
-        // The source file shown when the wizard opened; the user has not browsed while it is unchanged.
-        private readonly string _initialFile;
 
         /// <summary>
         /// Raised after the parsed programs were added to the robot group.
@@ -68,7 +66,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
             CancelButton = _btnCancel;
 
             _pageImport.InitPageImport();
-            _initialFile = UICAMConverterSettings.Instance.FilePathName;
             ShowPage(e_PageType.PageImport);
         }
 
@@ -172,12 +169,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
         private bool CreateParser(string file)
         {
             SourceFileType type = _pageImport.SourceType;
-            string ext = Path.GetExtension(file).ToUpperInvariant();
-            // A file kept from the last import was not browsed for, so its type follows its extension.
-            if (file == _initialFile && (ext == ".APT" || ext == ".CLS"))
-            {
-                type = SourceFileType.APT;
-            }
 
             CNCCodeParser parser;
             if (type == SourceFileType.APT)

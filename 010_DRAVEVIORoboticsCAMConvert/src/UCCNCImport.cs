@@ -142,6 +142,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             else
             {
                 m_txtImportedFile.Text = System.IO.Path.GetFileName(filename);
+                SourceType = GetFileType(filename);
             }
 
             m_txtImportedFile.ReadOnly = true;
