@@ -16,13 +16,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// <summary>
         /// Regular expression for check if the line is a comment or not.
         /// </summary>
-        private Regex _commentRegex = new Regex(@"\s*[%;(]", RegexOptions.Compiled);
+        private Regex _commentRegex = new Regex(@"^\s*[%;(]", RegexOptions.Compiled);
 
        
         /// <summary>
         /// Regular expression for extracting the G code from line.
         /// </summary>
-        private Regex _gcodeRegex = new Regex(@"(?<key>[a-zA-Z])(?<value>[\+-]?\d*\.\d*|\d+)(?=[^\.\d]|$)", RegexOptions.Compiled);
+        private Regex _gcodeRegex = new Regex(@"(?<key>[a-zA-Z])(?<value>[\+-]?(?:\d*\.\d*|\d+))(?=[^\.\d]|$)", RegexOptions.Compiled);
         /// <summary>
         /// Library for use.
         /// </summary>
@@ -179,6 +179,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     strLine = rdr.ReadLine();
                     if (_commentRegex.IsMatch(strLine))
                         continue;
+                    strLine = strLine.Split(';', '(')[0];
 
                     // TCP mode is latched: after one matching line, the rest of the file is no
                     // longer tested for it.
@@ -377,6 +378,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 return;
             }
+
+            //A trailing comment gives no keywords.
+            line = line.Split(';', '(')[0];
 
             //Get all the keywords from current line.
             CCArrayList<StructKeyword> keywordList;           
