@@ -295,6 +295,7 @@ namespace CAMConverter.Tests
                     Assert.All(op.GetRobotTargets(), t => Assert.Contains(t.ErrorType, new[] { MotionErrorType.None, MotionErrorType.LargeJointChange }));
                     Assert.Equal(0, op.ConvertResult.OutsideReach);
                     Assert.Equal(0, op.ConvertResult.OutOfRange_Singularity);
+                    Assert.Equal(op.GetRobotTargets().Count(t => t.ErrorType == MotionErrorType.LargeJointChange), op.ConvertResult.LargeJointChange);
                     double error = LargestTcpError(op);
                     Assert.True(error < 0.1, op.Name + ": TCP " + error + " mm from the tool path");
                 }

@@ -66,7 +66,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
             _chkMotionSpeed = AddCheck(optionBox, "chkMotionSpeed", "Apply the motion speed (" + options.MotionSpeed.Name + ")", 400, 20, options.IsApplyMotionSpeed);
             _chkTableSpeed = AddCheck(optionBox, "chkTableSpeed", "Apply the rotary table speeds", 400, 44, options.IsApplyRotaryTableSpeed);
 
-            Panel bottom = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            // Laid out at the form's width, so the right-anchored buttons keep their place when docked.
+            Panel bottom = new Panel { Dock = DockStyle.Bottom, Height = 40, Width = ClientSize.Width };
             _progress = new ProgressBar { Name = "progress", Location = new Point(8, 10), Size = new Size(500, 20), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
             _btnConvert = new Button { Text = App.Resources.BTN_CONVERT_GROUP_CAP, Name = "btnConvert", Size = new Size(100, 25), Location = new Point(540, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             Button close = new Button { Text = App.Resources.Close, Name = "btnClose", Size = new Size(100, 25), Location = new Point(650, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, DialogResult = DialogResult.Cancel };

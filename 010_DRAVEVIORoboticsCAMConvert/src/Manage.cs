@@ -136,6 +136,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _convertResult.HasConfig = value.HasConfig;
                 _convertResult.OutOfRange_Singularity = value.OutOfRange_Singularity;
                 _convertResult.OutsideReach = value.OutsideReach;
+                _convertResult.LargeJointChange = value.LargeJointChange;
 
             }
         }
