@@ -110,6 +110,7 @@ namespace CAMConverter.Tests
                     listener.Status = "500 Internal Server Error";
                     string[] failed = RunCheckForUpdates(false);
                     Assert.Equal(failed[0], failed[1]);
+                    Assert.True(_checkNowEnabled);
 
                     listener.Status = "200 OK";
                     listener.Body = "<html><body><h2>Download Machining PowerPac 6.10.0</h2></body></html>";
@@ -149,6 +150,9 @@ namespace CAMConverter.Tests
             }
         }
 
+        // Whether the dialog's "Check for Updates" button could be clicked again after the last check.
+        static bool _checkNowEnabled;
+
         // Opens the update dialog, ticks "don't prompt" if asked, runs the check against the
         // address setting and closes the dialog; gives the message before and after the check.
         static string[] RunCheckForUpdates(bool dontPrompt)
@@ -170,6 +174,7 @@ namespace CAMConverter.Tests
                 }
                 if (message.Text == waiting && ++ticks < 200) return false;
                 after = message.Text;
+                _checkNowEnabled = Find<Button>(form, "btnCheckNow").Enabled;
                 Find<Button>(form, "btnClose").PerformClick();
                 return true;
             });

@@ -156,7 +156,6 @@ namespace DRAVEVIO.Robotics.AppFx
             // 
             // m_dataGridView
             // 
-            this.m_dataGridView.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.m_dataGridView.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.AllCells;
             this.m_dataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.m_dataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
@@ -165,6 +164,7 @@ namespace DRAVEVIO.Robotics.AppFx
             this.Behavior,
             this.Rroutine,
             this.Rparameter});
+            this.m_dataGridView.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.m_dataGridView.Location = new System.Drawing.Point(12, 84);
             this.m_dataGridView.Name = "m_dataGridView";
             this.m_dataGridView.RowTemplate.Height = 24;

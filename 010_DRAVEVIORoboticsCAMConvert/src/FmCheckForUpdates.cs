@@ -87,6 +87,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     : Resources.TheCurrentVersionIsTheLatest;
             }
             ShowResult(message);
+            // The checker is still busy while it hands its result over; this check has ended.
+            _checkNow.Enabled = true;
         }
 
         private void Download_Click(object sender, EventArgs e)

@@ -87,7 +87,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     // Only the file name is listed, e.g. "C:\Export\robot.xml" becomes
                     // "robot.xml". The folder is supplied again when the library is built.
-                    string name = library.Substring(library.LastIndexOf('\\') + 1);                   
+                    string name = System.IO.Path.GetFileName(library);                   
                     m_cmbTemplate.Items.Add(name);
 
                 }
@@ -143,7 +143,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     if (GcodeRuleLibraryBuilder.CheckCNCCodeLibrary(library))
                     {
-                        string name = library.Substring(library.LastIndexOf('\\') + 1);
+                        string name = System.IO.Path.GetFileName(library);
                         m_cmbCNClib.Items.Add(name);
                     }
                 }
