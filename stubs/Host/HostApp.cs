@@ -44,6 +44,7 @@ namespace Host
                 File.Copy(stationPath, copy, true);
             }
             Station = StationLoader.Load(copy);
+            MachiningAddIn.ShowBrowser(Station);
             if (GraphicsWindow == null)
             {
                 GraphicsWindow = new DocumentWindow("GraphicView", new GraphicControl(), "View1");
@@ -78,6 +79,7 @@ namespace Host
                         addIn.OnLoad();
                     });
                 }
+                MachiningAddIn.AddTab();
                 foreach (Type type in EntryClassNames.Select(n => assembly.GetType(n, false)).Where(t => t != null))
                 {
                     Run(type.FullName, () => Entries.Add(Activator.CreateInstance(type)));

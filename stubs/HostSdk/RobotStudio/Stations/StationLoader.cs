@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using DRAVEVIO.Robotics.Math;
 
@@ -12,7 +13,8 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
     // rotation Rz*Ry*Rx): Station > Controller(name, system) > Task(name, activeTool, activeWorkObject)
     // > Robot(name, unit, pos, rot) > Joint(type Rotating|Prismatic, point, axis, lower, upper, home)
     // and Flange(pos, rot) given in the robot's base frame at the zero position; ToolData(name,
-    // robotHold, pos, rot, mass, cog); WorkObject(name, robotHold, pos, rot, objectPos, objectRot).
+    // robotHold, pos, rot, mass, cog); WorkObject(name, robotHold, pos, rot, objectPos, objectRot);
+    // Station > Part(name, pos, rot) > PolyLine(name, points="x y z, x y z, ...") for a body of one wire.
     // The system folder is relative to the file's folder, or starts with ~/ for the home folder.
     public static class StationLoader
     {
@@ -26,6 +28,10 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             foreach (XElement controllerElement in root.Elements("Controller"))
             {
                 LoadController(station, controllerElement, Path.GetDirectoryName(fullPath));
+            }
+            foreach (XElement partElement in root.Elements("Part"))
+            {
+                station.GraphicComponents.Add(LoadPart(partElement));
             }
             station.IsDirty = false;
             return station;
@@ -114,6 +120,19 @@ namespace DRAVEVIO.Robotics.RobotStudio.Stations
             mechanism.Transform.Matrix = FrameOf(element, "pos", "rot");
             mechanism.SetJointValues(mechanism.GetHomePosition(), false);
             return mechanism;
+        }
+
+        private static Part LoadPart(XElement element)
+        {
+            Part part = new Part { Name = Attr(element, "name", "Part") };
+            part.Transform.Matrix = FrameOf(element, "pos", "rot");
+            foreach (XElement lineElement in element.Elements("PolyLine"))
+            {
+                Body body = Body.CreatePolyLine(Attr(lineElement, "points", "").Split(',').Select(VectorOf).ToArray());
+                body.Name = Attr(lineElement, "name", part.Name);
+                part.Bodies.Add(body);
+            }
+            return part;
         }
 
         private static string ResolveFolder(string folder, string baseFolder)
