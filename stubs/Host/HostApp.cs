@@ -28,6 +28,10 @@ namespace Host
 
         public List<HostedAddInBase> ActiveAddIns { get; } = new List<HostedAddInBase>();
 
+        // The ribbon tabs there were before each add-in's last activation; the tabs added since go
+        // when it is deactivated.
+        private readonly Dictionary<HostedAddInBase, List<RibbonTab>> _tabsBefore = new Dictionary<HostedAddInBase, List<RibbonTab>>();
+
         // Whether commands may open dialogs (false when tests drive the host).
         public bool Interactive { get; set; }
 
@@ -106,6 +110,7 @@ namespace Host
                     Logger.AddMessage(new LogMessage(addIn.GetType().Name + " cannot be activated: " + reason, LogMessageSeverity.Warning));
                     continue;
                 }
+                _tabsBefore[addIn] = UIEnvironment.RibbonTabs.ToList();
                 Run(addIn.GetType().Name + ".OnActivate", () => active = addIn.OnActivate());
                 if (active)
                 {
@@ -128,9 +133,17 @@ namespace Host
                 }
                 bool done = false;
                 Run(addIn.GetType().Name + ".OnDeactivate", () => done = addIn.OnDeactivate());
+                List<RibbonTab> before;
                 if (done)
                 {
                     ActiveAddIns.Remove(addIn);
+                }
+                if (done && _tabsBefore.TryGetValue(addIn, out before))
+                {
+                    foreach (RibbonTab tab in UIEnvironment.RibbonTabs.Except(before).ToList())
+                    {
+                        UIEnvironment.RibbonTabs.Remove(tab);
+                    }
                 }
                 Logger.AddMessage(addIn.GetType().Name + (done ? " deactivated" : " stays active"));
             }
@@ -254,7 +267,7 @@ namespace Host
         }
 
         // Runs add-in code; an exception goes to the output list instead of ending the host.
-        private static void Run(string what, Action action)
+        internal static void Run(string what, Action action)
         {
             try
             {

@@ -31,7 +31,7 @@ namespace Host
             _host = host;
             Text = "Host";
             Width = 1200;
-            Height = 760;
+            Height = 860;
             _left.TabPages.Add(NewPage("Station", _tree));
             _bottom.TabPages.Add(NewPage("Output", _output));
             ToolStrip bar = new ToolStrip();
@@ -72,10 +72,11 @@ namespace Host
             _output.TopIndex = _output.Items.Count - 1;
         }
 
-        // Runs a host action, then shows what it changed (after the click that ran it has returned).
+        // Runs a host action (an exception goes to the output list), then shows what it changed
+        // (after the click that ran it has returned).
         private void After(Action action)
         {
-            action();
+            HostApp.Run((action.Target as CommandBarControl)?.Caption ?? action.Method.Name, action);
             BeginInvoke(new Action(() =>
             {
                 BuildTree();
@@ -265,6 +266,11 @@ namespace Host
                 page.Text = window.Caption;
                 if (window.Control != null && window.Control.Parent != page)
                 {
+                    // The right dock widens to the widest window docked there, as laid out.
+                    if ((window as ToolWindow)?.DockStyle == DockStyle.Right)
+                    {
+                        _right.Width = Math.Max(_right.Width, window.Control.Width + 12);
+                    }
                     window.Control.Dock = DockStyle.Fill;
                     page.Controls.Clear();
                     page.Controls.Add(window.Control);

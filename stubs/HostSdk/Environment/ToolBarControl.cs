@@ -24,9 +24,21 @@ namespace DRAVEVIO.Robotics.RobotStudio.Environment
         private void Rebuild()
         {
             Items.Clear();
+            CommandBarControl previous = null;
             foreach (CommandBarControl control in CommandBar.Controls)
             {
-                Items.Add(CommandBarItems.CreateToolItem(control));
+                // Buttons show their caption too, so that they can be seen without their art; a
+                // header right after a button is that button's label, so it is left out.
+                if (!(control is CommandBarHeader && previous is CommandBarButton))
+                {
+                    ToolStripItem item = CommandBarItems.CreateToolItem(control);
+                    if (item is ToolStripButton)
+                    {
+                        item.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+                    }
+                    Items.Add(item);
+                }
+                previous = control;
             }
             OnIdle(this, EventArgs.Empty);
         }
