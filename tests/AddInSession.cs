@@ -93,6 +93,30 @@ namespace CAMConverter.Tests
             CommandBarButton.FromID(id).Execute();
         }
 
+        /// Runs act while a timer answers the first open form of type T whose type name holds name.
+        public static void WithForm<T>(Action<T> answer, Action act, string name = "") where T : System.Windows.Forms.Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                T form = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains(name));
+                if (form != null)
+                {
+                    timer.Stop();
+                    answer(form);
+                }
+            };
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+        }
+
         /// Closing the station deactivates the add-in through the host's DeactivatePowerPac.
         public void Dispose()
         {

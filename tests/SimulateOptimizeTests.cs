@@ -100,30 +100,6 @@ namespace CAMConverter.Tests
         }
     
 
-        /// Runs act while a timer answers the first open form of type T whose type name holds name.
-        static void WithForm<T>(Action<T> answer, Action act, string name = "") where T : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (o, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains(name));
-                if (form != null)
-                {
-                    timer.Stop();
-                    answer(form);
-                }
-            };
-            timer.Start();
-            try
-            {
-                act();
-            }
-            finally
-            {
-                timer.Stop();
-            }
-        }
-
         static Part Sphere(Station station, string name, Vector3 centre, double radius)
         {
             var part = new Part { Name = name };
@@ -147,7 +123,7 @@ namespace CAMConverter.Tests
                 Sphere(s.Station, "Obstacle", middle, 0.02);
                 double tolerance = UICAMConverterSettings.Instance.Options.SimTolerance;
 
-                WithForm<FrmEditCS>(f =>
+                AddInSession.WithForm<FrmEditCS>(f =>
                 {
                     var lists = f.Controls.OfType<CheckedListBox>().ToList();
                     lists[0].SetItemChecked(lists[0].Items.IndexOf("Spindle"), true);
@@ -255,7 +231,7 @@ namespace CAMConverter.Tests
                     .Select(r => r.Cells[2].Value + ">" + r.Cells[3].Value));
                 Assert.Equal(MotionErrorType.LargeJointChange, targets[2].ErrorType);
 
-                WithForm<Form>(f => f.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
+                AddInSession.WithForm<Form>(f => f.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
                     () => Find<Button>(ui, "_confirmButton").PerformClick(), "MessageBox");
 
                 Assert.Equal(MotionErrorType.None, targets[2].ErrorType);

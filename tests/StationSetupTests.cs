@@ -28,30 +28,6 @@ namespace CAMConverter.Tests
             Assert.Equal(2, s.RobotGroup.Programlist.Count);
         }
 
-        /// Runs act while a timer hands each shown form of type T to answer.
-        static void WithDialog<T>(Action<T> answer, Action act) where T : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (o, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form != null)
-                {
-                    timer.Stop();
-                    answer(form);
-                }
-            };
-            timer.Start();
-            try
-            {
-                act();
-            }
-            finally
-            {
-                timer.Stop();
-            }
-        }
-
         static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
@@ -85,7 +61,7 @@ namespace CAMConverter.Tests
         /// Chooses the tool and work object in the station form (BtnEditStation), then OK.
         static void EditStation(string tool, string wobj, Action<FrmEditStation> look = null)
         {
-            WithDialog<FrmEditStation>(f =>
+            AddInSession.WithForm<FrmEditStation>(f =>
             {
                 look?.Invoke(f);
                 ComboBox tools = Find<ComboBox>(f, "cmbTool"), wobjs = Find<ComboBox>(f, "cmbWobj");
