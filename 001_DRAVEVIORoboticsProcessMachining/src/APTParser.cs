@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 using DRAVEVIO.Robotics.Math;
@@ -442,7 +443,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
             Double d = 0;
             // When the whole text does not parse, only the leading run of digits, signs, dots and
             // spaces is parsed.
-            if (!Double.TryParse(doubleString, out d))
+            if (!Double.TryParse(doubleString, NumberStyles.Float | NumberStyles.AllowThousands,
+                CultureInfo.InvariantCulture, out d))
             {
                 int index = 0;
                 for (int i = 0; i < doubleString.Length; i++)
@@ -468,7 +470,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 // If every character is in that set, index stays 0. In that case the parse here
                 // throws, and ParseLine reports the line as an error.
-                d = Double.Parse(doubleString.Substring(0, index));
+                d = Double.Parse(doubleString.Substring(0, index), CultureInfo.InvariantCulture);
             }
             return d;
         }
