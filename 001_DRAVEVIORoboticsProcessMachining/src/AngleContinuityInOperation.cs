@@ -21,9 +21,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public AngleContinuityInOperation(double oldExAngle)
         {
             _oldExAngle = oldExAngle;
-            _oldQuadrant=GetAngleQuadrant(_oldExAngle);
+            _oldQuadrant=GetAngleQuadrant(_oldExAngle - 360 * System.Math.Floor(_oldExAngle / 360));
             // Whole turns of the starting angle; 725 gives 2.
-            _oldNumOfTurn = ((int)(_oldExAngle / 360));
+            _oldNumOfTurn = ((int)System.Math.Floor(_oldExAngle / 360));
         }
         public double AdjustAngle(double dExAngle)
         {
