@@ -6,13 +6,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
     public static class AngleContinuityInProgramGroup
     {
         /// <summary>
-        /// Out-of-range operation indices yield 0; an operation with an empty tool path throws from
-        /// Last().
+        /// Out-of-range operation indices and an operation with an empty tool path yield 0.
         /// </summary>
         public static double LastExAngle(this ProgramGroupData pg,int IndexOpe,int rotaryIndex)
         {
             double angle = 0;
-            if (IndexOpe < 0 || IndexOpe >= pg.OperationDataList.Count)
+            if (IndexOpe < 0 || IndexOpe >= pg.OperationDataList.Count || pg.OperationDataList[IndexOpe].ToolPath.Count == 0)
             {
                 return angle;
             }
@@ -28,8 +27,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             if (stationSetting.RotaryTable != null)
             {
-                // Any failure is swallowed, which can leave operations before the failure shifted
-                // and the rest not.
+                // Any failure is passed on to the caller; operations before the failure may
+                // already be shifted and the rest not.
                 try
                 {
                     // Logical axis 7 maps to slot 0 of ExAxisValues, so 8 maps to slot 1.
@@ -47,6 +46,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     for (int i = 1; i < pg.OperationDataList.Count; i++)
                     {
                         var toolPath = pg.OperationDataList[i].ToolPath;
+                        // An operation without points is skipped and keeps the base for the next.
+                        if (toolPath.Count == 0)
+                            continue;
                         // Tool path and robot path targets get the same shift so they stay
                         // consistent.
                         toolPath.ForEach(x => x.ExAxisValues[rotaryIndex] += baseAngle);
@@ -69,6 +71,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
