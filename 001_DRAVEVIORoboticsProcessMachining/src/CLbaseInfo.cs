@@ -80,10 +80,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 else
                 {
-                    // Travel is parallel to both the tool axis and refMat's Y axis. refMat itself
-                    // is returned unchanged, so it keeps its own position rather than Position.
+                    // Travel is parallel to both the tool axis and refMat's Y axis. refMat's axes
+                    // are kept, with Position as the origin.
                     TargetInfo targetInfo = new TargetInfo();
-                    targetInfo.Mat = refMat;
+                    targetInfo.Mat = new Matrix4(refMat.GetAxisVector(Axis.X), refMat.GetAxisVector(Axis.Y), refMat.GetAxisVector(Axis.Z), Position);
                     targetInfo.Type = e_MotionType.Linear;
                     targetmatrixs.Add(targetInfo);
                     return targetmatrixs;
