@@ -400,9 +400,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
                         continue;
                     }
 
-                    // Normalize is called only after the zero check, though a zero vector still
-                    // reaches here when a group change is needed.
-                    direction.Normalize();
+                    // A zero vector still reaches here when a group change is needed; it keeps
+                    // the previous X direction instead of being normalized.
+                    if (direction.AlmostEquals(Vector3.ZeroVector))
+                        direction = vecX;
+                    else
+                        direction.Normalize();
 
                     // Wow.. the most simple part
                     prev = MathHelper.GetMatrix(listCutterInfo[i].Direction, direction, listCutterInfo[i].Position, ref move);
