@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
@@ -52,13 +53,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         public static string GetStringFromVector3(Vector3 vec)
         {
-            // Components are joined with the current culture's number formatting.
-            string ret = "[" + vec.x + "," + vec.y + "," + vec.z + "]";
+            // Components are joined with invariant-culture number formatting.
+            string ret = string.Format(CultureInfo.InvariantCulture, "[{0},{1},{2}]", vec.x, vec.y, vec.z);
             return ret;
         }
         public static string GetStringFromQuaternion(Quaternion q)
         {
-            string ret = "[" + q.q1 + "," + q.q2 + "," + q.q3 + "," + q.q4 + "]";
+            string ret = string.Format(CultureInfo.InvariantCulture, "[{0},{1},{2},{3}]", q.q1, q.q2, q.q3, q.q4);
             return ret;
         }
 
@@ -108,7 +109,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 }
                 else
                 {
-                    s[i] = (target.ExAxisValues[i] * units).ToString();
+                    s[i] = (target.ExAxisValues[i] * units).ToString(CultureInfo.InvariantCulture);
                 }
             }
             // Always six external axis values, in the bracketed list form used for RAPID.
