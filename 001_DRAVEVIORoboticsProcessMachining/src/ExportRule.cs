@@ -276,6 +276,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 _name = name.ToString();
             }
+            _Instruction = oldRule._Instruction;
             foreach (InstructionPara para in oldRule._paras)
             {
                 _paras.Add(para.Clone() as InstructionPara);
