@@ -163,6 +163,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 TargetFileName = settings.TargetFileName,
                 TargetModuleName = settings.TargetModuleName,
                 ExportTarget = settings.ExportTarget,
+                ForceControl = settings.ForceControl,
             };
             return atts;
         }
