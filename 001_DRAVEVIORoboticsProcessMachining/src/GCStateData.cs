@@ -291,7 +291,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     // Shifts the origin so the current machine position reads as the given value.
                     // Example: machine X 100 and X20 give origin 80 and program X 20; an axis not
-                    // given gets origin 100 and program 0.
+                    // given gets origin 100 and program 0. A Z word gets the tool height offset.
+                    if (i == 2 && _CommFlagPos[2] && _ToolHeightCompEnabled)
+                    {
+                        _CommPos[2] += _toolHeightComp;
+                    }
                     _CurProgCoordSys[i] = (_CommFlagPos[i]) ? _MachCoordPos[i] - _CommPos[i] : _MachCoordPos[i];
                     _CurProgCoordPos[i] = (_CommFlagPos[i]) ? _CommPos[i] : 0;
                 }
@@ -308,6 +312,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 if (_CommFlagPos[i])
                 {
+                    // The tool height offset, taken as millimeters, is added to an absolute Z word
+                    // only; it is added here, once the block's G90/G91 is known.
+                    if (i == 2 && _ToolHeightCompEnabled && AbsoluteMode)
+                    {
+                        _CommPos[2] += _toolHeightComp;
+                    }
                     // Machine coordinate mode takes the words as machine values for this block
                     // only, and the program position is recomputed to keep both in step.
                     if (_InMachineCoord)
@@ -717,12 +727,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 case e_CNCBehavior.Z:
                     _CommPos[2] = GetMillimeterValue(keyword.DoubleValue);
                     _CommFlagPos[2] = true;
-                    if (_ToolHeightCompEnabled)
-                    {
-                        // The offset is added after unit conversion, so the looked up value is
-                        // taken as millimeters and only Z gets it.
-                        _CommPos[2] += _toolHeightComp;
-                    }
                     break;
                 default:
                     return false;
