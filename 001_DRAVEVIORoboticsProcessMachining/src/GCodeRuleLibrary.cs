@@ -147,7 +147,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
         {
             // The file is written to the working directory under the library name, not to
             // _strControllerDir.
-            writeXmlFile(_name + ".XML", typeof(GcodeRuleLibrary), this);
+            if (!writeXmlFile(_name + ".XML", typeof(GcodeRuleLibrary), this))
+            {
+                throw new IOException("Unable to save library " + _name + ".XML");
+            }
         }
         /// <summary>
         /// Copy a  library using the current library.
