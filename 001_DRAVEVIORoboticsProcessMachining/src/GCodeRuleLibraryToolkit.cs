@@ -42,7 +42,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
             foreach (GcodeAtt att in rule._atts)
             {
-                int attIndex = searchKeyword(keyworkList, att._keyWord[0]);
+                int attIndex = att._keyWord.Length > 0 ? searchKeyword(keyworkList, att._keyWord[0]) : -1;
 
                 if (attIndex != -1)
                 {
@@ -50,14 +50,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     {
                         bool udeAttp = gcMach.UpdataUDE(keyworkList[attIndex], att._UDEbehavior);
                         if (!udeAttp)
-                            failedKeywordIndex.Add(keywordIndex);
+                            failedKeywordIndex.Add(attIndex);
                         flag = udeAttp ? udeAttp : flag;
                     }
                     else
                     {
                         bool resultAtt = gcMach.UpdateGBehavior(keyworkList[attIndex], att._behavior);
                         if (!resultAtt)
-                            failedKeywordIndex.Add(keywordIndex);
+                            failedKeywordIndex.Add(attIndex);
                         flag = resultAtt ? resultAtt : flag;
                     }
                     validKeywordsIndex.Add(attIndex);
@@ -70,14 +70,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 foreach (GcodeAtt att in rule._UDEatts)
                 {
-                    int udeIndex = searchKeyword(keyworkList, att._keyWord[0]);
+                    int udeIndex = att._keyWord.Length > 0 ? searchKeyword(keyworkList, att._keyWord[0]) : -1;
                     if (udeIndex != -1)
                     {
                         if (att._behavior == e_CNCBehavior.UDE && att._UDEbehavior != string.Empty)
                         {
                             bool udeAttp = gcMach.UpdataUDE(keyworkList[udeIndex], att._UDEbehavior);
                             if(!udeAttp)
-                                failedKeywordIndex.Add(keywordIndex);
+                                failedKeywordIndex.Add(udeIndex);
                             flag = udeAttp ? udeAttp : flag;
                         }
                         // The extra attribute is recorded even when the user-defined behaviour
