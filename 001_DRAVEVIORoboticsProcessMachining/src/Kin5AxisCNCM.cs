@@ -317,12 +317,12 @@ namespace DRAVEVIO.Robotics.Process.Machining {
         Vector3 axis4_offset = new Vector3();
 
         if(_kinData.Axis4.axis_center_offset != (Vector3.ZeroVector)) {
-          // Only the axis4 offset is turned by the axis4 rotation before it is subtracted. The
-          // axis5 offset is subtracted as given, so it is never rotated. A zero offset skips the
+          // Both the axis4 and the axis5 offsets are turned by the axis4 rotation before they are
+          // subtracted, since axis5 is carried by axis4. A zero offset skips the
           // multiplication, and the result is the same either way.
           axis4_offset = m1.MultiplyVector(_kinData.Axis4.axis_center_offset);
         }
-        r.Translation = position - axis4_offset - _kinData.Axis5.axis_center_offset;
+        r.Translation = position - axis4_offset - m1.MultiplyVector(_kinData.Axis5.axis_center_offset);
 
         // The pivot is applied last in the rotated tool frame, along local -Z. For example, a
         // pivot of 100 with no rotation moves the pose 100 down in Z.
