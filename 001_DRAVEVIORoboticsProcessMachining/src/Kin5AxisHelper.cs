@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace DRAVEVIO.Robotics.Process.Machining
@@ -156,19 +157,18 @@ namespace DRAVEVIO.Robotics.Process.Machining
 								}
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_pivot_gauge_offset:
-								// double.Parse uses the current culture, so a file with '.'
-								// decimals can fail to parse under a culture that uses ',' and
-								// make the whole call return false.
-								data.pivot_distance = double.Parse(value2);
+								// double.Parse uses the invariant culture, so a file with '.'
+								// decimals parses the same under any current culture.
+								data.pivot_distance = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_center_offset_x:
-								axis4.axis_center_offset.x = double.Parse(value2);
+								axis4.axis_center_offset.x = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_center_offset_y:
-								axis4.axis_center_offset.y = double.Parse(value2);
+								axis4.axis_center_offset.y = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_center_offset_z:
-								axis4.axis_center_offset.z = double.Parse(value2);
+								axis4.axis_center_offset.z = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_leader:
 								// The leader letter maps to the enum by its offset from 'A' plus
@@ -195,22 +195,22 @@ namespace DRAVEVIO.Robotics.Process.Machining
 								}
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_vector_x:
-								axis4.axis_vector.x = double.Parse(value2);
+								axis4.axis_vector.x = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_vector_y:
-								axis4.axis_vector.y = double.Parse(value2);
+								axis4.axis_vector.y = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_4th_axis_vector_z:
-								axis4.axis_vector.z = double.Parse(value2);
+								axis4.axis_vector.z = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_center_offset_x:
-								axis5.axis_center_offset.x = double.Parse(value2);
+								axis5.axis_center_offset.x = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_center_offset_y:
-								axis5.axis_center_offset.y = double.Parse(value2);
+								axis5.axis_center_offset.y = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_center_offset_z:
-								axis5.axis_center_offset.z = double.Parse(value2);
+								axis5.axis_center_offset.z = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_leader:
 								axis5.axis_name = (Kin5AxisCNCM.RotoaryAxisName)(1 + (value2[0] - 'A'));
@@ -233,13 +233,13 @@ namespace DRAVEVIO.Robotics.Process.Machining
 								}
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_vector_x:
-								axis5.axis_vector.x = double.Parse(value2);
+								axis5.axis_vector.x = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_vector_y:
-								axis5.axis_vector.y = double.Parse(value2);
+								axis5.axis_vector.y = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							case Kin5AxisHelper.KEY_mom_kin_5th_axis_vector_z:
-								axis5.axis_vector.z = double.Parse(value2);
+								axis5.axis_vector.z = double.Parse(value2, CultureInfo.InvariantCulture);
 								break;
 							}
 						}
