@@ -137,7 +137,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             startMat.Rotate(cenPt, arcNormal, angle1st);
 
             // Mid 2nd Robtarget
-            Vector3 arcxAxis1 = startMat.GetAxisVector(Axis.Z);
+            Vector3 arcxAxis1 = startMat.GetAxisVector(Axis.Y);
             // Moving out along the rotated local X by the radius puts the middle point on the
             // circle.
             startMat.TranslateLocal(radius, 0, 0);
@@ -158,6 +158,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
             // 2nd Robtarget
             Vector3 avgVec = (stDir + endDir) / 2;
+            avgVec.Normalize();
             // Each frame falls back on the previous one, so the axes stay continuous from frame to
             // frame.
             Matrix4 arcMat2 = GetMatrix(avgVec, arcxAxis1, arcPosition2nd, ref tempMat);
