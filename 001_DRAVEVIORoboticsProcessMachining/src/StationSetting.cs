@@ -382,9 +382,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
             RsMechanicalUnit[] mechanicalUnits = RsIrc5Controller.FindMechanicalUnitsByTask(task);
             foreach (var item in mechanicalUnits)
             {
-                // Only an external linear mechanism whose unit name equals the work object's user
-                // frame unit counts.
-                if (item.Mechanism.MechanismType == MechanismType.ExternalLinearMechanism &&
+                // Only an external axis unit that is no track and whose name equals the work
+                // object's user frame unit counts.
+                if (item.Mechanism.MechanismType == MechanismType.ExternalAxis && !App.RAHelper.IsTrack(item) &&
                     item.Name == WorkObject.UserFrameMechanicalUnit)
                 {
                     exAxis = item;
