@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using System.Windows.Forms;
@@ -55,15 +56,15 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         /// <summary>
         /// Writes a RAPID speeddata declaration, for example "VAR speeddata v100 :=
-        /// [100,500,5000,50];". Number formatting follows the current culture.
+        /// [100,500,5000,50];". Number formatting uses the invariant culture.
         /// </summary>
         public override string ToString()
         {
             string s = "VAR speeddata " + Name + " := ";
-            s += "[" + TCP.ToString() + ",";
-            s += Ori.ToString() + ",";
-            s += Leax.ToString() + ",";
-            s += Reax.ToString() + "]" + ";";
+            s += "[" + TCP.ToString(CultureInfo.InvariantCulture) + ",";
+            s += Ori.ToString(CultureInfo.InvariantCulture) + ",";
+            s += Leax.ToString(CultureInfo.InvariantCulture) + ",";
+            s += Reax.ToString(CultureInfo.InvariantCulture) + "]" + ";";
             return s;
         }
     }
