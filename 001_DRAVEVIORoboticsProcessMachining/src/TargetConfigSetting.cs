@@ -118,6 +118,10 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     int index = 1 + i;
                     string jointName = RAHelper.GetJointName(axis, i);
+                    if (axises[i] - 7 >= 0 && axises[i] - 7 < ExFlags.Length)
+                    {
+                        ExFlags[axises[i] - 7] = true;
+                    }
                     if (ExAxisSetting[index] == null || ExAxisSetting[index].Name != jointName)
                     {
                         TrackInterpolationSetting tSetting = new TrackInterpolationSetting(jointName, i, axises[i] - 7);
