@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DRAVEVIO.Robotics.Process.App;
 using DRAVEVIO.Robotics.Process.Motion;
 using DRAVEVIO.Robotics.Math;
@@ -166,6 +167,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // The loop index advances here so the end target is not visited again. The via
                     // keeps its original index, i - 1.
                     i++;
+                    if (i >= listTarget.Count)
+                        break;
                     TargetInfo temp = listTarget[i];
                     if (temp.Type != e_MotionType.Circular)
                         continue;
@@ -463,8 +466,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
         /// <summary>
         /// Emits a declaration like "PERS tooldata t1 :=
-        /// [TRUE,[[pos],[quat]],[3,[cog],[axes],0,0,0]]". Numbers use ToString, so they follow the
-        /// current culture.
+        /// [TRUE,[[pos],[quat]],[3,[cog],[axes],0,0,0]]". Mass and inertia are written with the
+        /// invariant culture.
         /// </summary>
         public override string ToString()
         {            
@@ -476,12 +479,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
             str += "[" + ExportHelper.GetStringFromVector3(ToolFramePos) + "," + ExportHelper.GetStringFromQuaternion(ToolFrameRotate) + "],";
 
             str += "[";
-            str += Mass.ToString() + ",";
+            str += Mass.ToString(CultureInfo.InvariantCulture) + ",";
             str += ExportHelper.GetStringFromVector3(CenterOfGravity) + ",";
             str += ExportHelper.GetStringFromQuaternion(AxesOfMoment) + ",";
-            str += Inertia.x.ToString() + ",";
-            str += Inertia.y.ToString() + ",";
-            str += Inertia.z.ToString();
+            str += Inertia.x.ToString(CultureInfo.InvariantCulture) + ",";
+            str += Inertia.y.ToString(CultureInfo.InvariantCulture) + ",";
+            str += Inertia.z.ToString(CultureInfo.InvariantCulture);
             str += "]";
             
             str += "]";
