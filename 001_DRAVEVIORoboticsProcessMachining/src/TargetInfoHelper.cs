@@ -88,9 +88,9 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static Matrix4 Transform2Wobj04Positioner(Matrix4 matOrigen, Matrix4 matExAxis, Matrix4 activeWobj, double tableAngle)
         {
             // activeWobj is a copy, so this rotation about the external axis Z does not reach the
-            // caller or the returned frame.
+            // caller; the rotated frame is used below to map the target to world.
             activeWobj.Rotate(matExAxis.Translation, new Vector3(matExAxis.z), tableAngle);
-            return TransformMatrix(matOrigen, matExAxis, Matrix4.Identity);
+            return TransformMatrix(matOrigen, activeWobj, Matrix4.Identity);
         }
 
 
