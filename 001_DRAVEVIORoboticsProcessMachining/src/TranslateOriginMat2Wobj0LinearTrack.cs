@@ -280,7 +280,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 															}
 															tempLengthInX = tempLengthInX + negativeLine.LengthInX();
 														}
-														curLine.SplitAtX(lineList_Max, points);
+														curLine.SplitAtX(lineList_Min, points);
 														for (int j = curLine.StartPoint.TargetIndex; j < curLine.SplitTargetIndex; j++)
 														{
 															this._offsetList.Add(adaptiveOffset - offsetDiff * (tempLengthInX + Math.Abs(points[j].x - curLine.StartX)) / totalLength);
