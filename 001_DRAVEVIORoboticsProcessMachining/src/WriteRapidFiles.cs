@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using DRAVEVIO.Robotics.Math;
 using System.Windows.Forms;
@@ -22,32 +23,31 @@ namespace DRAVEVIO.Robotics.Process.Machining
         public static string FormatMovecode(this RobotInstructionNode node, string para, MoveInstAtts settings)
         {
             // An unknown keyword returns an empty string, so a placeholder that is misspelled in a
-            // rule template turns into nothing instead of failing. Numbers come from
-            // double.ToString(), which follows the current culture, so a culture with a comma
-            // decimal separator will write commas.
+            // rule template turns into nothing instead of failing. Numbers are written with a
+            // decimal point whatever the current culture.
             string strmove = string.Empty;
             switch (para)
             {
                 case "%Target1_x":
-                    strmove = node.Target1.MatInActiveWobj.Translation.x.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Translation.x.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_y":
-                    strmove = node.Target1.MatInActiveWobj.Translation.y.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Translation.y.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_z":
-                    strmove = node.Target1.MatInActiveWobj.Translation.z.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Translation.z.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q1":
-                    strmove = node.Target1.MatInActiveWobj.Quaternion.q1.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Quaternion.q1.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q2":
-                    strmove = node.Target1.MatInActiveWobj.Quaternion.q2.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Quaternion.q2.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q3":
-                    strmove = node.Target1.MatInActiveWobj.Quaternion.q3.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Quaternion.q3.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_q4":
-                    strmove = node.Target1.MatInActiveWobj.Quaternion.q4.ToString();
+                    strmove = node.Target1.MatInActiveWobj.Quaternion.q4.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target1_Config0":
                     strmove = node.Target1.Config[0].ToString();
@@ -71,25 +71,25 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     strmove = ExportHelper.GetExAxisValuesForRapid(node.Target2, 1);
                     break;
                 case "%Target2_x":
-                    strmove = node.Target2.MatInActiveWobj.Translation.x.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Translation.x.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_y":
-                    strmove = node.Target2.MatInActiveWobj.Translation.y.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Translation.y.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_z":
-                    strmove = node.Target2.MatInActiveWobj.Translation.z.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Translation.z.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q1":
-                    strmove = node.Target2.MatInActiveWobj.Quaternion.q1.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Quaternion.q1.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q2":
-                    strmove = node.Target2.MatInActiveWobj.Quaternion.q2.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Quaternion.q2.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q3":
-                    strmove = node.Target2.MatInActiveWobj.Quaternion.q3.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Quaternion.q3.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_q4":
-                    strmove = node.Target2.MatInActiveWobj.Quaternion.q4.ToString();
+                    strmove = node.Target2.MatInActiveWobj.Quaternion.q4.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target2_Config0":
                     strmove = node.Target2.Config[0].ToString();
@@ -135,25 +135,25 @@ namespace DRAVEVIO.Robotics.Process.Machining
             switch (para)
             {
                 case "%Target_x":
-                    strmove = node.MatInActiveWobj.Translation.x.ToString();
+                    strmove = node.MatInActiveWobj.Translation.x.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_y":
-                    strmove = node.MatInActiveWobj.Translation.y.ToString();
+                    strmove = node.MatInActiveWobj.Translation.y.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_z":
-                    strmove = node.MatInActiveWobj.Translation.z.ToString();
+                    strmove = node.MatInActiveWobj.Translation.z.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_q1":
-                    strmove = node.MatInActiveWobj.Quaternion.q1.ToString();
+                    strmove = node.MatInActiveWobj.Quaternion.q1.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_q2":
-                    strmove = node.MatInActiveWobj.Quaternion.q2.ToString();
+                    strmove = node.MatInActiveWobj.Quaternion.q2.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_q3":
-                    strmove = node.MatInActiveWobj.Quaternion.q3.ToString();
+                    strmove = node.MatInActiveWobj.Quaternion.q3.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_q4":
-                    strmove = node.MatInActiveWobj.Quaternion.q4.ToString();
+                    strmove = node.MatInActiveWobj.Quaternion.q4.ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_Config0":
                     strmove = node.Config[0].ToString();
@@ -171,22 +171,22 @@ namespace DRAVEVIO.Robotics.Process.Machining
                     // 9E9 is the RAPID marker for an unused external axis, so it is written out
                     // literally and never scaled by the units factor. All other values are
                     // multiplied by units, for example 0.25 with units 1000 gives 250.
-                    strmove = (node.ExAxisValues[0] == 9E9 ? "9E9" : (node.ExAxisValues[0] * units).ToString());
+                    strmove = (node.ExAxisValues[0] == 9E9 ? "9E9" : (node.ExAxisValues[0] * units).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj2":
-                    strmove = (node.ExAxisValues[1] == 9E9 ? "9E9" : (node.ExAxisValues[1] * units).ToString());
+                    strmove = (node.ExAxisValues[1] == 9E9 ? "9E9" : (node.ExAxisValues[1] * units).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj3":
-                    strmove = (node.ExAxisValues[2] == 9E9 ? "9E9" : (node.ExAxisValues[2] * units).ToString());
+                    strmove = (node.ExAxisValues[2] == 9E9 ? "9E9" : (node.ExAxisValues[2] * units).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj4":
-                    strmove = (node.ExAxisValues[3] == 9E9 ? "9E9" : (node.ExAxisValues[3] * units).ToString());
+                    strmove = (node.ExAxisValues[3] == 9E9 ? "9E9" : (node.ExAxisValues[3] * units).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj5":
-                    strmove = (node.ExAxisValues[4] == 9E9 ? "9E9" : (node.ExAxisValues[4] * units).ToString());
+                    strmove = (node.ExAxisValues[4] == 9E9 ? "9E9" : (node.ExAxisValues[4] * units).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj6":
-                    strmove = (node.ExAxisValues[5] == 9E9 ? "9E9" : (node.ExAxisValues[5] * units).ToString());
+                    strmove = (node.ExAxisValues[5] == 9E9 ? "9E9" : (node.ExAxisValues[5] * units).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%AxisIndex":
                     strmove = ExportHelper.GetExAxisValuesForRapid(node, units);
@@ -208,43 +208,43 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 case "%Target_j1":
                     // Joints are stored in radians and written in degrees. For example, π/2 is
                     // written as 90.
-                    strTarget = (node.Joints[0] / System.Math.PI * 180).ToString();
+                    strTarget = (node.Joints[0] / System.Math.PI * 180).ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_j2":
-                    strTarget = (node.Joints[1] / System.Math.PI * 180).ToString();
+                    strTarget = (node.Joints[1] / System.Math.PI * 180).ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_j3":
-                    strTarget = (node.Joints[2] / System.Math.PI * 180).ToString();
+                    strTarget = (node.Joints[2] / System.Math.PI * 180).ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_j4":
-                    strTarget = (node.Joints[3] / System.Math.PI * 180).ToString();
+                    strTarget = (node.Joints[3] / System.Math.PI * 180).ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_j5":
-                    strTarget = (node.Joints[4] / System.Math.PI * 180).ToString();
+                    strTarget = (node.Joints[4] / System.Math.PI * 180).ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_j6":
-                    strTarget = (node.Joints[5] / System.Math.PI * 180).ToString();
+                    strTarget = (node.Joints[5] / System.Math.PI * 180).ToString(CultureInfo.InvariantCulture);
                     break;
                 case "%Target_exj1":
                     // External axis values here are always multiplied by 1000, for example 0.5
-                    // becomes 500. The 9E9 marker is scaled as well, unlike in
+                    // becomes 500. The 9E9 marker is written out literally, as in
                     // FormateTargetDefcode.
-                    strTarget = (node.ExAxisValues[0] * 1000).ToString();
+                    strTarget = (node.ExAxisValues[0] == 9E9 ? "9E9" : (node.ExAxisValues[0] * 1000).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj2":
-                    strTarget = (node.ExAxisValues[1] * 1000).ToString();
+                    strTarget = (node.ExAxisValues[1] == 9E9 ? "9E9" : (node.ExAxisValues[1] * 1000).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj3":
-                    strTarget = (node.ExAxisValues[2] * 1000).ToString();
+                    strTarget = (node.ExAxisValues[2] == 9E9 ? "9E9" : (node.ExAxisValues[2] * 1000).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj4":
-                    strTarget = (node.ExAxisValues[3] * 1000).ToString();
+                    strTarget = (node.ExAxisValues[3] == 9E9 ? "9E9" : (node.ExAxisValues[3] * 1000).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj5":
-                    strTarget = (node.ExAxisValues[4] * 1000).ToString();
+                    strTarget = (node.ExAxisValues[4] == 9E9 ? "9E9" : (node.ExAxisValues[4] * 1000).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%Target_exj6":
-                    strTarget = (node.ExAxisValues[5] * 1000).ToString();
+                    strTarget = (node.ExAxisValues[5] == 9E9 ? "9E9" : (node.ExAxisValues[5] * 1000).ToString(CultureInfo.InvariantCulture));
                     break;
                 case "%AxisIndex":
                     strTarget = ExportHelper.GetExAxisValuesForRapid(node, 1);
