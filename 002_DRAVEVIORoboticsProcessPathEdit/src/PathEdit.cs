@@ -300,12 +300,12 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 //局部坐标系
                 case 0:
-                    // Local frame: with C = new·inv(orig), C·orig equals new, so the first target
+                    // Local frame: with C = inv(orig)·new, orig·C equals new, so the first target
                     // lands exactly on the dragged pose. The other targets get the same
-                    // left-multiplied change.
-                    changeMat = newMat * originalMat.Inverse();
+                    // right-multiplied change.
+                    changeMat = originalMat.Inverse() * newMat;
                     foreach (RobotTarget tmpTarget in _selectedTargets)
-                        matrices.Add(changeMat * tmpTarget.MatInActiveWobj);
+                        matrices.Add(tmpTarget.MatInActiveWobj * changeMat);
                     break;
                 //世界坐标系(站台坐标系)
                 case 1:
@@ -362,8 +362,8 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             RefCoordSysItem coordSys = _setPositionTool.ReferenceCoordSys.Current;
             if (coordSys is LocalRefCoordSys)
             {
-                 // The local frame uses right-multiplication here, unlike Freehand case 0, which
-                 // uses left-multiplication for its local frame.
+                 // The local frame uses right-multiplication here, as Freehand case 0 does for its
+                 // local frame.
                  changeMat = originalMat.Inverse() * newMat;
 
                 foreach (RobotTarget item in _selectedTargets)
