@@ -136,6 +136,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit {
         /// </summary>
         public void ReloadData() {
             this._lineCount = 0;
+            this._graphicView.CanChangeIndex = true;
 
             this.Nodes = this.TargetListView.GetSelectedInstructionsContinuous();
             int count = this.Nodes.Count;
@@ -438,9 +439,15 @@ namespace DRAVEVIO.Robotics.Process.PathEdit {
                 }
                 this._modifiedByGraphicView = false;
 
-                if (PathEdit.PreviewMatrices != null) {
-                    // The index assumes PreviewMatrices holds one matrix per node.
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
+                if (PathEdit.PreviewMatrices != null && this.Nodes[index].Target1 != null) {
+                    // PreviewMatrices holds one matrix per node with a Target1.
+                    int matrixIndex = 0;
+                    for (int i = 0; i < index; ++i) {
+                        if (this.Nodes[i].Target1 != null) {
+                            matrixIndex++;
+                        }
+                    }
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[matrixIndex]);
                 }
             }
         }
