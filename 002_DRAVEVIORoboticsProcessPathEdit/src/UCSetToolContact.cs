@@ -228,7 +228,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 						_graphicView.CanChangeIndex = false;
 						_graphicView.SelectedIndex = 0;
 					}
-					else _graphicView.SelectedIndex = 1;
+					else
+					{
+						_graphicView.CanChangeIndex = true;
+						_graphicView.SelectedIndex = 1;
+					}
 				}
 			}
 			//
