@@ -236,7 +236,7 @@ namespace DRAVEVIO.Robotics.AppFx
                     GraphicInfoView view = _infoViews[i];
                     if (line != null)
                     {
-                        for (int j = 0; j < line.YValues.Length - 1; ++j)
+                        for (int j = 0; j < line.Points.Length - 1; ++j)
                         {
                             if (_selectedX >= line.XValues[j] && _selectedX <= line.XValues[j + 1])
                             {
@@ -537,9 +537,9 @@ namespace DRAVEVIO.Robotics.AppFx
                 _dataSource.LineInfo(this, i, out desc, out pen, out xValues, out yValues, out keyNodeIndexes);
 
                 GraphicLine line = null;
-                // The line stays null only when both arrays are null. A null line is still added
+                // The line stays null when either array is null. A null line is still added
                 // so indexes stay aligned, and pen must still be non-null for the info view.
-                if (xValues != null || yValues != null)
+                if (xValues != null && yValues != null)
                 {
                     // Extra values in the longer array are ignored.
                     int numOfPoints = System.Math.Min(xValues.Length, yValues.Length);
@@ -612,6 +612,8 @@ namespace DRAVEVIO.Robotics.AppFx
                 int maxDescLength = 0;
                 foreach (GraphicLine line in _lines)
                 {
+                    if (line == null)
+                        continue;
                     SizeF length = g.MeasureString(line.Desc, drawFont);
                     if (length.Width > maxDescLength)
                     {
@@ -633,6 +635,8 @@ namespace DRAVEVIO.Robotics.AppFx
 
                 foreach (GraphicLine line in _lines)
                 {
+                    if (line == null)
+                        continue;
                     g.FillRectangle(new SolidBrush(line.Pen.Color),
                         posX, posY + 5,
                         pointViewWidth, pointViewHeight);
