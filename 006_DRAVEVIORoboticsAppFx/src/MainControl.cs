@@ -147,7 +147,7 @@ namespace DRAVEVIO.Robotics.AppFx
                 Vector3 mid = list.midpoint;
                 double rad = list.radis;
 
-                Matrix4 objf = list.wobj.ObjectFrame.GlobalMatrix;
+                Matrix4 objf = wobj != null ? wobj.ObjectFrame.GlobalMatrix : list.origin;
                 // The mid point is in work object coordinates, so it is moved to world coordinates
                 // before it is used as the preview centre.
                 Vector4 m_Tran = new Vector4(mid.TransformPoint(objf, Matrix4.Identity), 1.0);
