@@ -159,7 +159,7 @@ namespace DRAVEVIO.Robotics.AppFx
 							break;
 						}
 					}
-					if (i >= XAxisMinAngle)
+					if (-i >= XAxisMinAngle)
 					{
 						RotateMatrixLocal(ref target.MatInWobj0, Axis.AxisX, ((-curAngle) - i) * System.Math.PI / 180d);
 						curAngle = -i;
@@ -189,7 +189,7 @@ namespace DRAVEVIO.Robotics.AppFx
 							break;
 						}
 					}
-					if (i >= XAxisMinAngle)
+					if (-i >= XAxisMinAngle)
 					{
 						target.MatInWobj0.Rotate(toolMat.Translation, toolMat.GetAxisVector(Axis.AxisX), ((-curAngle) - i) * System.Math.PI / 180d);
 						curAngle = -i;
@@ -257,7 +257,7 @@ namespace DRAVEVIO.Robotics.AppFx
 							}
 						}
 					}
-					if (i >= ZAxisMinAngle)
+					if (-i >= ZAxisMinAngle)
 					{
 						// This undoes the last positive angle and applies the negative one. From
 						// +10 to -10 the turn is -20 degrees.
@@ -428,6 +428,7 @@ namespace DRAVEVIO.Robotics.AppFx
 					{
 						target.Collision = false;
 					}
+					prevTarget = target;
 					continue;
 				}
 				else
