@@ -44,7 +44,7 @@ namespace DRAVEVIO.Robotics.AppFx
 			// This must run before UpdateLinearTrack and UpdatePage below, because it assigns
 			// _TargetConfig and removes the tabs that do not apply.
 			InitWithTargetConfig(Config); //its size will change
-			UpdateLinearTrack(Config);
+			UpdateLinearTrack(_parentConfig != null && Config.Inherit ? _parentConfig : Config);
 			GraphicDraw.Instance.UpdataList(_targets, StationSetting.WorkObject);
 			if (_parentConfig == null)
 			{
@@ -267,7 +267,7 @@ namespace DRAVEVIO.Robotics.AppFx
 					_trackJointCombo.Visible = true;
 					_trackJointCombo.Location = new Point { X = _trackJointCombo.Location.X, Y = h };
 					_trackControl.Location = new Point { X = _trackControl.Location.X, Y = BottomOf(_trackJointCombo) + gap };
-					h += BottomOf(_trackControl) + gap;
+					h = BottomOf(_trackControl) + gap;
 				}
 				else
 				{
