@@ -274,7 +274,7 @@ namespace DRAVEVIO.Robotics.AppFx
 					}
 					else
 					{
-						this._offsetNum.Value = 0m;
+						this._offsetNum.Value = System.Math.Max(this._offsetNum.Minimum, System.Math.Min(this._offsetNum.Maximum, 0m));
 					}
 					this._offsetPanel.Visible = true;
 					this._slider.Visible = true;
