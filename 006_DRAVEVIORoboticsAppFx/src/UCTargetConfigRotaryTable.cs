@@ -130,6 +130,7 @@ namespace DRAVEVIO.Robotics.AppFx
             // once so it does not write back to the trackbar.
             _blockNumericUpDownEvent = true;
             this.m_numValue.Value = (decimal)this.m_barAngle.Value;
+            _blockNumericUpDownEvent = false;
             resetPreview();
         }
 
