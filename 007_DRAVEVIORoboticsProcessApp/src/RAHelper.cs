@@ -335,7 +335,7 @@ namespace DRAVEVIO.Robotics.Process.App
                 // Packs the version into one number, so "6.2.1" becomes 6.000200010000; this only
                 // orders correctly while parts 2 to 4 stay below 10000, and more than four parts
                 // are ignored.
-                dVersion = double.Parse(string.Format("{0}.{1:0000}{2:0000}{3:0000}", versions[0], versions[1], versions[2], versions[3]));
+                dVersion = double.Parse(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}.{1:0000}{2:0000}{3:0000}", versions[0], versions[1], versions[2], versions[3]), System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
