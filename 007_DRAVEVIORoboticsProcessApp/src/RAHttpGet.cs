@@ -48,19 +48,20 @@ namespace DRAVEVIO.Robotics.Process.App
         {
             string result = null;
             isTimeout = false;
+            HttpWebRequest req = null;
 
             try
             {
                 RALogger.Debug("HTTP GET: {0}", url);
-                HttpWebRequest req = WebRequest.Create(url) as HttpWebRequest;
+                req = WebRequest.Create(url) as HttpWebRequest;
                 // Uses the system proxy with the current user's Windows credentials.
                 req.Proxy = WebRequest.GetSystemWebProxy();
                 req.Proxy.Credentials = CredentialCache.DefaultCredentials;
                 req.Method = "GET";
                 req.UserAgent = kUserAgent;
-                // Requests are registered so CancelAll can abort them; none are removed after they
-                // finish, so the list only shrinks when CancelAll clears it.
-                _requests.Add(req);
+                // Requests are registered so CancelAll can abort them; each is removed again once
+                // it finishes.
+                lock (_requests) _requests.Add(req);
                 if (timeout != null) req.Timeout = timeout.Value;
                 HttpWebResponse resp = req.GetResponse() as HttpWebResponse;
                 if (resp.StatusCode == HttpStatusCode.GatewayTimeout
@@ -73,22 +74,37 @@ namespace DRAVEVIO.Robotics.Process.App
             }
             catch (Exception ex)
             {
-                RALogger.Debug(ex.ToString());
+                RALogger.Error(ex.ToString());
+                WebException wex = ex as WebException;
+                if (wex != null)
+                {
+                    HttpWebResponse errResp = wex.Response as HttpWebResponse;
+                    if (wex.Status == WebExceptionStatus.Timeout
+                        || (errResp != null && (errResp.StatusCode == HttpStatusCode.GatewayTimeout
+                            || errResp.StatusCode == HttpStatusCode.RequestTimeout)))
+                        isTimeout = true;
+                }
+            }
+            finally
+            {
+                if (req != null) lock (_requests) _requests.Remove(req);
             }
 
-            // Returns null on any error, including an actual timeout, because a timeout shows up
-            // as an exception and isTimeout stays false.
+            // Returns null on any error; isTimeout is set when the request or the server timed out.
             return result;
         }
 
         private static List<HttpWebRequest> _requests = new List<HttpWebRequest>();
         public static void CancelAll()
         {
-            foreach (HttpWebRequest req in _requests)
+            lock (_requests)
             {
-                req.Abort();
-            }            
-            _requests.Clear();
+                foreach (HttpWebRequest req in _requests)
+                {
+                    req.Abort();
+                }            
+                _requests.Clear();
+            }
         }
     }
 }
