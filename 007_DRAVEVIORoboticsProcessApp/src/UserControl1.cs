@@ -142,7 +142,10 @@ namespace DRAVEVIO.Robotics.Process.App
                     // ReadInt gives 0 when the stored value is not an int, so such a key is
                     // treated as holding 0 here.
                     if (value != ReadInt(Obj, Key))
+                    {
+                        Obj.Attributes.Remove(Key);
                         Obj.Attributes.Add(Key, value);
+                    }
                 }
                 else
                 {
@@ -199,7 +202,10 @@ namespace DRAVEVIO.Robotics.Process.App
                 if (Obj.Attributes.ContainsAttributeKey(Key))
                 {
                     if (value != ReadDouble(Obj, Key))
+                    {
+                        Obj.Attributes.Remove(Key);
                         Obj.Attributes.Add(Key, value);
+                    }
                 }
                 else
                 {
@@ -256,7 +262,10 @@ namespace DRAVEVIO.Robotics.Process.App
                 if (Obj.Attributes.ContainsAttributeKey(Key))
                 {
                     if (value != ReadBool(Obj, Key))
+                    {
+                        Obj.Attributes.Remove(Key);
                         Obj.Attributes.Add(Key, value);
+                    }
                 }
                 else
                 {
