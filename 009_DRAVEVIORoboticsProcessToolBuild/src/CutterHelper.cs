@@ -116,10 +116,10 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
                         for (int i = 0; i < graphicComponent.ChildInstances.Count; i++)
                         {
                             GraphicComponent childgc = graphicComponent.ChildInstances[i];
-                            // Uses toolinfos[0], so a tool with no tool data info throws here. The
+                            // Uses toolinfos[0] when present; a tool with no tool data info gets null. The
                             // lookup goes through Station.ActiveStation rather than the local
                             // station.
-                            RsToolData tooldata = GetToolData(Station.ActiveStation.ActiveTask, toolinfos[0].Name);
+                            RsToolData tooldata = toolinfos.Length > 0 ? GetToolData(Station.ActiveStation.ActiveTask, toolinfos[0].Name) : null;
                             foreach (Frame frame in childgc.Frames)
                             {
                                 MountingInfor mountingInfo = new MountingInfor(mechanism.Name, childgc.Name, frame.Name);
