@@ -412,13 +412,13 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
 
             createPart(cuttername, color, radius, length, roundtip);
             createFrame(length);
-            // The tool data is built here but never added to the station. The GUID is only
-            // assigned after this call.
-            RsToolData toolData = CreateToolData();
-
             string cutterguid = CutterHelper.GenerateGUID();
             CutterHelper.AddAttributeCreator(this);
             CutterHelper.AddAttributeGUID(this, cutterguid);
+
+            // The tool data is built here but never added to the station. It is built only
+            // after the GUID is assigned, and only when the mount frame exists.
+            RsToolData toolData = MountInfo.Exist() ? CreateToolData() : null;
         }
 
         void createPart(string cuttername, Color color, double radius, double length, bool roundtip)
