@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace DRAVEVIO.Robotics.Process.ToolBuilder
 {
@@ -39,9 +40,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             double[] results = new double[values.Count];
             for (int i = 0; i < values.Count; i++)
             {
-                // Parses with the current culture, so the dot is treated as the decimal separator
-                // only where that culture uses it.
-                results[i] = System.Convert.ToDouble(values[i]);
+                // Parses with the invariant culture, so the dot is always treated as the decimal separator.
+                results[i] = System.Convert.ToDouble(values[i], CultureInfo.InvariantCulture);
             }
             return results;
         }
@@ -54,7 +54,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
                 return false;
             }
 
-            return true;
+            double parsed;
+            return double.TryParse(part, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed);
         }
 
 
