@@ -150,13 +150,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
             RobotPropertyMapping(targetData.Property, resData.Property);
 
-            // Index i is used on both lists, so the target must hold at least as many programs as
-            // the source and in the same order; a shorter target list throws
+            // Index i is used on both lists (target programs with a repeated Name counted once), so
+            // the target must hold at least as many programs as the source and in the same order; a shorter target list throws
             // ArgumentOutOfRangeException.
             int resNum = resData.Programlist.Count();
+            List<ProgramGroup> targetProgs = targetData.Programlist.GroupBy(p => p.Name).Select(g => g.First()).ToList();
             for (int i = 0; i < resNum; i++)
             {
-                ProgramMapping(targetData.Programlist[i], resData.Programlist[i]);
+                ProgramMapping(targetProgs[i], resData.Programlist[i]);
             }
         }
 
@@ -172,9 +173,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // Same positional rule as for programs: target tool mappings must line up with the
             // source by index.
             int resNum = resData.ToolMappingList.Count();
+            List<ToolMapping> targetTools = targetData.ToolMappingList.GroupBy(t => new { t.ToolTag, t.ToolDataName }).Select(g => g.First()).ToList();
             for (int i = 0; i < resNum; i++)
             {
-                ToolMappingMapping(targetData.ToolMappingList[i], resData.ToolMappingList[i]);
+                ToolMappingMapping(targetTools[i], resData.ToolMappingList[i]);
             }
         }
 
