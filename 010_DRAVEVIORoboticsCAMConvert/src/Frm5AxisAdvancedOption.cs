@@ -71,8 +71,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         /// <summary>
         /// Reads all twelve boxes, including the hidden 5th-axis ones. double.Parse throws
-        /// FormatException on empty or non-numeric text. The OK handler does no checking, so that
-        /// exception surfaces here.
+        /// FormatException on empty or non-numeric text. The OK handler keeps the dialog open until
+        /// every box parses.
         /// </summary>
         public void GetParams(out Math.Vector3 v4, out Math.Vector3 offset4, out Math.Vector3 v5, out Math.Vector3 offset5)
         {
@@ -84,6 +84,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
         private void _okButton_Click(object sender, EventArgs e)
         {
+            foreach (Control box in new Control[] { _v4xText, _v4yText, _v4zText, _off4xText, _off4yText, _off4zText,
+                                                    _v5xText, _v5yText, _v5zText, _off5xText, _off5yText, _off5zText })
+            {
+                double value;
+                if (!double.TryParse(box.Text, out value))
+                {
+                    DialogResult = DialogResult.None;
+                    box.Focus();
+                    return;
+                }
+            }
             // ShowDialog returns the result set here to the caller.
             DialogResult = DialogResult.OK;
             Close();
