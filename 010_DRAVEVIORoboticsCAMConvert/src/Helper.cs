@@ -847,6 +847,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 			// The bare name is tried first; only on a clash are suffixes _1, _2 and onward tried.
 			// The loop ends only when a free name is found.
+			if (GetStation() == null)
+			{
+				return name;
+			}
 			if (NameIsValid_GraphicComponent(name))
 			{
 				return name;
@@ -898,6 +902,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		public static string CreateValidName_RAPID(RsTask task, string name)
 		{
 			if (string.IsNullOrEmpty(name))
+			{
+				name = "rapidData";
+			}
+
+			if (task != null && !RsTask.IsValidRapidName(name + "_1"))
 			{
 				name = "rapidData";
 			}
@@ -960,6 +969,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		public static string CreateValidName_Frame(string name)
 		{
 			if (string.IsNullOrEmpty(name))
+			{
+				name = "frame";
+			}
+
+			if (!RsTask.IsValidRapidName(name + "_1"))
 			{
 				name = "frame";
 			}
@@ -2183,9 +2197,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		public static bool IsPointInBox(Matrix4 boxOrigin, Vector3 boxSize, Vector3 point)
 		{
 			Vector3 vec = point - boxOrigin.Translation;
-			// Only the upper bounds of the translated offset are tested and the box orientation is
-			// ignored, so any point below the origin on an axis counts as inside.
-			if (vec.x < boxSize.x && vec.y < boxSize.y && vec.z < boxSize.z)
+			// Both bounds of the translated offset are tested and the box orientation is
+			// ignored.
+			if (vec.x >= 0 && vec.y >= 0 && vec.z >= 0 &&
+				vec.x < boxSize.x && vec.y < boxSize.y && vec.z < boxSize.z)
 			{
 				return true;
 			}
@@ -2286,8 +2301,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		public static void ExportLibraryFile(GraphicComponent gc, string path)
 		{
 			string pthDir = Path.GetDirectoryName(path);
-			CheckDirectoryExisting(pthDir, true);
-			// The directory of the directory is passed, because CheckDirectoryExisting strips the
+			CheckDirectoryExisting(path, true);
+			// The full file path is passed, because CheckDirectoryExisting strips the
 			// last path part itself.
 			GraphicComponentLibrary gcl = gc.MoveDefinitionToLibrary();
 
@@ -2881,7 +2896,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			}
 			catch(Exception ex)
 			{
-				OutputLogDebug(ex);
+				reachable = false;
+				OutputLog(ex);
 			}
 
 			bool delete = true;
