@@ -695,8 +695,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				_previewBuilder.Clear();
 			}
 
-			if (e.Cancelled && this._needRestartWorker)
+			if (this._needRestartWorker)
 			{
+				this._needRestartWorker = false;
+				_previewBuilder.Clear();
 				_startBackgroundWorker();
 				return;
 			}
@@ -788,11 +790,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             // result object is passed by ref to every slice of one operation.
                             if(ConvertCalculator.ConvertTargetInfo2RobotPathNode(tmp, op.GetConvertSettings(), out sliceRobotpath, ref result)==0)
                             {
-                                // The same list object is refilled for every slice and handed to
-                                // ProgressChanged, which draws whatever it holds when the handler
-                                // runs.
-                                obj.UpdateRobotInstructionList(sliceRobotpath);
-                                w.ReportProgress(0, obj);
+                                // Each slice gets its own list object, handed to ProgressChanged,
+                                // which draws whatever it holds when the handler runs.
+                                RobotInstructionListObj sliceObj = new RobotInstructionListObj();
+                                sliceObj.UpdateRobotInstructionList(sliceRobotpath);
+                                w.ReportProgress(0, sliceObj);
                             }
 
                         }
