@@ -90,10 +90,10 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             // Fill the grid with the prodata
             foreach (ToolHeightCompItem item in _options.ToolHeightCompList)
             {
-                // The column order is number, value, comment. Numbers are shown with an H prefix,
-                // so tool 12 appears as "H12".
+                // The column order is number, value, comment. Numbers are shown as plain numbers,
+                // so tool 12 appears as "12".
                 object[] list = new object[3];
-                list[0] = "H" + item.Number.ToString();
+                list[0] = item.Number.ToString();
                 list[1] = item.Value;
                 list[2] = item.Comment;
                 _thcDataGrid.Rows.Add(list);
@@ -143,17 +143,18 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
         {
             DataGridViewRow row = _thcDataGrid.Rows[e.RowIndex];
             string wrongMessage = null;
+            int toolNumber;
 
             // Only rows the user changed are checked, so moving through unchanged rows never shows
             // a message.
             if (_thcDataGrid.IsCurrentRowDirty)
             {
                 //validate tool number.
-                if (!IsCellValueGEZero(row.Cells[0]))
+                if (!IsCellValueGEZero(row.Cells[0]) || !int.TryParse(row.Cells[0].Value.ToString(), out toolNumber))
                 {
                     wrongMessage = "Invalid tool number";
                 }
-                else if (HasDuplicatedToolNumber(e.RowIndex, int.Parse(row.Cells[0].Value.ToString())))
+                else if (HasDuplicatedToolNumber(e.RowIndex, toolNumber))
                 {
                     wrongMessage = "Duplicated tool number";
                 }
@@ -253,24 +254,28 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             this._thcDataGrid.Name = "_thcDataGrid";
             this._thcDataGrid.Size = new System.Drawing.Size(380, 219);
             this._thcDataGrid.TabIndex = 0;
+            this._thcDataGrid.RowValidating += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this._thcDataGrid_RowValidating);
             // 
             // Column4
             // 
             this.Column4.HeaderText = "Number";
             this.Column4.Name = "Column4";
             this.Column4.Width = 60;
+            this.Column4.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
             // Column10
             // 
             this.Column10.HeaderText = "Value(mm)";
             this.Column10.Name = "Column10";
             this.Column10.Width = 60;
+            this.Column10.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
             // Column11
             // 
             this.Column11.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
             this.Column11.HeaderText = "Comment";
             this.Column11.Name = "Column11";
+            this.Column11.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
             // _minTargetCountText
             // 
