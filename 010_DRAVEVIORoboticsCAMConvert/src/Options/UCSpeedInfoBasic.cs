@@ -47,6 +47,12 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
         {
             _options = options;
 
+            // Rows must keep the list order, so header clicks do not sort the grid.
+            foreach (DataGridViewColumn column in _speedDataGrid.Columns)
+            {
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            }
+
             foreach(Speedinfo item in options.CustomSpeedList)
             {
                 object[] list = new object[5];
