@@ -229,7 +229,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             Vector3 vec = p1 - p0;
             Vector3 s = pt - p0;
-            return vec.Cross(s).Length() / vec.Length();
+            double len = vec.Length();
+            if (len == 0)
+                return s.Length();
+            return vec.Cross(s).Length() / len;
         }
         public static double DistanceOfPoints(Vector3 p0, Vector3 p1)
         {
