@@ -88,12 +88,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         void UpdateRobotpathAndPreview()
         {
+            int pathIndex = 0;
             for (int i = 0; i < _progroup.Operationlist.Count; i++)
             {
-                // Path nodes are indexed by operation position, so this assumes one simulated path
-                // per operation in the same order; UpdatePath skips operations without a robot
-                // path, which would shift this pairing.
-                DRAVEVIO.Robotics.Process.Simulation.PathNode theSimPath = Simulate.QuickSimulator.Data.PathNodes[i];
+                // Path nodes hold one simulated path per operation that has a robot path, in the
+                // same order; UpdatePath skips operations without a robot path, so they are skipped
+                // here too.
+                if (CAMConvertMainDatas.Instance.RobotGroupRoot.GetRobotPath(_progroup.Operationlist[i]) == null)
+                {
+                    continue;
+                }
+                DRAVEVIO.Robotics.Process.Simulation.PathNode theSimPath = Simulate.QuickSimulator.Data.PathNodes[pathIndex++];
                 List<RobotTarget> targets = _progroup.Operationlist[i].theOperationData.RobotTargets;
                 // Targets and simulated points are paired by position, so both lists must be in
                 // the same order and the simulated path must hold at least as many points.
