@@ -310,6 +310,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             catch (System.Exception e)
             {
                 Log("SaveStreamToStation ex:{0}", e.Message);
+                throw;
             }
         }
 
