@@ -54,7 +54,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
         /// <param name="actual">実際</param>
         public static void AreEqual<T>(T expected, T actual)
         {
-            Validate(expected.Equals(actual));
+            Validate(object.Equals(expected, actual));
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
         /// <param name="actual">実際</param>
         public static void AreNotEqual<T>(T expected, T actual)
         {
-            Validate(!expected.Equals(actual));
+            Validate(!object.Equals(expected, actual));
         }
 
         /// <summary>
