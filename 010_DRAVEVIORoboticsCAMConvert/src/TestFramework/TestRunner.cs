@@ -133,6 +133,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
 
                 // The counters restart so that counts from an earlier run do not carry over.
                 tc.Runned = true;
+                tc.ExceptionThrown = false;
                 tc.AssertCount = 0;
                 tc.PassedAssertCount = 0;
 
