@@ -41,7 +41,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 {
                     Vector3 positionTemp;
                     // Point types move one index; an arc uses the next two points as via and end
-                    // and moves two. Other types do not advance i, so the loop would not end.
+                    // and moves two. Other types move one index without drawing.
                     switch (nodelist[i + 1].Type)
                     {
                         case e_MotionType.Joint:
@@ -66,6 +66,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             DrawArc(tempPos, GetPositionOrigin(nodelist[i + 1]), positionTemp1, LINE_WIDTH, lineColor);
                             tempPos = positionTemp1;
                             i+=2;
+                            break;
+                        default:
+                            i++;
                             break;
                     }
                     count++;
