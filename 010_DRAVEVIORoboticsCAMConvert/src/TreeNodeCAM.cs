@@ -546,6 +546,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         private void btnMoveUp_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
         {
+            if (MainClass.Browser.GetSelectedNode() as TreeNodeProgramGroup != this)
+                return;
             RobotGroup theRobotGroup = this._ProgGoup.Parent;
             int index = theRobotGroup.Programlist.IndexOf(this._ProgGoup);
 
@@ -578,6 +580,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         private void btnMoveDown_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
         {
+            if (MainClass.Browser.GetSelectedNode() as TreeNodeProgramGroup != this)
+                return;
             RobotGroup theRobotGroup = this._ProgGoup.Parent;
             int index = theRobotGroup.Programlist.IndexOf(this._ProgGoup);
             // Same bound as IsMoveDownEnabled; the last group or a group not in the list is left
