@@ -446,17 +446,21 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 worker = sender as BackgroundWorker;
             if (worker == null)
                 return;
-            // Any exception from the parser is dropped here. Completion still runs and shows
-            // whatever lines, warnings and targets were collected before it.
+            // Any exception from the parser is logged and listed as an error. Completion still
+            // runs and shows whatever lines, warnings and targets were collected before it.
             try
             {
                 // The parser gets the worker so that progress it reports reaches
                 // bWorker_ProgressChanged and the bar.
                 CAMConvertHandlers.Instance.Parser.BWorker = worker;
-                CAMConvertHandlers.Instance.Parser.ParseSingleFile(UICAMConverterSettings.Instance.FilePathName, subPathInfo);
+                // ParseSingleFile catches its own exceptions and returns false for them.
+                if (!CAMConvertHandlers.Instance.Parser.ParseSingleFile(UICAMConverterSettings.Instance.FilePathName, subPathInfo))
+                    throw new Exception("Parsing failed.");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CAMConvertLogger.WriteToLog("Parsing failed: " + ex.ToString(), DebugLevel.General);
+                UpdateErrorText(lineNum, new List<string> { ex.Message });
             }
         }
 
