@@ -93,6 +93,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 if (o is Part)
                 {
                     Part p = o as Part;
+                    part = p;
 
                     _offsetEditor.Offset = p.Transform.GlobalMatrix;
 
