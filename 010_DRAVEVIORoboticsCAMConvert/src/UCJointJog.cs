@@ -35,9 +35,14 @@ namespace DRAVEVIO.Robotics.CAMConvert
             // This call is required by the Windows.Forms Designer.
             InitializeComponent();
             this.SizeChanged += new System.EventHandler(this.UCJointJog_SizeChanged);
-            // Copies the delegate as it is now. Handlers added to ValueChanged after construction
-            // are not attached to the slider.
-            sliderEx1.ValueChanged += m_ValueChangedDelegate;
+            // Reads the delegate on each slider change, so handlers added to ValueChanged after
+            // construction are also invoked.
+            sliderEx1.ValueChanged += (s, args) =>
+            {
+                EventHandler handler = m_ValueChangedDelegate;
+                if (handler != null)
+                    handler(s, args);
+            };
         }
 
         /// <summary>
@@ -88,7 +93,9 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         private void sliderEx1_ValueChanged(object sender, System.EventArgs e)
         {
-            JogChanged(sender, e);
+            EventHandler handler = JogChanged;
+            if (handler != null)
+                handler(sender, e);
         }
         /// <summary>
         /// Occurs when the slider value changes.
