@@ -37,7 +37,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
             _labWobj.Text = title + frameName;
             // The error marker is only ever set here and never cleared.
             CheckWobjChangeable(title);
-            this.SetMatrix(frame);
+            _suppressUpdate = true;
+            try
+            {
+                this.SetMatrix(frame);
+            }
+            finally
+            {
+                _suppressUpdate = false;
+            }
         }
 
         private void CheckWobjChangeable(string wobj)
@@ -85,6 +93,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
         private void _updateFrame(object sender, System.EventArgs e)
         {
+            if (_suppressUpdate)
+                return;
             // Any type other than 1 writes the object frame. Both branches write to the work
             // object held in the robot config, not to the one passed to UpdateControls.
             if (_matType == 1)
@@ -120,6 +130,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
         #region variables
         private Matrix4 _frame;
+        private bool _suppressUpdate;
         private int _matType;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label _labWobj;
