@@ -28,8 +28,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         /// <summary>
         /// _actualList is the caller's data, and ApplyResult writes into it. _currentList is the
-        /// last confirmed state. _previewList holds the pending result until Confirm or the next
-        /// ResetPath.
+        /// last confirmed state. _previewList holds the pending result until Confirm, Undo or the
+        /// next ResetPath.
         /// </summary>
         static List<ProgramGroupData> _actualList;
         static List<ProgramGroupData> _currentList;
@@ -218,6 +218,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             if (_history.Count > 0)
             {
                 _currentList = _history.Pop();
+                _previewList = null;
                 // The counts are taken before ApplyResult, because it overwrites the paths of
                 // _actualList. newCount - oldCount is the number of points restored.
                 int oldCount = GetNodeCount(_actualList);
