@@ -362,6 +362,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 _progressBar.Visible = true;
 
                 _selectedTargets = ProgramGroup.GetRobotTargets();
+                _invalidTargets = new List<RobotTarget>();
 
                 if (_selectedTargets.Count > 0)
                 {
