@@ -84,15 +84,21 @@ namespace DRAVEVIO.Robotics.CAMConvert {
             tableLayoutPanel1.RowCount = 1 + _toolSetup.ToolMappingList.Count;
             if (_toolSetup.ToolMappingList.Count == 0) {
                 Log("There's none tool tags, please check CNC code!");
+                tableLayoutPanel1.ResumeLayout();
+                this.ResumeLayout();
                 return;
             }
             if (toolList.Count == 0) {
                 Log("There's none robot tool in station!");
+                tableLayoutPanel1.ResumeLayout();
+                this.ResumeLayout();
                 return;
             }
             ToolMapping errMapping;
             if (!_toolSetup.Validate(out errMapping)) {
                MessageBox.Show(Resources.TOOLSETUP_TOOLDATA_NULL,errMapping.ToolDataName);
+                tableLayoutPanel1.ResumeLayout();
+                this.ResumeLayout();
                 return;
             }
             string[] toolDataNameList = new string[toolList.Count];
@@ -119,6 +125,7 @@ namespace DRAVEVIO.Robotics.CAMConvert {
                 //text box
                 TextBox offsetTextBox = new TextBox();
                 offsetTextBox.Text = Convert.ToString(toolMapping.Offset);
+                offsetTextBox.TextChanged += delegate { _previewPath = null; };
                 //add a new row
                 tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, ITEM_HEIGHT));
                 tableLayoutPanel1.Height += ITEM_HEIGHT;
@@ -308,6 +315,7 @@ namespace DRAVEVIO.Robotics.CAMConvert {
          }
         private void toolCombo_SelectedIndexChanged(object sender, EventArgs e) {
             ComboBox combo = sender as ComboBox;
+            _previewPath = null;
             int rowIndex = Convert.ToInt32(combo.Tag);
             Label diameterLabel = tableLayoutPanel1.GetControlFromPosition(2, rowIndex + 1) as Label;
             List<RsToolData> list = _toolSetup.GetRsToolDataListInStation();
