@@ -235,5 +235,21 @@ namespace CAMConverter.Tests
                 Assert.Equal(ribbon, Ribbon());
             }
         }
+
+        [Fact]
+        public void WorkObjectMovedByAPositionerPutsItInTheRotaryTableSlot()
+        {
+            RsTask task = TestStation.Open().ActiveTask;
+            var joint = new JointDescription { Type = JointType.Rotating, AxisDirection = Vector3.ZVector, LowerLimit = -System.Math.PI, UpperLimit = System.Math.PI };
+            var positioner = new RsMechanicalUnit("STN_1", new Mechanism("Positioner", MechanismType.ExternalAxis, new[] { joint }, new[] { Matrix4.Identity }), task, new[] { 7 });
+            ((RsIrc5Controller)task.Parent).MechanicalUnits.Add(positioner);
+            RsWorkObject wobj = StationEntity.GetWorkObject(task, "wobjTable");
+            wobj.UserFrameProgrammed = false;
+            wobj.UserFrameMechanicalUnit = "STN_1";
+            task.ActiveWorkObject = wobj;
+
+            var station = new StationSetting();
+            Assert.Same(positioner, station.RotaryTable);
+        }
     }
 }
