@@ -285,5 +285,37 @@ namespace CAMConverter.Tests
                 pathEdit.CloseTargetsView();
             }
         }
+
+        [Fact]
+        public void PathEditFreehandInTheLocalFrameMovesEachSelectedTargetAlongItsOwnAxes()
+        {
+            using (var session = new AddInSession())
+            {
+                RsTask task = session.Station.ActiveTask;
+                var op = new Operation { Wobj = PathEdit.GetWobjByName(task, "wobjFixture") };
+                Matrix4 wobjMM = op.Wobj.ObjectFrame.GlobalMatrix;
+                TargetInfoHelper.MatM2MM(ref wobjMM);
+                // The second target is turned 90 degrees about its tool axis against the first.
+                for (int i = 0; i < 2; i++)
+                {
+                    var inWobj = new Matrix4(new Vector3(100 * i, 50, 20), new Vector3(0, Math.PI, i * Math.PI / 2));
+                    var target = new RobotTarget(inWobj, wobjMM * inWobj, wobjMM * inWobj, new double[6], i);
+                    op.Path.Add(new RobotInstructionNode(MoveType.Linear, target, 100) { Name = "MoveL" + i });
+                }
+                Matrix4 before0 = op.Path[0].Target1.MatInActiveWobj, before1 = op.Path[1].Target1.MatInActiveWobj;
+                var pathEdit = new PathEdit { Delegate = op };
+                pathEdit.ShowTargetsView("Prog1", 0, true);
+                var view = (UCTargetListView)ToolWindowManager.SearchToolWindow("OperationInstructions").Control;
+                view.DataGrid.Rows[0].Selected = true;
+                view.DataGrid.Rows[1].Selected = true;
+                var freehand = (FreehandWrapper)typeof(PathEdit).GetField("_freehandWrapper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pathEdit);
+                freehand.RefCoordSysIndex = 0;
+                Assert.True(freehand.Move(new Matrix4(new Vector3(0.01, 0, 0))));
+
+                Assert.True(op.Path[0].Target1.MatInActiveWobj.Translation.Distance(before0.Translation + before0.GetAxisVector(Axis.X) * 10) < 1e-6);
+                Assert.True(op.Path[1].Target1.MatInActiveWobj.Translation.Distance(before1.Translation + before1.GetAxisVector(Axis.X) * 10) < 1e-6);
+                pathEdit.CloseTargetsView();
+            }
+        }
     }
 }
