@@ -198,6 +198,23 @@ namespace CAMConverter.Tests
             Assert.DoesNotContain(part, station.GraphicComponents.OfType<Part>());
         }
 
+        [Fact]
+        public void RobotWorkspaceBuildsTheEnvelopeWithAxis1LimitedFromMinus90Degrees()
+        {
+            Station station = TestStation.Open();
+            RobotWorkspace.Instance.WSLimit = new WS_Limit { Axis1Limited = true, Axis1Start = -Math.PI / 2, Axis1End = Math.PI / 2 };
+            RobotWorkspace.Instance.Create();
+            RobotWorkspace.Instance.Show();
+
+            Part part = station.GraphicComponents.OfType<Part>().Single(p => p.Name == "WorkSpace_IRB_Demo");
+            Assert.True(RobotWorkspace.Instance.IsShown);
+            // Swept from -90 to +90 degrees: forwards it reaches as far as the unlimited envelope.
+            double forearm = Math.Sqrt(0.88 * 0.88 + 0.2 * 0.2);
+            Assert.Equal(0.15 + 0.6 + forearm, part.GetBoundingBox(true).max.x, 2);
+
+            RobotWorkspace.Instance.Hide();
+        }
+
         // The program's owner of robot paths, as 010's RobotGroup answers the editor: one operation in
         // work object wobjTable; TargetsUpdated writes the matrices as ConvertCalculator.UpdateRobotPath does.
         class Operation : IPathEdit
