@@ -704,14 +704,17 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
         name = "gc";
       }
 
+      if (GetStation() == null)
+      {
+        return name;
+      }
       if (NameIsValid_GraphicComponent(name))
       {
         return name;
       }
 
       // Appends _1, _2, … until a name is free in the station; for "Box" with "Box" and "Box_1"
-      // taken this returns "Box_2". With no active station no name is valid and this loop never
-      // ends.
+      // taken this returns "Box_2". With no active station the name is returned unchanged above.
       for (int i = 1; ; i++)
       {
         string namePlusNumber = name + "_" + i.ToString();
