@@ -75,6 +75,25 @@ namespace CAMConverter.Tests
             }
         }
 
+        [Fact]
+        public void AToolWithoutToolDataLeavesTheFramesOfTheOtherToolsToMountOn()
+        {
+            using (var s = new AddInSession())
+            using (var window = new Form())
+            {
+                var gripper = new Mechanism("Gripper", MechanismType.Tool, null, null);
+                var jaw = new Part { Name = "Jaw" };
+                jaw.Frames.Add(new Frame { Name = "Grip" });
+                gripper.GraphicComponents.Add(jaw);
+                s.Station.GraphicComponents.Add(gripper);
+                s.Station.ActiveTask.Mechanism.GetFlanges()[0].Attach(gripper, true);
+                AttachSpindle(s.Station);
+
+                ToolBuilderCtrl ctrl = OpenToolBuilder(window);
+                Assert.Contains("MillTool,Spindle,Nose", Get<ComboBox>(ctrl, "_comboFrame").Items.Cast<object>());
+            }
+        }
+
         /// A tool as the user brings it in: a tool mechanism with a spindle part whose frame is the
         /// cutter mount, carrying the task's tMill, attached to the robot's flange.
         internal static Mechanism AttachSpindle(Station station)
