@@ -357,6 +357,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
       this.Column2.HeaderText = "Test Method";
       this.Column2.Name = "Column2";
       this.Column2.ReadOnly = true;
+      this.Column2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
       this.Column2.Width = 92;
       // 
       // Column3
@@ -365,18 +366,21 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
       this.Column3.HeaderText = "Source";
       this.Column3.Name = "Column3";
       this.Column3.ReadOnly = true;
+      this.Column3.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
       // 
       // Column4
       // 
       this.Column4.HeaderText = "Asserts";
       this.Column4.Name = "Column4";
       this.Column4.ReadOnly = true;
+      this.Column4.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
       // 
       // Column5
       // 
       this.Column5.HeaderText = "Elapsed time";
       this.Column5.Name = "Column5";
       this.Column5.ReadOnly = true;
+      this.Column5.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
       // 
       // TestExplorer
       // 
