@@ -177,6 +177,22 @@ namespace CAMConverter.Tests
         }
 
         [Fact]
+        public void ReinterpolationOnTheSameLineKeepsAStrokeThatGoesOutAndBackToItsStart()
+        {
+            // MoveL out to X100 and back to X0, as the Reinterpolation window filters a path.
+            var path = new List<RobotInstructionNode>();
+            foreach (double x in new[] { 0.0, 100.0, 0.0 })
+            {
+                var mat = new Matrix4(new Vector3(x, 0, 0), new Vector3(0, Math.PI, 0));
+                path.Add(new RobotInstructionNode(MoveType.Linear, new RobotTarget(mat, mat, mat, new double[6], path.Count), 100));
+            }
+            var removed = new List<RobotInstructionNode>();
+            List<RobotInstructionNode> kept = new DRAVEVIO.Robotics.CAMConvert.Reinterpolation(true).filterSameLine(path, ref removed);
+            Assert.Equal(path, kept);
+            Assert.Empty(removed);
+        }
+
+        [Fact]
         public void RobotWorkspaceBuildsTheEnvelopePartOfTheStationsRobot()
         {
             Station station = TestStation.Open();
