@@ -244,6 +244,26 @@ namespace CAMConverter.Tests
             }
         }
 
+        [Fact]
+        public void TargetOptimizerOnAProgramWithoutTargetsCountsNothingAndLeavesConfirmOff()
+        {
+            using (var s = new AddInSession())
+            {
+                // Imported, not converted: the program has no robot targets yet.
+                Assert.Equal(string.Empty, ImportConvertTests.ImportGCode(s, GCode, new[] { new double[] { 1000, 0, 400 } }));
+                Assert.Empty(s.RobotGroup.Programlist.Single().GetRobotTargets());
+                UIItems.SetEnableByID(MainClass.THIS_ADDIN_ID, MainClass.POP_TARGETOPTIMIZE_ID, true);
+                MainClass.Browser.SelectNode(MainClass.Browser.GetFirstProgramGroup());
+
+                AddInSession.Click(MainClass.POP_TARGETOPTIMIZE_ID);
+                var ui = (UCTargetOptimize)ToolWindowManager.SearchToolWindow(MainClass.POP_TARGETOPTIMIZE_ID).Control;
+                Find<Button>(ui, "_previewButton").PerformClick();
+                DataGridView grid = Find<DataGridView>(ui, "_dataGrid");
+                Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal("0", r.Cells[2].Value));
+                Assert.False(Find<Button>(ui, "_confirmButton").Enabled);
+            }
+        }
+
         static DRAVEVIO.Robotics.Math.Matrix4 TargetMetres(RobotTarget t)
         {
             var m = t.MatInRobotFrame;
