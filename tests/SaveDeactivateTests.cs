@@ -28,7 +28,7 @@ namespace CAMConverter.Tests
         const string GCode = "G90 G17 G71\nG54 G0 X0 Y0 Z50\nG1 Z0 F600\nX100 F1200\nG0 X0 Y50 Z50\nG1 Z0\nX100\n"
             + "G55 G0 X0 Y0 Z50\nG1 Z0 F300\nX100\nG0 X0 Y50 Z50\nG1 Z0\nX100\n";
 
-        /// Programs set up as 010's Test/TestHelper does: the CNC code parsed by GCodeParser with the
+        /// Programs set up as CAMConvert's Test/TestHelper does: the CNC code parsed by GCodeParser with the
         /// rule library the add-in builds in code, added with RobotGroup.AddList, converted.
         static void ImportAndConvert(AddInSession s)
         {

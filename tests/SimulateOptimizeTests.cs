@@ -271,7 +271,7 @@ namespace CAMConverter.Tests
             return m;
         }
 
-        /// Straight to 010's optimizer: a target in error between two good ones.
+        /// Straight to CAMConvert's optimizer: a target in error between two good ones.
         static TargetOptimizer Optimizer(AddInSession s, double min, double max, out List<RobotTarget> targets, out Operation op)
         {
             ImportAndConvert(s);

@@ -24,7 +24,7 @@ namespace CAMConverter.Tests
         static readonly double[] JointsA = { -0.2, 0.2, 0.1, 0, 0.8, 0 };
         static readonly double[] JointsB = { 0.2, 0.2, 0.1, 0, 0.8, 0 };
 
-        // A converted path as 010's SimulationClient builds it: MoveJ to A, MoveL to B (metres, wobj0),
+        // A converted path as CAMConvert's SimulationClient builds it: MoveJ to A, MoveL to B (metres, wobj0),
         // joints solved by the add-in's Kin; the simulator set up as ShowSimulation sets it up.
         static QuickSimulator ConvertedPath(Station station, out Matrix4 a, out Matrix4 b)
         {
@@ -231,7 +231,7 @@ namespace CAMConverter.Tests
             RobotWorkspace.Instance.Hide();
         }
 
-        // The program's owner of robot paths, as 010's RobotGroup answers the editor: one operation in
+        // The program's owner of robot paths, as CAMConvert's RobotGroup answers the editor: one operation in
         // work object wobjTable; TargetsUpdated writes the matrices as ConvertCalculator.UpdateRobotPath does.
         class Operation : IPathEdit
         {

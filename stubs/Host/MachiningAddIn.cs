@@ -1,4 +1,4 @@
-// Stand-in for the machining add-in that 005 (MachiningPlusLocal) is loaded into, which is not among
+// Stand-in for the machining add-in that MachiningPlusLocal is loaded into, which is not among
 // these files: its ribbon tab and its browser tree ONT with the station's curve parts.
 using System.Linq;
 using System.Windows.Forms;
@@ -11,7 +11,7 @@ namespace Host
 {
     public static class MachiningAddIn
     {
-        // The machining tab that 005's Entry adds its group to; made before the entry classes.
+        // The machining tab that MachiningPlusLocal's Entry adds its group to; made before the entry classes.
         public static void AddTab()
         {
             if (UIEnvironment.RibbonTabs[UIHelper.RIBBON_TAB_ID] == null)

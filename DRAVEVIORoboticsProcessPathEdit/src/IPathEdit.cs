@@ -6,7 +6,7 @@ using DRAVEVIO.Robotics.RobotStudio.Stations;
 namespace DRAVEVIO.Robotics.Process.PathEdit
 {
     /// <summary>
-    /// What the path editor asks of the application that owns the robot paths (010's RobotGroup):
+    /// What the path editor asks of the application that owns the robot paths (CAMConvert's RobotGroup):
     /// the operations it may show, and the edits it hands back. operationId is the index of the
     /// operation in the list GetOperationNames returns.
     /// </summary>
