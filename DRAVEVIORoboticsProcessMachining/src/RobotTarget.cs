@@ -87,12 +87,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			this.JointTarget = false;
 			double[] array = new double[6];
 			// Every external axis starts at INVALID_EXAXIS_VALUE, which marks it as unset.
-			array[0] = 9000000000.0;
-			array[1] = 9000000000.0;
-			array[2] = 9000000000.0;
-			array[3] = 9000000000.0;
-			array[4] = 9000000000.0;
-			array[5] = 9000000000.0;
+			array[0] = INVALID_EXAXIS_VALUE;
+			array[1] = INVALID_EXAXIS_VALUE;
+			array[2] = INVALID_EXAXIS_VALUE;
+			array[3] = INVALID_EXAXIS_VALUE;
+			array[4] = INVALID_EXAXIS_VALUE;
+			array[5] = INVALID_EXAXIS_VALUE;
 			this.ExAxisValues = array;
 		}
 
@@ -107,12 +107,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			this.SimJoints = new float[6];
 			this.JointTarget = false;
 			double[] array = new double[6];
-			array[0] = 9000000000.0;
-			array[1] = 9000000000.0;
-			array[2] = 9000000000.0;
-			array[3] = 9000000000.0;
-			array[4] = 9000000000.0;
-			array[5] = 9000000000.0;
+			array[0] = INVALID_EXAXIS_VALUE;
+			array[1] = INVALID_EXAXIS_VALUE;
+			array[2] = INVALID_EXAXIS_VALUE;
+			array[3] = INVALID_EXAXIS_VALUE;
+			array[4] = INVALID_EXAXIS_VALUE;
+			array[5] = INVALID_EXAXIS_VALUE;
 			this.ExAxisValues = array;
 		}
 
@@ -128,12 +128,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			this.SimJoints = new float[6];
 			this.JointTarget = false;
 			double[] array = new double[6];
-			array[0] = 9000000000.0;
-			array[1] = 9000000000.0;
-			array[2] = 9000000000.0;
-			array[3] = 9000000000.0;
-			array[4] = 9000000000.0;
-			array[5] = 9000000000.0;
+			array[0] = INVALID_EXAXIS_VALUE;
+			array[1] = INVALID_EXAXIS_VALUE;
+			array[2] = INVALID_EXAXIS_VALUE;
+			array[3] = INVALID_EXAXIS_VALUE;
+			array[4] = INVALID_EXAXIS_VALUE;
+			array[5] = INVALID_EXAXIS_VALUE;
 			this.ExAxisValues = array;
 			// Copies exactly six values, so exAxisValues must have at least six entries or this
 			// throws. Copying avoids sharing the caller's array.

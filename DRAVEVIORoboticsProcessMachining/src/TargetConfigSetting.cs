@@ -93,7 +93,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 // index 1.
                 int axisNum = axis.GetLogicalAxis()[0] - 7;
                 // 9e+09 is reset to 0 only when the index is in range.
-                if (axisNum >= 0 && axisNum < ExAngle.Length && ExAngle[axisNum] == 9e+09)
+                if (axisNum >= 0 && axisNum < ExAngle.Length && ExAngle[axisNum] == RobotTarget.INVALID_EXAXIS_VALUE)
                 {
                     ExAngle[axisNum] = 0;
                 }
