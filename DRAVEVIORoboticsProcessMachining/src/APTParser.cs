@@ -249,7 +249,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             {
                 // An empty file never enters the loop, so the final value of 88 is reported here
                 // directly.
-                ReportProgress(88);
+                ReportProgress(FILE_READ_PERCENTAGE);
             }
 
             for (int i = 0; i < srcLines.Count(); i++)
@@ -290,7 +290,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                 // Progress is scaled to 88 for the whole file. For example, with 50 lines,
                 // finishing line 25 reports (25 / 50) * 88 = 44.
-                double val = ((double)(i + 1) / (double)srcLines.Count()) * 88.0;
+                double val = ((double)(i + 1) / (double)srcLines.Count()) * FILE_READ_PERCENTAGE;
 
                 ReportProgress((int)val);
             }

@@ -264,7 +264,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     // An empty file jumps straight to 88 percent. Parsing uses 0 to 88 percent of
                     // the progress range.
-                    ReportProgress(88);
+                    ReportProgress(FILE_READ_PERCENTAGE);
                 }
                 for (int i = 0; i < infile.Count(); i++)
                 {
@@ -306,7 +306,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                             // Progress is scaled to 88 percent. For example, line 50 of 100
                             // reports 44.
-                            double progress = (double)(i + 1) / (double)infile.Count() * 88.0 + 0.0;
+                            double progress = (double)(i + 1) / (double)infile.Count() * FILE_READ_PERCENTAGE + 0.0;
                             ReportProgress((int)progress);
                         }
 
