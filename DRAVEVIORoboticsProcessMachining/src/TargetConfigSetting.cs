@@ -76,7 +76,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 ExFlags[i] = false;  //false if axis not active or does not exist, true if axis does exist and is active
                 ExAngle[i] = 0; //zero value out axis values.
             }
-            if(ExAxisSetting == null || ExAxisSetting.Length != (int)kExternalAxisCount) //If setting.ExAxisSetting is null or if the lenght does not equals to kExternalAxisCount, create a empty ExtAxisInterplationSetting array of kExternalAxisCount lenght.
+            if(ExAxisSetting == null || ExAxisSetting.Length != kExternalAxisCount) //If setting.ExAxisSetting is null or if the lenght does not equals to kExternalAxisCount, create a empty ExtAxisInterplationSetting array of kExternalAxisCount lenght.
             {
                 ExAxisSetting = new ExtAxisInterplationSetting[kExternalAxisCount]; 
                 for (int i = 0; i < ExAxisSetting.Length; i++)
