@@ -160,9 +160,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         /// </summary>
         public static int SearchRule(CCArrayList<StructKeyword> line, GcodeRuleLibrary library, out RuleStatus status)
         {
-            int index = -1;
-            index = searchNextRule(line, library, 0,out status);
-            return index;
+            return searchNextRule(line, library, 0,out status);
            
         }
 

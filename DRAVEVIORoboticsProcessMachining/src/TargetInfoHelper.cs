@@ -170,9 +170,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
         }
         private static Vector4 Reverse(Vector4 v)
         {
-            Vector4 result;
-            result = new Vector4(-v.x, -v.y, -v.z, v.w);
-            return result;
+            return new Vector4(-v.x, -v.y, -v.z, v.w);
         }
         /// <summary>
         /// For a TCP frame, Y and Z are flipped and the angles negated first so the offset is
@@ -191,9 +189,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
             }
             Matrix4 matOffset;
             matOffset = Matrix_from_Trans_XYS(offset, angleXYS);
-            Matrix4 matResult;
-            matResult = matTarget.Multiply(matOffset);
-            return matResult;
+            return matTarget.Multiply(matOffset);
         }
         /// <summary>
         /// Spins the frame about its own Z so that X points toward the projection of toVec; when
