@@ -85,8 +85,8 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         private void Init()
         {
-            var state = Station.ActiveStation;
-            var task = state.ActiveTask;
+            var station = Station.ActiveStation;
+            var task = station.ActiveTask;
             Robot = task.Mechanism;
             InitWobj0();
             BaseTooling = StationEntity.GetToolData(task, _baseToolingName);
@@ -113,7 +113,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
         public void Restore()
         {
-            var state = Project.ActiveProject as Station;
+            var station = Project.ActiveProject as Station;
             var task = StationEntity.GetTaskByMechanism(_robotName);
             if (task != null)
             {
@@ -142,7 +142,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
 
                 // Tool and work object are made active only when found by name; otherwise the task
                 // keeps its own.
-                state.ActiveTask = task;
+                station.ActiveTask = task;
                 if (_baseTooling != null)
                 {
                     task.ActiveTool = _baseTooling;
