@@ -43,18 +43,18 @@ namespace DRAVEVIO.Robotics.CAMConvert
 					list.Add(item);
 				}
 			}
-			NameType item2 = new NameType
+			NameType moduleEntry = new NameType
 			{
 				Name = UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName,
 				Type = "Main Module Name"
 			};
-			list.Add(item2);
-			NameType item3 = new NameType
+			list.Add(moduleEntry);
+			NameType routineEntry = new NameType
 			{
 				Name = UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.RoutineName,
 				Type = "Main Routine Name"
 			};
-			list.Add(item3);
+			list.Add(routineEntry);
 			ExportEntity.AddToNameTypeList(list, "vCN1", "Speed Data");
 			ExportEntity.AddToNameTypeList(list, "vCN2", "Speed Data");
 			ExportEntity.AddToNameTypeList(list, "vCN3", "Speed Data");
@@ -65,20 +65,20 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			ExportEntity.AddToNameTypeList(list, "vCN8", "Speed Data");
 			ExportEntity.AddToNameTypeList(list, "vCN9", "Speed Data");
 			ExportEntity.AddToNameTypeList(list, "vCN10", "Speed Data");
-			using (List<Speedinfo>.Enumerator enumerator2 = UICAMConverterSettings.Instance.Options.SpeedList.GetEnumerator())
+			using (List<Speedinfo>.Enumerator speedEnumerator = UICAMConverterSettings.Instance.Options.SpeedList.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (speedEnumerator.MoveNext())
 				{
-					Speedinfo current2 = enumerator2.Current;
-					ExportEntity.AddToNameTypeList(list, current2.Name, "Speed Data");
+					Speedinfo speed = speedEnumerator.Current;
+					ExportEntity.AddToNameTypeList(list, speed.Name, "Speed Data");
 				}
 			}
-			using (List<Zoneinfo>.Enumerator enumerator3 = UIItems.Instance.Generator.ZoneList.GetEnumerator())
+			using (List<Zoneinfo>.Enumerator zoneEnumerator = UIItems.Instance.Generator.ZoneList.GetEnumerator())
 			{
-				while (enumerator3.MoveNext())
+				while (zoneEnumerator.MoveNext())
 				{
-					Zoneinfo current3 = enumerator3.Current;
-					ExportEntity.AddToNameTypeList(list, current3.Name, "Zone Data");
+					Zoneinfo zone = zoneEnumerator.Current;
+					ExportEntity.AddToNameTypeList(list, zone.Name, "Zone Data");
 				}
 			}
 			return RASyntaxChecker.CheckDuplicateName(list);
@@ -155,11 +155,11 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				MessageBox.Show(text);
 				return text;
 			}
-			string text2 = ExportSettingHelper.CheckSettings(generator);
-			if (text2 != null)
+			string settingsError = ExportSettingHelper.CheckSettings(generator);
+			if (settingsError != null)
 			{
-				MessageBox.Show(text2);
-				return text2;
+				MessageBox.Show(settingsError);
+				return settingsError;
 			}
 			if (CAMConvertMainDatas.Instance.RobotGroupRoot.RgData.RobotPath.Count == 0)
 			{
@@ -167,30 +167,30 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				MessageBox.Show(text);
 				return text;
 			}
-			bool flag = true;
+			bool allReady = true;
 			// Each program group that is not ready is appended on its own line below this heading,
 			// so the message lists every group found.
-			string text3 = Resources.TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY + '\n';
-			foreach (ProgramGroup current in CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist)
+			string notReadyMessage = Resources.TXT_WARNING_EXPORT_SOME_OPERATION_NOT_READY + '\n';
+			foreach (ProgramGroup program in CAMConvertMainDatas.Instance.RobotGroupRoot.Programlist)
 			{
-				bool flag2 = true;
-				foreach (Operation current2 in current.Operationlist)
+				bool allConverted = true;
+				foreach (Operation operation in program.Operationlist)
 				{
-					if (!current2.HasConvert())
+					if (!operation.HasConvert())
 					{
-						flag2 = false;
+						allConverted = false;
 						break;
 					}
 				}
 				// A group counts as not ready if any operation is unconverted or if it includes an
 				// expired operation; the inner loop stops at the first unconverted one.
-				if (!flag2 || current.IsExpiredOperationIncluded())
+				if (!allConverted || program.IsExpiredOperationIncluded())
 				{
-					text3 = text3 + "\n" + current.Name;
-					flag = false;
+					notReadyMessage = notReadyMessage + "\n" + program.Name;
+					allReady = false;
 				}
 			}
-			if (!flag && MessageBox.Show(text3, Resources.Export, MessageBoxButtons.YesNo) == DialogResult.Yes)
+			if (!allReady && MessageBox.Show(notReadyMessage, Resources.Export, MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
 				return null;
 			}
@@ -199,31 +199,31 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			// The export folder is always reset to the controller's HOME folder, overwriting any
 			// earlier value, before the module subfolder is derived from it.
 			UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord = Path.GetFullPath(Path.Combine(controller.SystemPath, "HOME"));
-			string text5 = Path.Combine(UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
-			bool flag3 = ExportEntity.CheckFolder(text5);
+			string moduleDir = Path.Combine(UIItems.Instance.Generator._ExportSettings.exportBaseAtts._fileFord, UIItems.Instance.Generator._ExportSettings.exportUserDefinedAtts.ModuleName);
+			bool noModFiles = ExportEntity.CheckFolder(moduleDir);
 			// Duplicate names are checked after the folder has already been created, so a rejected
 			// export can still leave an empty module folder behind.
-			string text6 = ExportEntity.CheckDuplicateName(false);
+			string duplicateMessage = ExportEntity.CheckDuplicateName(false);
 			// An empty string means no duplicates were found; any other text is shown and stops
 			// the export.
-			if (text6 != string.Empty)
+			if (duplicateMessage != string.Empty)
 			{
-				MessageBox.Show(text6);
+				MessageBox.Show(duplicateMessage);
 				return null;
 			}
 			// A folder that already holds .mod files generates only if the user answers Yes in the
 			// confirmation form.
-			if (!flag3)
+			if (!noModFiles)
 			{
 				FrmCheckFolder frmCheckFolder = new FrmCheckFolder();
 				if (frmCheckFolder.ShowDialog() == DialogResult.Yes)
 				{
-					ExportEntity.Generate(text5);
+					ExportEntity.Generate(moduleDir);
 				}
 			}
 			else
 			{
-				ExportEntity.Generate(text5);
+				ExportEntity.Generate(moduleDir);
 			}
 			// Null is returned both after generating and after the user cancels; only the earlier
 			// precondition failures return message text.
