@@ -764,7 +764,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		public static GraphicComponent CreateRefFrame(Matrix4 mPosition, double length, double arrowRadius)
 		{
-			GraphicComponentGroup origina_optimag_ref = new GraphicComponentGroup();
+			GraphicComponentGroup refFrame = new GraphicComponentGroup();
 			double arrowTipR = arrowRadius * 2;
 			// The tip is twice the shaft radius wide and 30% of the total length long, e.g. length
 			// 0.1 gives a 0.03 tip on a 0.07 shaft.
@@ -778,7 +778,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			// turns the next one onto Y.
 			yMat.Rotate(Vector3.YVector, System.Math.PI / 2);
 			tan.Transform.Matrix = yMat;
-			origina_optimag_ref.GraphicComponents.Add(tan);
+			refFrame.GraphicComponents.Add(tan);
 
 			//add y
 			GraphicComponent nor = CreateArrow(length, arrowRadius, arrowTipR, arrowTipL);
@@ -787,17 +787,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			xMat.Rotate(Vector3.XVector, -System.Math.PI / 2);
 			nor.Transform.Matrix = xMat;
 
-			origina_optimag_ref.GraphicComponents.Add(nor);
+			refFrame.GraphicComponents.Add(nor);
 
 			//add z
 			GraphicComponent binor = CreateArrow(length, arrowRadius, arrowTipR, arrowTipL);
 			binor.Color = Color.Blue;
 
-			origina_optimag_ref.GraphicComponents.Add(binor);
+			refFrame.GraphicComponents.Add(binor);
 
 
-			origina_optimag_ref.Transform.Matrix = mPosition;
-			return origina_optimag_ref;
+			refFrame.Transform.Matrix = mPosition;
+			return refFrame;
 		}
 
 		public static GraphicComponent CreateArrow(double length, double arrowRadius, double tipRadious, double tipLength)
@@ -1545,17 +1545,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		{
 			frmPreview.StartPosition = FormStartPosition.Manual;
 			DRAVEVIO.Robotics.RobotStudio.Stations.Forms.GraphicControl gc = GetMainGraphicControl();
-			Point local_CenterScreen = gc.PointToScreen(new Point(gc.Left, gc.Top));
+			Point leftTop = gc.PointToScreen(new Point(gc.Left, gc.Top));
 			Point rightTop = gc.PointToScreen(new Point(gc.Right, gc.Top));
 			Point leftBottom = gc.PointToScreen(new Point(gc.Left, gc.Bottom));
 			Point rightBottom = gc.PointToScreen(new Point(gc.Right, gc.Bottom));
 			Point mousePos = Control.MousePosition;
 
 			// decide left or right dock
-			int xPos = local_CenterScreen.X;
+			int xPos = leftTop.X;
 			// The form goes to the side of the view farther from the mouse, so it does not cover
 			// where the user is pointing.
-			if (rightTop.X - mousePos.X < mousePos.X - local_CenterScreen.X)
+			if (rightTop.X - mousePos.X < mousePos.X - leftTop.X)
 				xPos = rightTop.X - frmPreview.Width;
 
 			// decide top or bottom dock
@@ -2218,15 +2218,15 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		public static bool CheckDirectoryExisting(string filePath, bool autoCreate)
 		{
 			// Only the directory part of filePath is checked and created; the file itself is not.
-			string fileName = Path.GetDirectoryName(filePath);
-			if (!Directory.Exists(fileName))
+			string directory = Path.GetDirectoryName(filePath);
+			if (!Directory.Exists(directory))
 			{
 				if (autoCreate)
 				{
-					Directory.CreateDirectory(fileName);
+					Directory.CreateDirectory(directory);
 				}
 			}
-			return Directory.Exists(fileName);
+			return Directory.Exists(directory);
 		}
 
 		public static Body GenerateTriangleFace(Vector3 v1, Vector3 v2, Vector3 v3)
