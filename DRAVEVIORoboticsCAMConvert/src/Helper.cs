@@ -745,7 +745,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		/// </summary>
 		public static void FindAllChildGcs(GraphicComponent originalGC, ref List<GraphicComponent> partList)
 		{
-			GraphicComponent gc = originalGC as GraphicComponent;
+			GraphicComponent gc = originalGC;
 			if (gc != null)
 			{
 				partList.Add(gc);
