@@ -102,8 +102,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			}
 			if (CAMConvertMainDatas.Instance.RobotGroupRoot.RgData.PathCollectionList == null || CAMConvertMainDatas.Instance.RobotGroupRoot.RgData.PathCollectionList.Count == 0)
 			{
-				string text = Resources.TXT_WARNING_NO_IMPORT;
-				MessageBox.Show(text);
+				MessageBox.Show(Resources.TXT_WARNING_NO_IMPORT);
 				return;
 			}
 			FrmExportSettings frmExportSettings = new FrmExportSettings(generator)

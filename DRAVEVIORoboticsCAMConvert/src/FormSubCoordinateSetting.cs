@@ -141,7 +141,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public List<double[]> GetSubCoordOffsetList()
         {
-            var result = new List<double[]>()
+            return new List<double[]>()
             {
                 new double[3]{(double)m_numG54X.Value , (double) m_numG54Y.Value , (double) m_numG54Z.Value },
                 new double[3]{(double)m_numG55X.Value , (double) m_numG55Y.Value , (double) m_numG55Z.Value },
@@ -150,8 +150,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 new double[3]{(double)m_numG58X.Value , (double) m_numG58Y.Value , (double) m_numG58Z.Value },
                 new double[3]{(double)m_numG59X.Value , (double) m_numG59Y.Value , (double) m_numG59Z.Value }
             };
-
-            return result;
         }
 
         /// <summary>

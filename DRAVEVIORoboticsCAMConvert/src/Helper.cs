@@ -71,8 +71,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		/// <returns></returns>
 		public static Station GetStation()
 		{
-			Station stn = RobotStudio.Project.ActiveProject as Station;
-			return stn;
+			return RobotStudio.Project.ActiveProject as Station;
 
 		}
 
@@ -329,36 +328,30 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		public static CommandBarButton GetCommandBarButtonFromRS(string IDinRS)
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID(IDinRS);
-			return cmdBtn;
+			return CommandBarButton.FromID(IDinRS);
 		}
 
 		public static CommandBarComboBox GetCommandBarComboBoxFromRS(string IDinRS)
 		{
-			CommandBarComboBox cmbBox = CommandBarComboBox.FromID(IDinRS);
-			return cmbBox;
+			return CommandBarComboBox.FromID(IDinRS);
 		}
 		public static CommandBarPopup GetCommandBarPopupFromRS(string IDinRS)
 		{
-			CommandBarPopup cmdBp = CommandBarPopup.FromID(IDinRS);
-			return cmdBp;
+			return CommandBarPopup.FromID(IDinRS);
 		}
 		public static CommandBarCustomControl GetCommandBarCustomControlFromRS(string IDinRS)
 		{
-			CommandBarCustomControl cmdCtrl = CommandBarCustomControl.FromID(IDinRS);
-			return cmdCtrl;
+			return CommandBarCustomControl.FromID(IDinRS);
 		}
 
 		public static CommandBarGalleryPopup GetCommandBarGalleryPopupFromRS(string IDinRS)
 		{
-			CommandBarGalleryPopup cmdGallery = CommandBarGalleryPopup.FromID(IDinRS);
-			return cmdGallery;
+			return CommandBarGalleryPopup.FromID(IDinRS);
 		}
 
 		public static CommandBarButtonGroup GetCommandBarButtonGroupFromRS(string IDinRS)
 		{
-			CommandBarButtonGroup cmdGroup = CommandBarButtonGroup.FromID(IDinRS);
-			return cmdGroup;
+			return CommandBarButtonGroup.FromID(IDinRS);
 		}
 
 		public static string GetGCType(GraphicComponent gc)
@@ -481,9 +474,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 			double maxZ = (tran1.z >= tran2.z) ? tran1.z : tran2.z;
 
-			BoundingBox tmpBox = new BoundingBox(new Vector3(minX, minY, minZ), new Vector3(maxX, maxY, maxZ));
-
-			return tmpBox;
+			return new BoundingBox(new Vector3(minX, minY, minZ), new Vector3(maxX, maxY, maxZ));
 		}
 
 		public static void SetGCBelowGround(GraphicComponent originalGC)
@@ -1406,8 +1397,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 				if (at.AttachmentParent != null && at.AttachmentChild != null &&
 					at.AttachmentChild.Equals(rw) && test is Part)
 				{
-					Part part = test as Part;
-					return part;
+					return test as Part;
 				}
 			}
 			return null;
@@ -1448,8 +1438,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			{
 				if (window.Control is GraphicControl && window is DocumentWindow)
 				{
-					GraphicControl main = (GraphicControl)window.Control;
-					return main;
+					return (GraphicControl)window.Control;
 				}
 			}
 			return null;
@@ -2033,8 +2022,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			// Only minutes, seconds and milliseconds of the wall clock are combined, so the value
 			// wraps to zero every hour and differences across the hour boundary are negative.
 			// Example: 12 min 3 s 450 ms gives (12*60+3)*1000+450 = 723450.
-			int result = ((beginTime.Minute * 60) + System.DateTime.Now.Second) * 1000 + System.DateTime.Now.Millisecond;
-			return result;
+			return ((beginTime.Minute * 60) + System.DateTime.Now.Second) * 1000 + System.DateTime.Now.Millisecond;
 		}
 
 		/// <summary>
@@ -2355,8 +2343,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			GraphicControl tempControl = new GraphicControl();
 			tempControl.RootObject = gc;
 			tempControl.ExamineObject(gc, 0);
-			Bitmap screenShot = tempControl.ScreenShot();
-			return screenShot;
+			return tempControl.ScreenShot();
 		}
 
 		public static bool FileExist(string filePath)
@@ -2445,74 +2432,60 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		public static CommandBarButton GetCmdBarViewExamine()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("ViewExamine");
-			return cmdBtn;
+			return CommandBarButton.FromID("ViewExamine");
 		}
 
 		public static CommandBarButton GetCmdBarViewVisible()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("ViewVisible");
-			return cmdBtn;
+			return CommandBarButton.FromID("ViewVisible");
 		}
 		public static CommandBarButton GetCmdBarEditDelete()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("EditDelete");
-			return cmdBtn;
+			return CommandBarButton.FromID("EditDelete");
 		}
 		public static CommandBarButton GetCmdBarEditRename()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("EditRename");
-			return cmdBtn;
+			return CommandBarButton.FromID("EditRename");
 		}
 		public static CommandBarButton GetCmdBarEditCopy()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("EditCopy");
-			return cmdBtn;
+			return CommandBarButton.FromID("EditCopy");
 		}
 		public static CommandBarButton GetCmdBarEditCut()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("EditCut");
-			return cmdBtn;
+			return CommandBarButton.FromID("EditCut");
 		}
 		public static CommandBarButton GetCmdBarEditPaste()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("EditPaste");
-			return cmdBtn;
+			return CommandBarButton.FromID("EditPaste");
 		}
 		public static CommandBarButton GetCmdBarJumpHome()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("JumpHome");
-			return cmdBtn;
+			return CommandBarButton.FromID("JumpHome");
 		}
 		public static CommandBarButton GetCmdBarSetPosition()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("ToolSetPosition");
-			return cmdBtn;
+			return CommandBarButton.FromID("ToolSetPosition");
 		}
 		public static CommandBarButton GetCmdBarSimulatePlay()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("SimulationPlay");
-			return cmdBtn;
+			return CommandBarButton.FromID("SimulationPlay");
 		}
 		public static CommandBarButton GetCmdBarSimulateReset()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("SimulationReset");
-			return cmdBtn;
+			return CommandBarButton.FromID("SimulationReset");
 		}
 		public static CommandBarButton GetCmdBarViewSaveAsLibrary()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("FileSaveAsLibrary");
-			return cmdBtn;
+			return CommandBarButton.FromID("FileSaveAsLibrary");
 		}
 		public static CommandBarButton GetCmdBarViewDisconnectLibrary()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("FileDisconnectLibrary");
-			return cmdBtn;
+			return CommandBarButton.FromID("FileDisconnectLibrary");
 		}
 		public static CommandBarButton GetCmdBarModifyMechJoint()
 		{
-			CommandBarButton cmdBtn = CommandBarButton.FromID("ToolMechanismJointJog");
-			return cmdBtn;
+			return CommandBarButton.FromID("ToolMechanismJointJog");
 		}
 
 		#endregion Methods - CmdBar
@@ -2554,8 +2527,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 			{
 				strQuestion = "Do you want to save your changes?";
 			}
-			DialogResult dr = ShowPPPMessageBox(strQuestion, MessageBoxButtons.YesNoCancel);
-			return dr;
+			return ShowPPPMessageBox(strQuestion, MessageBoxButtons.YesNoCancel);
 		}
 
 		#endregion Methods -- GUI
@@ -2936,8 +2908,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		public static double[] GetRobotJointValues(RsTask task)
 		{
 			Mechanism mech = task.Mechanism;
-			double[] jointValues = mech.GetJointValues();
-			return jointValues;
+			return mech.GetJointValues();
 		}
 
 		public static bool SetRobotJointValues(RsTask task, double[] jointValues)
@@ -3095,8 +3066,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 		{
 			get
 			{
-				string strPath = UserLibFolderEIO + "\\EIOPPP.cfg";
-				return strPath;
+				return UserLibFolderEIO + "\\EIOPPP.cfg";
 			}
 		}
 

@@ -108,8 +108,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
         public PathConvertSettings GetParentConvertSettings()
         {
-            var parentSettings = new PathConvertSettings(Parent.Property.TargetconfigSettings.Settings, this.Property.RobotConfig.Robotconfig, Parent.GetRsToolData());
-            return parentSettings;
+            return new PathConvertSettings(Parent.Property.TargetconfigSettings.Settings, this.Property.RobotConfig.Robotconfig, Parent.GetRsToolData());
         }
         public void ResetSettings()
         {
@@ -316,8 +315,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
         public PathConvertSettings GetParentConvertSettings()
         {
-            var parentSettings = new PathConvertSettings(Parent.Property.TargetconfigSettings.Settings, this.Property.RobotConfig.Robotconfig, Parent.GetConvertSettings().ToolData);
-            return parentSettings;
+            return new PathConvertSettings(Parent.Property.TargetconfigSettings.Settings, this.Property.RobotConfig.Robotconfig, Parent.GetConvertSettings().ToolData);
         }
         public void ResetSettings()
         {

@@ -55,8 +55,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 ry = Globals.DegToRad(ry);
                 rz = Globals.DegToRad(rz);
 
-                Matrix4 m = new Matrix4(new Vector3(x, y, z), new Quaternion(rx, ry, rz));
-                return m;
+                return new Matrix4(new Vector3(x, y, z), new Quaternion(rx, ry, rz));
             }
             set
             {
