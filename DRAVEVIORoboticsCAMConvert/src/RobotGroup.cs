@@ -243,7 +243,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             this.PathEdit.ExAxisList = config.ExAxisList;
             this.PathEdit.SpeedList = UICAMConverterSettings.Instance.Options.SpeedList;
             this.PathEdit.Delegate = this;
-            this.PathEdit.IsPositionRelative = (UICAMConverterSettings.Instance.Options.PositionMethod == 1);
+            this.PathEdit.IsPositionRelative = (UICAMConverterSettings.Instance.Options.PositionMethod == CCOptions.kFreehandMoveModeRelative);
             // Editing is only allowed when the program's simulation is not running.
             this.PathEdit.ShowTargetsView(pg.programdata.ProgName, opsIndex, pg.Sim.Simulate.State != SimulationState.Running);
 

@@ -48,7 +48,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.Options
             // item list, and every other value means absolute.
             if (CAMConvertMainDatas.Instance.RobotGroupRoot.PathEdit != null)
             {
-                CAMConvertMainDatas.Instance.RobotGroupRoot.PathEdit.IsPositionRelative = (options.PositionMethod == 1);
+                CAMConvertMainDatas.Instance.RobotGroupRoot.PathEdit.IsPositionRelative = (options.PositionMethod == CCOptions.kFreehandMoveModeRelative);
             }
         }
         private void _positionMethodCombo_SelectedIndexChanged(object sender, EventArgs e)
