@@ -78,10 +78,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             if (vis)
             {
-                // ai is invoked directly, so UpdateImportDialogVis needs a subscriber before
-                // UpdateControl runs. It receives false before the progress dialog opens and true
-                // after it closes.
-                ai(false);
+                // _updateImportDialogVis is invoked directly, so UpdateImportDialogVis needs a
+                // subscriber before UpdateControl runs. It receives false before the progress dialog
+                // opens and true after it closes.
+                _updateImportDialogVis(false);
 
 
                 _progressBar.ShowDialog(this);
@@ -89,7 +89,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             else
             {
                 _progressBar.Close();
-                ai(true);
+                _updateImportDialogVis(true);
             }
         }
 
@@ -559,8 +559,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
         }
         public event HideImportDialogHandler UpdateImportDialogVis
         {
-            add { ai += value; }
-            remove { ai -= value; }
+            add { _updateImportDialogVis += value; }
+            remove { _updateImportDialogVis -= value; }
         }
         #endregion
         /// <summary>
@@ -751,7 +751,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// <summary>
         /// Backing delegate for UpdateImportDialogVis.
         /// </summary>
-        private HideImportDialogHandler ai;
+        private HideImportDialogHandler _updateImportDialogVis;
 
         private FrmProgressBar _progressBar;
         /// <summary>
