@@ -65,16 +65,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         bool CalculateSolution(TargetConfiguration robotPathTool, RobotTarget cur, RobotTarget prev, RobotTarget next)
         {
-            var blePossible = false;
+            var isPossible = false;
 
             var error = robotPathTool.CalculateSolution(cur, prev);
             if (error == MotionErrorType.None){
                 if (next != null) error = robotPathTool.CalculateSolution(next, cur);
                 if (error == MotionErrorType.None){
-                    blePossible = true;
+                    isPossible = true;
                 }
             }
-            return blePossible;
+            return isPossible;
         }
 
         bool TryRotateAroundX(TargetConfiguration robotPathTool, RobotTarget target, RobotTarget prevTarget, RobotTarget nextTarget)
