@@ -297,8 +297,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
             normal.Normalize();
 
             m = new Matrix4(-vecX, vecY, -normal, circleCenter);
-            TemporaryGraphic tg = _station.TemporaryGraphics.DrawCircle(m, radius, 2, color);
-            return tg;
+            return _station.TemporaryGraphics.DrawCircle(m, radius, 2, color);
         }
 
         /// <summary>

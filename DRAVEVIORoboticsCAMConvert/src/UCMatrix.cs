@@ -88,8 +88,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public Matrix4 GetMatrix()
         {
-            Matrix4 matrix4 = new Matrix4(this.positionControl1.Value, this.orientationControl1.Value);
-            return matrix4;
+            return new Matrix4(this.positionControl1.Value, this.orientationControl1.Value);
         }
         private void _updateFrame(object sender, System.EventArgs e)
         {

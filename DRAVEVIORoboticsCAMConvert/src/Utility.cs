@@ -172,8 +172,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             get
             {
-                System.Drawing.Rectangle r = new System.Drawing.Rectangle(Location, Bmp.Size);
-                return r;
+                return new System.Drawing.Rectangle(Location, Bmp.Size);
             }
         }
 
