@@ -90,16 +90,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 this._rgData = value;
                 // The list count drives the loop, so the new data needs at least as many
                 // collections as there are programs, and each collection at least as many
-                // operations; the casts expect ProgramGroupData and OperationData entries.
+                // operations.
                 for (int i = 0; i < this.Programlist.Count; i++)
                 {
                     ProgramGroup pg = this.Programlist[i];
                     // Reads RgData, which is the value just assigned, so it is the new data that
                     // gets bound.
-                    pg.programdata = (ProgramGroupData)this.RgData.PathCollectionList[i];
+                    pg.programdata = this.RgData.PathCollectionList[i];
                     for (int j = 0; j < pg.Operationlist.Count; j++)
                     {
-                        pg.Operationlist[j].theOperationData = (OperationData)this.RgData.PathCollectionList[i][j];
+                        pg.Operationlist[j].theOperationData = this.RgData.PathCollectionList[i][j];
                     }
                 }
             }
@@ -1439,9 +1439,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                     pg.Property.TargetconfigSettings.Settings.AxisSettings.FirstMatInfo = pg.Name + '/' + pg.Operationlist[0].Name + '/' + Resources.FIRST_TARGET_NAME;
                 }
 
-                // The casts require entries of type ProgramGroupData and OperationData. The data
-                // objects are shared by reference with _rgData.
-                pg.programdata = (ProgramGroupData)paths.PathCollectionList[i];
+                // The data objects are shared by reference with _rgData.
+                pg.programdata = paths.PathCollectionList[i];
                 for (int j = 0; j < paths.PathCollectionList[i].Count; j++)
                 {
                     Operation op = new Operation(pg);
@@ -1458,7 +1457,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                         op.Property.TargetconfigSettings.Settings.AxisSettings.FirstMatInfo = op.Parent.Name + '/' + op.Name + '/' + Resources.FIRST_TARGET_NAME;
                     }
 
-                    op.theOperationData = (OperationData)paths.PathCollectionList[i].OperationDataList[j];
+                    op.theOperationData = paths.PathCollectionList[i].OperationDataList[j];
                     // The operation data takes the operation's name, so both keep the same
                     // "Operation n" name.
                     op.theOperationData.OperationName = op.Name;
