@@ -473,7 +473,7 @@ namespace DRAVEVIO.Robotics.CAMConvert
                 EditPoint editpoint = trajectory[_invalidTargetOffset + idx];
                 SimulationClient.UpdataEditpoint(ProgramGroup.Operationlist[t.OperationIndex].theOperationData, editpoint, t);
                 editpoint.mError = SimOperationData.initErrorType(editpoint.Intype);
-                if (editpoint.mError == (ErrorType)0x4000)
+                if (editpoint.mError == ErrorType.NotReady)
                 {
                     editpoint.mError = ErrorType.Allok;
                 }
