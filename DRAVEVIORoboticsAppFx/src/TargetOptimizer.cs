@@ -347,7 +347,7 @@ namespace DRAVEVIO.Robotics.AppFx
 			Matrix4 mat0 = t0.MatInWobj0;
 			Matrix4 mat1 = t1.MatInWobj0;
 			Matrix4 mat2 = t2.MatInWobj0;
-			Interpolater.GetArcInfo(mat0, mat1, mat2, out Vector3 center, out double angle, out double radius);
+			Interpolater.GetArcInfo(mat0, mat1, mat2, out Vector3 center, out double radius, out double angle);
 			// This is the arc length, split into thirds. A radius of 30 with an angle of 1 rad
 			// gives a length of 30 and a step of 10.
 			double length = radius * angle;

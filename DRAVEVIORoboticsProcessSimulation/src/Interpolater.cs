@@ -64,11 +64,11 @@ namespace DRAVEVIO.Robotics.Process.Simulation
             try
             {
                 // Two middle indices: for Count 5 both are 2, for Count 6 they are 2 and 3.
-                int i_1_4 = (ipom.Count - 1) / 2;
-                int i_1_2 = ipom.Count / 2;
+                int lowerMiddle = (ipom.Count - 1) / 2;
+                int upperMiddle = ipom.Count / 2;
 
-                Matrix4 matM = ipom.ExecuteStep(i_1_4);
-                Matrix4 matM2 = ipom.ExecuteStep(i_1_2);
+                Matrix4 matM = ipom.ExecuteStep(lowerMiddle);
+                Matrix4 matM2 = ipom.ExecuteStep(upperMiddle);
                 Matrix4 matS = ipom.ExecuteStep(0);
                 Matrix4 matE = ipom.ExecuteStep(ipom.Count - 1);
 

@@ -578,14 +578,14 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
                 Body polyline = Body.CreatePolyLine(vectors);
                 bodyip = Body.CreateSurfaceFromCurve(polyline.Wires[0]);
             }
-            double step3 = 0.002;
+            double halfWidth = 0.002;
             List<Vector3> lvectBase = new List<Vector3>();//robot base points
             // A thin 0.004-wide, 20-high strip through the base axis is built here to cut the
             // outline in two at the axis.
-            lvectBase.Add(new Vector3(step3 * System.Math.Cos(upper), step3 * System.Math.Sin(upper), -10));
-            lvectBase.Add(new Vector3(step3 * System.Math.Cos(upper + System.Math.PI), step3 * System.Math.Sin(upper + System.Math.PI), -10));
-            lvectBase.Add(new Vector3(step3 * System.Math.Cos(upper + System.Math.PI), step3 * System.Math.Sin(upper + System.Math.PI), 10));
-            lvectBase.Add(new Vector3(step3 * System.Math.Cos(upper), step3 * System.Math.Sin(upper), 10));
+            lvectBase.Add(new Vector3(halfWidth * System.Math.Cos(upper), halfWidth * System.Math.Sin(upper), -10));
+            lvectBase.Add(new Vector3(halfWidth * System.Math.Cos(upper + System.Math.PI), halfWidth * System.Math.Sin(upper + System.Math.PI), -10));
+            lvectBase.Add(new Vector3(halfWidth * System.Math.Cos(upper + System.Math.PI), halfWidth * System.Math.Sin(upper + System.Math.PI), 10));
+            lvectBase.Add(new Vector3(halfWidth * System.Math.Cos(upper), halfWidth * System.Math.Sin(upper), 10));
             Body bodyBase = Body.CreateSurfacePolygon(lvectBase.ToArray());
 
             Body[] bodies = bodyip.Cut2(bodyBase);//part that we don't need.
