@@ -291,14 +291,14 @@ namespace DRAVEVIO.Robotics.AppFx
             {
                 DeletePrewviewAxisPoints();
             }
-            int num = 0;
+            int index = 0;
             Matrix4 orign = list.origin;
 
             // Only every tenth target gets a frame, so a path of 25 targets shows frames at
             // indices 0, 10 and 20.
-            for (num = 0; num < list.list.Count; num = num+10)
+            for (index = 0; index < list.list.Count; index = index+10)
             {
-                TargetInfo targetInfo = list.list[num];
+                TargetInfo targetInfo = list.list[index];
                 Vector3 translation = targetInfo.Mat.Translation / 1000.0;
                 Matrix4 m = new Matrix4(targetInfo.Mat.x, targetInfo.Mat.y, targetInfo.Mat.z, new Vector4(translation, 1.0));
                 m = orign * m;
@@ -537,11 +537,11 @@ namespace DRAVEVIO.Robotics.AppFx
                 Vector3 max = this.GetMaxPoint();
                 Vector3 vector = this.midpoint - min;
                 Vector3 vector2 = this.midpoint - max;
-                double num = vector.Length();
-                double num2 = vector2.Length();
+                double distanceToMin = vector.Length();
+                double distanceToMax = vector2.Length();
                 // The radius is the larger of the distances from the mean point to the min and max
                 // corners of the bounding box, in metres.
-                this.radis = ((num > num2) ? num : num2);
+                this.radis = ((distanceToMin > distanceToMax) ? distanceToMin : distanceToMax);
                 // A floor of 0.1 m keeps the preview circle and frames visible when all targets
                 // are close together or identical.
                 if (this.radis < 0.1)
@@ -561,20 +561,20 @@ namespace DRAVEVIO.Robotics.AppFx
         /// <returns></returns>
         private Vector3 GetMidPoint()
         {
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
+            double x = 0.0;
+            double y = 0.0;
+            double z = 0.0;
             foreach (TargetInfo current in list)
             {
-                num += current.Mat.Translation.x;
-                num2 += current.Mat.Translation.y;
-                num3 += current.Mat.Translation.z;
+                x += current.Mat.Translation.x;
+                y += current.Mat.Translation.y;
+                z += current.Mat.Translation.z;
             }
             // Dividing by a zero count gives NaN rather than throwing, because these are doubles.
-            num /= list.Count;
-            num2 /= list.Count;
-            num3 /= list.Count;
-            return new Vector3(num / 1000.0, num2 / 1000.0, num3 / 1000.0);
+            x /= list.Count;
+            y /= list.Count;
+            z /= list.Count;
+            return new Vector3(x / 1000.0, y / 1000.0, z / 1000.0);
         }
         /// <summary>
         /// get min point of the targets
@@ -582,25 +582,25 @@ namespace DRAVEVIO.Robotics.AppFx
         /// <returns></returns>
         private Vector3 GetMinPoint()
         {
-            double num = list[0].Mat.Translation.x;
-            double num2 = list[0].Mat.Translation.y;
-            double num3 = list[0].Mat.Translation.z;
+            double minX = list[0].Mat.Translation.x;
+            double minY = list[0].Mat.Translation.y;
+            double minZ = list[0].Mat.Translation.z;
             foreach (TargetInfo current in list)
             {
-                if (num > current.Mat.Translation.x)
+                if (minX > current.Mat.Translation.x)
                 {
-                    num = current.Mat.Translation.x;
+                    minX = current.Mat.Translation.x;
                 }
-                if (num2 > current.Mat.Translation.y)
+                if (minY > current.Mat.Translation.y)
                 {
-                    num2 = current.Mat.Translation.y;
+                    minY = current.Mat.Translation.y;
                 }
-                if (num3 > current.Mat.Translation.z)
+                if (minZ > current.Mat.Translation.z)
                 {
-                    num3 = current.Mat.Translation.z;
+                    minZ = current.Mat.Translation.z;
                 }
             }
-            return new Vector3(num / 1000.0, num2 / 1000.0, num3 / 1000.0);
+            return new Vector3(minX / 1000.0, minY / 1000.0, minZ / 1000.0);
         }
         /// <summary>
         /// get max point of the targets
@@ -608,25 +608,25 @@ namespace DRAVEVIO.Robotics.AppFx
         /// <returns></returns>
         private Vector3 GetMaxPoint()
         {
-            double num = this.list[0].Mat.Translation.x;
-            double num2 = this.list[0].Mat.Translation.y;
-            double num3 = this.list[0].Mat.Translation.z;
+            double maxX = this.list[0].Mat.Translation.x;
+            double maxY = this.list[0].Mat.Translation.y;
+            double maxZ = this.list[0].Mat.Translation.z;
             foreach (TargetInfo current in this.list)
             {
-                if (num < current.Mat.Translation.x)
+                if (maxX < current.Mat.Translation.x)
                 {
-                    num = current.Mat.Translation.x;
+                    maxX = current.Mat.Translation.x;
                 }
-                if (num2 < current.Mat.Translation.y)
+                if (maxY < current.Mat.Translation.y)
                 {
-                    num2 = current.Mat.Translation.y;
+                    maxY = current.Mat.Translation.y;
                 }
-                if (num3 < current.Mat.Translation.z)
+                if (maxZ < current.Mat.Translation.z)
                 {
-                    num3 = current.Mat.Translation.z;
+                    maxZ = current.Mat.Translation.z;
                 }
             }
-            return new Vector3(num / 1000.0, num2 / 1000.0, num3 / 1000.0);
+            return new Vector3(maxX / 1000.0, maxY / 1000.0, maxZ / 1000.0);
         }
 
     }
