@@ -40,16 +40,16 @@ namespace DRAVEVIO.Robotics.Process.Simulation
 				{
 					RsTarget target = SimulationGlobal.CircPoint(curIns);
 					ins.Target1 = new EditPoint();
-					ins.Target1.Name = (target as RsTarget).Name;
-					ins.Target1.MatInWobj0 = (target as RsTarget).Transform.Matrix;
+					ins.Target1.Name = target.Name;
+					ins.Target1.MatInWobj0 = target.Transform.Matrix;
 				}
 				if (SimulationGlobal.HasToPoint(curIns))
 				{
 					RsTarget target = SimulationGlobal.ToPoint(curIns);
 
 					ins.Target2 = new EditPoint();
-					ins.Target2.Name = (target as RsTarget).Name;
-					ins.Target2.MatInWobj0 = (target as RsTarget).Transform.Matrix;
+					ins.Target2.Name = target.Name;
+					ins.Target2.MatInWobj0 = target.Transform.Matrix;
 
 				}
 				Instructions.Add(ins);
