@@ -20,13 +20,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
         /// </summary>
         public static GraphicControl GetMainGraphicControl()
         {
-            GraphicControl ctrl;
             foreach (Window w in UIEnvironment.Windows)
             {
                 if (w.Control is GraphicControl && w is DocumentWindow)
                 {
-                    ctrl = (GraphicControl)w.Control;
-                    return ctrl;
+                    return (GraphicControl)w.Control;
                 }
             }
 
@@ -195,8 +193,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             object obj = fieldInfo.GetValue(null);
             PropertyInfo propertyInfo = typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
             System.ComponentModel.EventHandlerList eventHandlerList = (System.ComponentModel.EventHandlerList)propertyInfo.GetValue(control, null);
-            Delegate handler = eventHandlerList[obj];
-            return handler;
+            return eventHandlerList[obj];
         }
     }
 }

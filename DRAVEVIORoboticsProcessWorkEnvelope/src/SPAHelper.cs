@@ -123,8 +123,7 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
     /// <returns> Station</returns>
     public static Station GetStation()
     {
-      Station stn = Project.ActiveProject as Station;
-      return stn;
+      return Project.ActiveProject as Station;
     }
 
     public static List<Mechanism> GetMechanisms(MechanismType mechType)
@@ -1623,14 +1622,12 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
     public static double ConvertRad2Deg(double rad)
     {
       // For example, π/2 rad gives 90 degrees.
-      double deg = rad * 180 / System.Math.PI;
-      return deg;
+      return rad * 180 / System.Math.PI;
     }
 
     public static double ConvertDeg2Rad(double deg)
     {
-      double rad = deg * System.Math.PI / 180;
-      return rad;
+      return deg * System.Math.PI / 180;
     }
     #endregion Methods for task
 
