@@ -560,7 +560,7 @@ namespace DRAVEVIO.Robotics.Process.WorkEnvelope
                 double y = collection[i].ParaValues[0] * System.Math.Sin(upper);
                 // Points on the base axis are dropped, since a zero radius would lie on the sweep
                 // axis.
-                if (System.Math.Abs(collection[i].ParaValues[0]) > 0.00001)
+                if (System.Math.Abs(collection[i].ParaValues[0]) > SPAHelper.ALMOST_ZERO)
                 {
                     lvect.Add(new Vector3(x, y, collection[i].ParaValues[1]));
                 }
