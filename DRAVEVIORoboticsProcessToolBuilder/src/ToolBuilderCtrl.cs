@@ -220,19 +220,19 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             }
             // The spinner holds the diameter in mm to 3 decimals (range 0.1..1000). The value
             // passed on is half of it, so an entry of 5.000 passes 2.5.
-            double cutterRadius = (double)_numericUpDownDiameter.Value;
-            cutterRadius = Math.Round(cutterRadius, 3);
-            double cutterDiamter = cutterRadius / 2;
+            double cutterDiameter = (double)_numericUpDownDiameter.Value;
+            cutterDiameter = Math.Round(cutterDiameter, 3);
+            double cutterRadius = cutterDiameter / 2;
             double cutterLength = (double)_numericUpDownLength.Value;
             cutterLength = Math.Round(cutterLength, 3);
 
-            string name = _cutterLib.GetUniqueCutterName(cutterRadius, cutterLength);
+            string name = _cutterLib.GetUniqueCutterName(cutterDiameter, cutterLength);
             Color clr = _buttonColor.BackColor;
             bool isBalltip = _checkBoxBalltip.Checked;
             // Safe only while Create is enabled, which requires a valid SelectedIndex; an index of
             // -1 would throw here.
             MountingInfor tooldataMountPos = _mountingTools[_comboFrame.SelectedIndex];
-            var cutter = _cutterLib.CreateCutterInLibrary(name, clr, cutterDiamter, cutterLength, isBalltip, tooldataMountPos);
+            var cutter = _cutterLib.CreateCutterInLibrary(name, clr, cutterRadius, cutterLength, isBalltip, tooldataMountPos);
             // The tooldata is added to the station at once, but the geometry is only mounted by
             // the Mount button.
             _cutterLib.AddCutterTooldataInStation(cutter);
