@@ -370,8 +370,8 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         }
 
         /// <summary>
-        /// Jira88:Toolwindow context changed doesn't done when toolwindow is invisible,the following event processer
-        /// was added when the Jira was resolved.
+        /// Toolwindow context changed doesn't done when toolwindow is invisible,the following event processer
+        /// was added for that.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
