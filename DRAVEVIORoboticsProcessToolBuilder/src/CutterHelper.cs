@@ -212,8 +212,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
                     {
                         // When the matching declaration is not tool data this returns null and
                         // stops, even if a later declaration would match.
-                        RsToolData tooldata = item as RsToolData;
-                        return tooldata;
+                        return item as RsToolData;
                     }
 
                 }
@@ -286,8 +285,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         public static string MakeCutterName(int index)
         {
 
-            string result = CUTTER_BASENAME + index.ToString();
-            return result;
+            return CUTTER_BASENAME + index.ToString();
         }
 
         /// <summary>
@@ -350,9 +348,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
 
         public static string GenerateGUID()
         {
-            Guid id = Guid.NewGuid();
-            string guid = id.ToString();
-            return guid;
+            return Guid.NewGuid().ToString();
         }
 
         #endregion

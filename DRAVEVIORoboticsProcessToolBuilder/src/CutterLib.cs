@@ -548,8 +548,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             string linkname = array[1];
             string framename = array[2];
             
-            MountingInfor mountInfo = new MountingInfor(mechanismname, linkname, framename);
-            return mountInfo;
+            return new MountingInfor(mechanismname, linkname, framename);
         }
         /// <summary>
         /// Each lookup is a name match that returns the first hit. Exist and GetMountFrame follow

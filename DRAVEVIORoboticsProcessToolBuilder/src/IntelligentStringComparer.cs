@@ -11,8 +11,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
         /// </summary>
         public int Compare(string r1, string r2)
         {
-            int res = StringNumberComparer.CompareLetterNumberString(r1, r2);
-            return res;
+            return StringNumberComparer.CompareLetterNumberString(r1, r2);
         }
     }
 

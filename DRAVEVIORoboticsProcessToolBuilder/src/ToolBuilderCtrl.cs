@@ -195,8 +195,7 @@ namespace DRAVEVIO.Robotics.Process.ToolBuilder
             double rx = DRAVEVIO.Robotics.Math.Globals.RadToDeg(td.Frame.RX);
             double ry = DRAVEVIO.Robotics.Math.Globals.RadToDeg(td.Frame.RY);
             double rz = DRAVEVIO.Robotics.Math.Globals.RadToDeg(td.Frame.RZ);
-            string str = string.Format("{0} : pos=[{1:f0},{2:f0},{3:f0}], orient=[{4:f0},{5:f0},{6:f0}]", td.Name, x, y, z, rx, ry, rz);
-            return str;
+            return string.Format("{0} : pos=[{1:f0},{2:f0},{3:f0}], orient=[{4:f0},{5:f0},{6:f0}]", td.Name, x, y, z, rx, ry, rz);
         }
 
         #endregion
