@@ -4,10 +4,8 @@ using System.Text.RegularExpressions;
 
 namespace DRAVEVIO.Robotics.Process.Machining
 {
-	// Token: 0x0200026A RID: 618
 	public class Kin5AxisHelper
 	{
-		// Token: 0x0600167F RID: 5759 RVA: 0x00071F38 File Offset: 0x00070138
 		public static DRAVEVIO.Robotics.Math.Vector3 GetVectorFromPlane(Kin5AxisCNCM.RotoaryAxisPlane plane)
 		{
 			// Each supported plane maps to the unit normal of that plane: XY gives (0,0,1), YZ
@@ -39,7 +37,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			return zeroVector;
 		}
 
-		// Token: 0x06001680 RID: 5760 RVA: 0x00011A04 File Offset: 0x0000FC04
 		public static Kin5AxisCNCM.RotoaryAxisPlane GetPlaneFromVector(DRAVEVIO.Robotics.Math.Vector3 v)
 		{
 			Kin5AxisCNCM.RotoaryAxisPlane result = Kin5AxisCNCM.RotoaryAxisPlane.OTHER;
@@ -60,7 +57,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			return result;
 		}
 
-		// Token: 0x06001682 RID: 5762 RVA: 0x000728A4 File Offset: 0x00070AA4
 		public static bool Get5AxisDataFromPui(string puiFile, out Kin5AxisCNCM.Kin5AxisData data)
 		{
 			// Reads the kinematic block of a postprocessor file line by line and fills data.
@@ -261,64 +257,44 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			return result;
 		}
 
-		// Token: 0x04000B42 RID: 2882
 		public const string KEY_mom_kin_machine_type = "mom_kin_machine_type";
 
-		// Token: 0x04000B43 RID: 2883
 		public const string KEY_mom_kin_pivot_gauge_offset = "mom_kin_pivot_gauge_offset";
 
-		// Token: 0x04000B44 RID: 2884
 		public const string KEY_mom_kin_4th_axis_center_offset_x = "mom_kin_4th_axis_center_offset(0)";
 
-		// Token: 0x04000B45 RID: 2885
 		public const string KEY_mom_kin_4th_axis_center_offset_y = "mom_kin_4th_axis_center_offset(1)";
 
-		// Token: 0x04000B46 RID: 2886
 		public const string KEY_mom_kin_4th_axis_center_offset_z = "mom_kin_4th_axis_center_offset(2)";
 
-		// Token: 0x04000B47 RID: 2887
 		public const string KEY_mom_kin_4th_axis_leader = "mom_kin_4th_axis_leader";
 
-		// Token: 0x04000B48 RID: 2888
 		public const string KEY_mom_kin_4th_axis_rotation = "mom_kin_4th_axis_rotation";
 
-		// Token: 0x04000B49 RID: 2889
 		public const string KEY_mom_kin_4th_axis_type = "mom_kin_4th_axis_type";
 
-		// Token: 0x04000B4A RID: 2890
 		public const string KEY_mom_kin_4th_axis_vector_x = "mom_kin_4th_axis_vector(0)";
 
-		// Token: 0x04000B4B RID: 2891
 		public const string KEY_mom_kin_4th_axis_vector_y = "mom_kin_4th_axis_vector(1)";
 
-		// Token: 0x04000B4C RID: 2892
 		public const string KEY_mom_kin_4th_axis_vector_z = "mom_kin_4th_axis_vector(2)";
 
-		// Token: 0x04000B4D RID: 2893
 		public const string KEY_mom_kin_5th_axis_center_offset_x = "mom_kin_5th_axis_center_offset(0)";
 
-		// Token: 0x04000B4E RID: 2894
 		public const string KEY_mom_kin_5th_axis_center_offset_y = "mom_kin_5th_axis_center_offset(1)";
 
-		// Token: 0x04000B4F RID: 2895
 		public const string KEY_mom_kin_5th_axis_center_offset_z = "mom_kin_5th_axis_center_offset(2)";
 
-		// Token: 0x04000B50 RID: 2896
 		public const string KEY_mom_kin_5th_axis_leader = "mom_kin_5th_axis_leader";
 
-		// Token: 0x04000B51 RID: 2897
 		public const string KEY_mom_kin_5th_axis_rotation = "mom_kin_5th_axis_rotation";
 
-		// Token: 0x04000B52 RID: 2898
 		public const string KEY_mom_kin_5th_axis_type = "mom_kin_5th_axis_type";
 
-		// Token: 0x04000B53 RID: 2899
 		public const string KEY_mom_kin_5th_axis_vector_x = "mom_kin_5th_axis_vector(0)";
 
-		// Token: 0x04000B54 RID: 2900
 		public const string KEY_mom_kin_5th_axis_vector_y = "mom_kin_5th_axis_vector(1)";
 
-		// Token: 0x04000B55 RID: 2901
 		public const string KEY_mom_kin_5th_axis_vector_z = "mom_kin_5th_axis_vector(2)";
 	}
 }

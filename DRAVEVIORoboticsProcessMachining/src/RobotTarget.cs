@@ -5,11 +5,9 @@ using ProtoBuf;
 
 namespace DRAVEVIO.Robotics.Process.Machining
 {
-	// Token: 0x020000B9 RID: 185
 	[ProtoContract(SkipConstructor = true)]
 	public class RobotTarget
 	{
-		// Token: 0x06000D24 RID: 3364 RVA: 0x000676B0 File Offset: 0x000658B0
 		[ProtoBeforeSerialization]
 		public void ProtoBeforeSerialization()
 		{
@@ -50,7 +48,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			}
 		}
 
-		// Token: 0x06000D25 RID: 3365 RVA: 0x0005E99C File Offset: 0x0005CB9C
 		[ProtoAfterDeserialization]
 		public void ProtoAfterDeserialization()
 		{
@@ -72,7 +69,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			}
 		}
 
-		// Token: 0x06000D26 RID: 3366 RVA: 0x0005EAFC File Offset: 0x0005CCFC
 		private RobotTarget()
 		{
 			// Runs for protobuf only if SkipConstructor is off. As it stands, deserialized
@@ -96,7 +92,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			this.ExAxisValues = array;
 		}
 
-		// Token: 0x06000D27 RID: 3367 RVA: 0x0005EBB4 File Offset: 0x0005CDB4
 		public RobotTarget(Matrix4 matInActive, Matrix4 matInWobj0, double angleExAxis, int targetInfoIndex)
 		{
 			this.TargetInfoIndex = targetInfoIndex;
@@ -116,7 +111,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			this.ExAxisValues = array;
 		}
 
-		// Token: 0x06000D28 RID: 3368 RVA: 0x0005EC98 File Offset: 0x0005CE98
 		public RobotTarget(Matrix4 matInActive, Matrix4 matInWobj0, Matrix4 mat, double[] exAxisValues, int targetInfoIndex)
 		{
 			this.TargetInfoIndex = targetInfoIndex;
@@ -143,7 +137,6 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			}
 		}
 
-		// Token: 0x06000D29 RID: 3369 RVA: 0x000125E6 File Offset: 0x000107E6
 		public RobotTarget(TargetInfo targetInfo, int targetInfoIndex) : this(targetInfo.MatInActiveWobj, targetInfo.MatInWobj0, targetInfo.Mat, targetInfo.ExAxisValues, targetInfoIndex)
 		{
 		}
@@ -341,79 +334,50 @@ namespace DRAVEVIO.Robotics.Process.Machining
 			return robotTarget;
 		}
 
-		// Token: 0x17000167 RID: 359
-		// (get) Token: 0x06000D2A RID: 3370 RVA: 0x0001260F File Offset: 0x0001080F
-		// (set) Token: 0x06000D2B RID: 3371 RVA: 0x00012617 File Offset: 0x00010817
 		[ProtoMember(6, IsRequired = true)]
 		private double[] Buf { get; set; }
 
-		// Token: 0x17000168 RID: 360
-		// (get) Token: 0x06000D2C RID: 3372 RVA: 0x00012620 File Offset: 0x00010820
-		// (set) Token: 0x06000D2D RID: 3373 RVA: 0x00012628 File Offset: 0x00010828
 		[ProtoMember(7)]
 		public double[] ExAxisValues { get; set; }
 
-		// Token: 0x17000169 RID: 361
-		// (get) Token: 0x06000D2E RID: 3374 RVA: 0x00012631 File Offset: 0x00010831
-		// (set) Token: 0x06000D2F RID: 3375 RVA: 0x00012639 File Offset: 0x00010839
 		public bool Collision { get; set; }
 
-		// Token: 0x1700016A RID: 362
-		// (get) Token: 0x06000D30 RID: 3376 RVA: 0x00012642 File Offset: 0x00010842
-		// (set) Token: 0x06000D31 RID: 3377 RVA: 0x0001264A File Offset: 0x0001084A
 		public int OperationIndex { get; set; }
 
-		// Token: 0x1700016B RID: 363
-		// (get) Token: 0x06000D32 RID: 3378 RVA: 0x00012653 File Offset: 0x00010853
-		// (set) Token: 0x06000D33 RID: 3379 RVA: 0x0001265B File Offset: 0x0001085B
 		[ProtoMember(8)]
 		public string TargetName { get; set; }
 
-		// Token: 0x04000891 RID: 2193
 		public static bool ConsiderLargeJointChangeAsUnreachability;
 
-		// Token: 0x04000892 RID: 2194
 		public const double INVALID_EXAXIS_VALUE = 9000000000.0;
 
-		// Token: 0x04000893 RID: 2195
 		[ProtoMember(1, IsRequired = true)]
 		public int TargetInfoIndex;
 
-		// Token: 0x04000894 RID: 2196
 		public Matrix4 MatInWobj0;
 
-		// Token: 0x04000895 RID: 2197
 		public Matrix4 MatInActiveWobj;
 
-		// Token: 0x04000896 RID: 2198
 		public Matrix4 Mat;
 
-		// Token: 0x04000897 RID: 2199
 		public Matrix4 TrackFrame;
 
-		// Token: 0x04000898 RID: 2200
 		public Vector3 TranslationForTrack;
 
-		// Token: 0x04000899 RID: 2201
 		public RobotInstructionNode Instruction;
 
-		// Token: 0x0400089A RID: 2202
 		[ProtoMember(2, IsRequired = true)]
 		public MotionErrorType ErrorType;
 
-		// Token: 0x0400089B RID: 2203
 		[ProtoMember(3)]
 		public short[] Config;
 
-		// Token: 0x0400089C RID: 2204
 		[ProtoMember(4)]
 		public float[] Joints;
 
-		// Token: 0x0400089D RID: 2205
 		[ProtoMember(5)]
 		public bool JointTarget;
 
-		// Token: 0x0400089E RID: 2206
 		[ProtoMember(9)]
 		public float[] SimJoints;
 	}
