@@ -2288,7 +2288,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
 
 		public static void ExportLibraryFile(GraphicComponent gc, string path)
 		{
-			string pthDir = Path.GetDirectoryName(path);
 			CheckDirectoryExisting(path, true);
 			// The full file path is passed, because CheckDirectoryExisting strips the
 			// last path part itself.
