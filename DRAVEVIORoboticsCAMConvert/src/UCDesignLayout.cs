@@ -40,12 +40,16 @@ namespace DRAVEVIO.Robotics.CAMConvert
             ucMatrixUF.UpdateControls(wobj.UserFrame.Matrix, wobj.Name, "- UserFrame");
             ucMatrixOF.UpdateControls(wobj.ObjectFrame.Matrix, wobj.Name, "- ObjectFrame");
 
-            // Editing is turned off only for wobj0. This class never turns it back on, so the
-            // editors stay disabled for any work object shown afterwards.
+            // Editing is turned off for wobj0 and back on for any other work object.
             if (wobj.ToString().Equals(Resources.WOBJ0))
             {
                 ucMatrixUF.DisableControls();
                 ucMatrixOF.DisableControls();
+            }
+            else
+            {
+                ucMatrixUF.EnableControls();
+                ucMatrixOF.EnableControls();
             }
         }
         /// <summary>

@@ -35,7 +35,6 @@ namespace DRAVEVIO.Robotics.CAMConvert
         {
             _frame = frame;
             _labWobj.Text = title + frameName;
-            // The error marker is only ever set here and never cleared.
             CheckWobjChangeable(title);
             _suppressUpdate = true;
             try
@@ -54,6 +53,10 @@ namespace DRAVEVIO.Robotics.CAMConvert
             if (wobj.Equals(Resources.WOBJ0))
             {
                 errorProvider1.SetError(_labWobj, Resources.NotAllowedToChange);
+            }
+            else
+            {
+                errorProvider1.SetError(_labWobj, string.Empty);
             }
         }
         private void UCMatrix_SizeChanged(object sender, System.EventArgs e)
@@ -123,9 +126,17 @@ namespace DRAVEVIO.Robotics.CAMConvert
         /// </summary>
         public void DisableControls()
         {
-            // There is no matching method here that re-enables these editors.
             this.positionControl1.Enabled = false;
             this.orientationControl1.Enabled = false;
+        }
+
+        /// <summary>
+        /// Enables editing of the position and orientation.
+        /// </summary>
+        public void EnableControls()
+        {
+            this.positionControl1.Enabled = true;
+            this.orientationControl1.Enabled = true;
         }
         #region variables
         private Matrix4 _frame;
