@@ -170,8 +170,8 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
         public void Initialize()
         {
             // Rediscovery creates new TestCase objects. Earlier results are matched by method name
-            // alone, so same-named methods in different classes all take the first match, and only
-            // Runned and the assert counts are copied.
+            // alone, so same-named methods in different classes all take the first match, and
+            // Runned, the exception flag and the assert counts are copied.
             var oldTestList = TestCases;
             TestCases = this.ParseTests();
             foreach (var testCase in oldTestList)
@@ -180,6 +180,7 @@ namespace DRAVEVIO.Robotics.CAMConvert.TestFramework
                 if (tmp != null)
                 {
                     tmp.Runned = testCase.Runned;
+                    tmp.ExceptionThrown = testCase.ExceptionThrown;
                     tmp.PassedAssertCount = testCase.PassedAssertCount;
                     tmp.AssertCount = testCase.AssertCount;
                 }
