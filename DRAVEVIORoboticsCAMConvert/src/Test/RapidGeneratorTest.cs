@@ -23,6 +23,8 @@ namespace DRAVEVIO.Robotics.CAMConvert.Test
         public void TestInitialize()
         {
             _parser = new GCodeParser();
+            // The generator that TestHelper.GenerateRapidFiles exports with.
+            _generator = UIItems.Instance.Generator;
 
             // The CNC rule library has to be loaded from the configured template before any file
             // is parsed.
