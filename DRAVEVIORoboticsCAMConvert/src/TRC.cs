@@ -62,9 +62,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             if (t2.Type <= e_MotionType.Linear) // t2为非RCIRCLE点
                             {
                                 CompensateLine2Line(t0, t1, t2, offset);
-                                // Together with the loop increment this moves i by two, so t2
-                                // becomes the next t0.
-                                i++;
+                                // The loop increment makes t1 the next t0, so t2 is offset as
+                                // the next t1.
                             }
                             else if (t2.Type == e_MotionType.CircularVia)// t2为RCIRCLE点
                             {
@@ -83,7 +82,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                                 bool newPointInCircle = IsNewPointInCircle(t2, center);
                                 CompensatePointOnCircle(t1, t2, center, newPointInCircle, offset);
                                 CompensatePointOnCircle(t3, t2, center, newPointInCircle, offset);
-                                i += 3;
+                                // Together with the loop increment t3 becomes the next t0.
+                                i += 2;
                             }
                         }
                         else if (t1.Type == e_MotionType.CircularVia) // t1为RCIRCLE点
@@ -97,7 +97,8 @@ namespace DRAVEVIO.Robotics.CAMConvert
                             bool newPointInCircle = IsNewPointInCircle(t1, center);
                             CompensatePointOnCircle(t2, t1, center, newPointInCircle, offset);
 
-                            i += 2;
+                            // Together with the loop increment t2 becomes the next t0.
+                            i++;
                         }
                     }
                 }
