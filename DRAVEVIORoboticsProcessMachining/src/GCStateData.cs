@@ -291,13 +291,14 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 {
                     // Shifts the origin so the current machine position reads as the given value.
                     // Example: machine X 100 and X20 give origin 80 and program X 20; an axis not
-                    // given gets origin 100 and program 0. A Z word gets the tool height offset.
+                    // given keeps its origin and program position. A Z word gets the tool height
+                    // offset.
                     if (i == 2 && _CommFlagPos[2] && _ToolHeightCompEnabled)
                     {
                         _CommPos[2] += _toolHeightComp;
                     }
-                    _CurProgCoordSys[i] = (_CommFlagPos[i]) ? _MachCoordPos[i] - _CommPos[i] : _MachCoordPos[i];
-                    _CurProgCoordPos[i] = (_CommFlagPos[i]) ? _CommPos[i] : 0;
+                    _CurProgCoordSys[i] = (_CommFlagPos[i]) ? _MachCoordPos[i] - _CommPos[i] : _CurProgCoordSys[i];
+                    _CurProgCoordPos[i] = (_CommFlagPos[i]) ? _CommPos[i] : _CurProgCoordPos[i];
                 }
             }
         }
