@@ -344,7 +344,7 @@ namespace DRAVEVIO.Robotics.Process.Machining
                 Group g = match.Groups["value"];
                 if (g != null && g.Captures[0].Value.Length > 0)
                 {
-                    oneKeytmp.Decimal = decimal.Parse(g.Captures[0].Value);
+                    oneKeytmp.Decimal = decimal.Parse(g.Captures[0].Value, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 else
                 {
