@@ -35,10 +35,10 @@ namespace CAMConverter.Tests
         // Imports the CL file as the import dialog does (APTParser, tool data by cutter tag,
         // RobotGroup.AddList), maps its cutter to tMill in the tool setup (a cutter left on the base
         // tooling is refused by the convert check) and converts it through the conversion dialog (BtnConvert).
-        static Operation ImportAndConvert(AddInSession s)
+        static Operation ImportAndConvert(AddInSession s, string[] apt = null)
         {
             string file = Path.Combine(Path.GetTempPath(), "pe16_" + Guid.NewGuid().ToString("N") + ".apt");
-            File.WriteAllLines(file, Apt);
+            File.WriteAllLines(file, apt ?? Apt);
             var data = new RobotGroupData();
             Assert.True(new APTParser().ParseSingleFile(file, data));
             foreach (ProgramGroupData pg in data.PathCollectionList)
@@ -224,6 +224,44 @@ namespace CAMConverter.Tests
                 // The tool points down: 20 mm lower in the world, and the robot's joints reach it.
                 Assert.True(path[2].Target1.MatInWobj0.Translation.Distance(world[2] - new Vector3(0, 0, 20)) < 1e-6);
                 Assert.True(ReachedByJoints(op, path[2].Target1).Distance(world[2] - new Vector3(0, 0, 20)) < 1e-3);
+            }
+        }
+
+        // A CL file in wobjFixture heading along x; the tool's x axis points against the heading, so it
+        // turns from just past -180 degrees about z (rows 0, 1) to just short of +180 (rows 2, 3). A
+        // quarter circle (row 5, via and end targets) and two moves follow.
+        static readonly string[] AptTurnAndCircle =
+        {
+            "TOOL PATH/OP1,TOOL,MILL", "LOADTL/1", "FEDRAT/MMPM,1200",
+            "GOTO/-240.0,350.0,0.0,0.0,0.0,1.0", "GOTO/-230.0,351.0,0.0,0.0,0.0,1.0", "GOTO/-220.0,352.0,0.0,0.0,0.0,1.0",
+            "GOTO/-210.0,351.0,0.0,0.0,0.0,1.0", "GOTO/-200.0,350.0,0.0,0.0,0.0,1.0", "CIRCLE/-200.0,340.0,0.0,0.0,0.0,1.0,10.0",
+            "GOTO/-210.0,340.0,0.0,0.0,0.0,1.0", "GOTO/-220.0,340.0,0.0,0.0,0.0,1.0", "GOTO/-230.0,340.0,0.0,0.0,0.0,1.0", "END",
+        };
+
+        // Opens Smooth Tool Axis on the editor's rows and returns its panel.
+        static Control OpenSmoothToolAxis(UCTargetListView view, params int[] rows)
+        {
+            SelectRows(view, rows);
+            ClickMenu(view, "Smooth Tool Axis");
+            return ToolWindowManager.SearchToolWindow(UCSmoothToolAxis.ID).Control;
+        }
+
+        // Smooth Tool Axis on rows 0-3, from just past -180 degrees to just short of +180: the targets
+        // between turn the short way, across 180 degrees, not round through 0.
+        [Fact]
+        public void SmoothToolAxisTurnsTheShortWayAcross180Degrees()
+        {
+            using (var s = new AddInSession())
+            {
+                UseFixture(s);
+                Operation op = ImportAndConvert(s, AptTurnAndCircle);
+                List<RobotInstructionNode> path = op.GetRobotPath();
+                Assert.True(path[0].Target1.MatInActiveWobj.EulerZYX.z < -3 && path[3].Target1.MatInActiveWobj.EulerZYX.z > 3);
+                Control panel = OpenSmoothToolAxis(OpenEditor(), 0, 1, 2, 3);
+                panel.Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+
+                for (int i = 0; i < 4; i++)
+                    Assert.True(Math.Cos(path[i].Target1.MatInActiveWobj.EulerZYX.z) < -0.99);
             }
         }
     }

@@ -183,8 +183,11 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
             // Spreads the Euler ZYX difference evenly over the gap, for example angles 0 to 40
             // from index 0 to 4 give a step of 10. Angles are interpolated component by component,
-            // and the two end nodes keep their own orientation.
-            delta = (endMat.EulerZYX - startMat.EulerZYX) / (double)(endIndex - startIndex);
+            // each difference taken the short way round (within +/-180 degrees, so 170 to -170
+            // steps through 180), and the two end nodes keep their own orientation.
+            delta = endMat.EulerZYX - startMat.EulerZYX;
+            delta = new Vector3(System.Math.IEEERemainder(delta.x, 2 * System.Math.PI), System.Math.IEEERemainder(delta.y, 2 * System.Math.PI),
+                System.Math.IEEERemainder(delta.z, 2 * System.Math.PI)) / (double)(endIndex - startIndex);
             // Only the nodes strictly between the two key nodes are overwritten.
             for (int j = startIndex + 1; j < endIndex; ++j)
             {
