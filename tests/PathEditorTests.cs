@@ -246,6 +246,54 @@ namespace CAMConverter.Tests
             return ToolWindowManager.SearchToolWindow(UCSmoothToolAxis.ID).Control;
         }
 
+        // Passes the editor's calls on to the program (RobotGroup) and keeps the pose the tool part was
+        // last moved to, which the program does not show.
+        class ToolPartRecorder : IPathEdit
+        {
+            public IPathEdit Owner;
+            public Matrix4 Moved;
+            public void MoveToolPart(Part toolPart, Matrix4 matInWobj0) { Moved = matInWobj0; Owner.MoveToolPart(toolPart, matInWobj0); }
+            public List<string> GetOperationNames() { return Owner.GetOperationNames(); }
+            public void GetOperationInfo(int id, out string name, out IEnumerable<RobotInstructionNode> path, out RsTask task, out RsWorkObject wobj, out RsToolData tool, out int flag, ref bool locked) { Owner.GetOperationInfo(id, out name, out path, out task, out wobj, out tool, out flag, ref locked); }
+            public void GetToolInfo(int id, out Part toolPart, out bool side, out double hLimit) { Owner.GetToolInfo(id, out toolPart, out side, out hLimit); }
+            public void TargetSelectionChanged(List<RobotTarget> targets) { Owner.TargetSelectionChanged(targets); }
+            public void TargetsUpdated(int id, List<RobotTarget> targets, List<Matrix4> matrices) { Owner.TargetsUpdated(id, targets, matrices); }
+            public void TargetsHValuesUpdated(int id, List<RobotInstructionNode> nodes, double[] h, bool fixedAxis) { Owner.TargetsHValuesUpdated(id, nodes, h, fixedAxis); }
+            public void TargetsConvertHValue(int id, List<RobotInstructionNode> nodes, double[] h, bool fixedAxis, out List<Matrix4> m) { Owner.TargetsConvertHValue(id, nodes, h, fixedAxis, out m); }
+            public void TargetsRotationUpdated(int id, List<RobotInstructionNode> nodes, double[] angles) { Owner.TargetsRotationUpdated(id, nodes, angles); }
+            public void TargetsConvertContactAngle(int id, List<RobotInstructionNode> nodes, double[] angles, out List<Matrix4> m) { Owner.TargetsConvertContactAngle(id, nodes, angles, out m); }
+            public void TargetsAdded(int id, int index, RobotInstructionNode node) { Owner.TargetsAdded(id, index, node); }
+            public void TargetsDeleted(int id, List<RobotInstructionNode> nodes) { Owner.TargetsDeleted(id, nodes); }
+        }
+
+        // Smooth Tool Axis on rows 3-7, the circular move in row 5: picking a row below the circle moves
+        // the tool part to that row's target, before and after Dynamic Preview.
+        [Fact]
+        public void SmoothToolAxisMovesTheToolToTheTargetOfARowBelowACircle()
+        {
+            using (var s = new AddInSession())
+            {
+                UseFixture(s);
+                Operation op = ImportAndConvert(s, AptTurnAndCircle);
+                List<RobotInstructionNode> path = op.GetRobotPath();
+                Assert.Equal(MoveType.Circular, path[5].MotionType);
+                UCTargetListView view = OpenEditor();
+                var recorder = new ToolPartRecorder { Owner = view.PathEdit.Delegate };
+                view.PathEdit.Delegate = recorder;
+                Control panel = OpenSmoothToolAxis(view, 3, 4, 5, 6, 7);
+                ListView rows = panel.Controls.OfType<ListView>().Single();
+                // Shown in the host, the list has a handle, which selecting its rows needs.
+                panel.CreateControl();
+
+                rows.Items[4].Selected = true;
+                Assert.True(recorder.Moved.Translation.Distance(path[7].Target1.MatInWobj0.Translation / 1000) < 1e-6);
+                panel.Controls.OfType<Button>().Single(b => b.Text == "Dynamic preview").PerformClick();
+                rows.Items[4].Selected = false;
+                rows.Items[3].Selected = true;
+                Assert.True(recorder.Moved.Translation.Distance(path[6].Target1.MatInWobj0.Translation / 1000) < 1e-6);
+            }
+        }
+
         // Smooth Tool Axis on rows 0-3, from just past -180 degrees to just short of +180: the targets
         // between turn the short way, across 180 degrees, not round through 0.
         [Fact]

@@ -40,16 +40,16 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             set
             {
                 _nodes = value;
-                // The preview only uses Target1. Nodes without it are skipped, so the list can be
-                // shorter than Nodes. An empty or null selection clears the preview.
+                // The preview holds one matrix per target, as the smoothed preview does, so a
+                // circular move adds two. An empty or null selection clears the preview.
                 if (_nodes != null && _nodes.Count > 0)
                 {
                     List<Matrix4> matrices = new List<Matrix4>();
                     foreach (RobotInstructionNode node in _nodes)
                     {
-                        if (node.Target1 != null)
+                        foreach (RobotTarget rt in node.Targets)
                         {
-                            matrices.Add(node.Target1.MatInActiveWobj);
+                            matrices.Add(rt.MatInActiveWobj);
                         }
                     }
 
@@ -285,11 +285,12 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 
         private void _listView_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Moves the tool to the row's preview matrix only for a single selection, and only
-            // once a preview exists.
+            // Moves the tool to the row's first preview matrix only for a single selection, and
+            // only once a preview exists. The preview has one matrix per target, so that matrix
+            // follows the targets of the rows above.
             if (_listView.SelectedIndices.Count == 1)
             {
-                int index = _listView.SelectedIndices[0];
+                int index = PathEdit.GetRobotTargets(Nodes.GetRange(0, _listView.SelectedIndices[0])).Count;
                 if (PathEdit.PreviewMatrices != null)
                 {
                     PathEdit.MoveToolPart(PathEdit.PreviewMatrices[index]);
