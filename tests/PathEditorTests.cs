@@ -294,6 +294,33 @@ namespace CAMConverter.Tests
             }
         }
 
+        // Set Tool Contact Height and Set Rotation Around Tool Contact on rows 4-6, the circular move
+        // in row 5: picking the point of row 6, then moving the slider, moves the tool part to row 6's
+        // target, not to the circle's end.
+        [Fact]
+        public void ToolContactToolsMoveTheToolToTheTargetOfAPointBelowACircle()
+        {
+            using (var s = new AddInSession())
+            {
+                UseFixture(s);
+                Operation op = ImportAndConvert(s, AptTurnAndCircle);
+                Vector3 row6 = op.GetRobotPath()[6].Target1.MatInWobj0.Translation / 1000;
+                UCTargetListView view = OpenEditor();
+                var recorder = new ToolPartRecorder { Owner = view.PathEdit.Delegate };
+                view.PathEdit.Delegate = recorder;
+                foreach (var tool in new[] { Tuple.Create("Set Tool Contact Height", "SetToolContact"), Tuple.Create("Set Rotation Around Tool Contact", "RotateToolContact") })
+                {
+                    SelectRows(view, 4, 5, 6);
+                    ClickMenu(view, tool.Item1);
+                    Control panel = ToolWindowManager.SearchToolWindow(tool.Item2).Control;
+                    panel.Controls.OfType<LineGraphView>().Single().SelectedIndex = 2;
+                    Assert.True(recorder.Moved.Translation.Distance(row6) < 1e-6, tool.Item1);
+                    panel.Controls.OfType<SliderEx>().Single().Value = 1;
+                    Assert.True(recorder.Moved.Translation.Distance(row6) < 0.002, tool.Item1);
+                }
+            }
+        }
+
         // Smooth Tool Axis on rows 0-3, from just past -180 degrees to just short of +180: the targets
         // between turn the short way, across 180 degrees, not round through 0.
         [Fact]

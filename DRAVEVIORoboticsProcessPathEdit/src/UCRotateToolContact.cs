@@ -112,14 +112,15 @@ namespace DRAVEVIO.Robotics.Process.PathEdit {
                 return this._nodes;
             }
             set {
-                // Requires PathEdit to be set. Only nodes with a Target1 add a preview matrix.
+                // Requires PathEdit to be set. One preview matrix per target, as the rotated
+                // preview has, so a circular move adds two.
                 this._nodes = value;
 
                 if(this._nodes != null && this._nodes.Count > 0) {
                     var matrices = new List<Matrix4>();
                     foreach (var node in this._nodes) {
-                        if(node.Target1 != null) {
-                            matrices.Add(node.Target1.MatInActiveWobj);
+                        foreach (var target in node.Targets) {
+                            matrices.Add(target.MatInActiveWobj);
                         }
                     }
                     this.PathEdit.PreviewMatrices = matrices;
@@ -304,7 +305,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit {
                 }
 
                 PathEdit.CalcBasedOnRotation(this.Nodes, this.ConvertToRad(this._values));
-                PathEdit.Preview(PathEdit.PreviewMatrices, index);
+                // The preview has one matrix per target; the node's first one follows the
+                // targets of the nodes before it.
+                PathEdit.Preview(PathEdit.PreviewMatrices, PathEdit.GetRobotTargets(this.Nodes.GetRange(0, index)).Count);
             }
         }
 
@@ -440,14 +443,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit {
                 this._modifiedByGraphicView = false;
 
                 if (PathEdit.PreviewMatrices != null && this.Nodes[index].Target1 != null) {
-                    // PreviewMatrices holds one matrix per node with a Target1.
-                    int matrixIndex = 0;
-                    for (int i = 0; i < index; ++i) {
-                        if (this.Nodes[i].Target1 != null) {
-                            matrixIndex++;
-                        }
-                    }
-                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[matrixIndex]);
+                    // PreviewMatrices holds one matrix per target; the node's first one follows
+                    // the targets of the nodes before it.
+                    PathEdit.MoveToolPart(PathEdit.PreviewMatrices[PathEdit.GetRobotTargets(this.Nodes.GetRange(0, index)).Count]);
                 }
             }
         }

@@ -376,7 +376,9 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 				// 预览动作
 				//
 				PathEdit.CalcBasedOnHValues(Nodes, _values, _fixedAxisCombo.SelectedIndex == 0);
-				PathEdit.Preview(PathEdit.PreviewMatrices, index);
+				// The preview has one matrix per target; the node's first one follows the targets
+				// of the nodes before it.
+				PathEdit.Preview(PathEdit.PreviewMatrices, PathEdit.GetRobotTargets(Nodes.GetRange(0, index)).Count);
 			}
 		}
 
@@ -560,7 +562,7 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
 				_modifiedByGraphicView = false;
 
 				if (_pathEdit.PreviewMatrices != null)
-					_pathEdit.MoveToolPart(_pathEdit.PreviewMatrices[index]);
+					_pathEdit.MoveToolPart(_pathEdit.PreviewMatrices[PathEdit.GetRobotTargets(Nodes.GetRange(0, index)).Count]);
 			}
 		}
 		
