@@ -60,6 +60,27 @@ namespace CAMConverter.Tests
             return dir;
         }
 
+        /// A template folder whose library writes a process head line before and a process tail
+        /// line after the path of every operation (the force control start and end rules).
+        static string ProcessTemplateFolder()
+        {
+            string dir = TemplateFolder();
+            string file = Path.Combine(dir, "Default_Export_Rules_Library.xml");
+            var serializer = new XmlSerializer(typeof(ExportRuleLibrary));
+            ExportRuleLibrary library;
+            using (var reader = new StreamReader(file))
+                library = (ExportRuleLibrary)serializer.Deserialize(reader);
+            foreach (string behavior in new[] { "FORCEOPRSTART", "FORCEOPREND" })
+            {
+                var rule = new ExportRule(behavior, behavior);
+                rule._instructions.Add(new ExportInstruction("", behavior == "FORCEOPRSTART" ? "HPStart;" : "HPEnd;"));
+                library._rules.Add(rule);
+            }
+            using (var writer = new StreamWriter(file))
+                serializer.Serialize(writer, library);
+            return dir;
+        }
+
         static void Import(AddInSession s)
         {
             CCOptions options = UICAMConverterSettings.Instance.Options;
@@ -357,6 +378,37 @@ namespace CAMConverter.Tests
                     {
                         AssertAt(Positions(defs[i]).Single(), targets[i]);
                     }
+                }
+                finally
+                {
+                    UIItems.Instance.Generator = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void SplitExportMovesTheProcessHeadAndTailLinesIntoTheMainRoutine()
+        {
+            using (var s = new AddInSession())
+            {
+                try
+                {
+                    ImportAndConvert(s);
+                    Generator.TemplateDir = ProcessTemplateFolder();
+                    Generator.TemplateFileName = "Default_Export_Rules_Library.xml";
+                    string folder = ModuleFolder(s, "Main_part");
+                    if (Directory.Exists(folder))
+                    {
+                        Directory.Delete(folder, true);
+                    }
+
+                    Run(MainClass.BTN_EXPORT_ID);
+
+                    Assert.Empty(Messages);
+                    string[] routine = Lines(folder, "Main_part").SkipWhile(l => l != "PROC Main()").TakeWhile(l => l != "ENDPROC").ToArray();
+                    Assert.Equal("HPStart;", routine.First(l => l.StartsWith("HP")));
+                    Assert.Equal("HPEnd;", routine.Last(l => l.StartsWith("HP")));
+                    Assert.DoesNotContain(Lines(folder, "Group_001_001_000"), l => l.StartsWith("HP"));
                 }
                 finally
                 {

@@ -382,9 +382,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
 							if (protHead.Contains("HP"))
 							{
 								homeTargetDeclare.Add(protHead);
-								homeInstruction.Add(instotargetDic[0][0]);
+								if (instotargetDic[0] != null)
+								{
+									homeInstruction.Add(instotargetDic[0][0]);
+									instotargetDic[0][0] = string.Empty;
+								}
 								InstructionText[0] = string.Empty;
-								instotargetDic[0][0] = string.Empty;
 							}
 							
 							string protEnd = InstructionText[InstructionText.Count-1];
@@ -392,9 +395,12 @@ namespace DRAVEVIO.Robotics.Process.Machining
 							if (protEnd.Contains("HP"))
 							{
 								homeTargetDeclare.Add(protEnd);
-								homeInstruction.Add(instotargetDic[instotargetDic.Count-1][0]);
+								if (instotargetDic[instotargetDic.Count-1] != null)
+								{
+									homeInstruction.Add(instotargetDic[instotargetDic.Count-1][0]);
+									instotargetDic[instotargetDic.Count-1][0] = string.Empty;
+								}
 								InstructionText[InstructionText.Count-1] = string.Empty;
-								instotargetDic[instotargetDic.Count-1][0] = string.Empty;
 							}
 
 						}
