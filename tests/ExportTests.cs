@@ -10,6 +10,9 @@ using DRAVEVIO.Robotics.AppFx;
 using DRAVEVIO.Robotics.CAMConvert;
 using DRAVEVIO.Robotics.Math;
 using DRAVEVIO.Robotics.Process.Machining;
+using DRAVEVIO.Robotics.Process.Simulation;
+using DRAVEVIO.Robotics.Process.UIControls;
+using DRAVEVIO.Robotics.RobotStudio.Environment;
 using DRAVEVIO.Robotics.RobotStudio.Stations;
 using Xunit;
 
@@ -409,6 +412,35 @@ namespace CAMConverter.Tests
                     Assert.Equal("HPStart;", routine.First(l => l.StartsWith("HP")));
                     Assert.Equal("HPEnd;", routine.Last(l => l.StartsWith("HP")));
                     Assert.DoesNotContain(Lines(folder, "Group_001_001_000"), l => l.StartsWith("HP"));
+                }
+                finally
+                {
+                    UIItems.Instance.Generator = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void SimulationModuleCarriesTheProcessHeadAndTailLinesInItsMainRoutine()
+        {
+            using (var s = new AddInSession())
+            {
+                try
+                {
+                    ImportAndConvert(s);
+                    Generator.TemplateDir = ProcessTemplateFolder();
+                    Generator.TemplateFileName = "Default_Export_Rules_Library.xml";
+                    string module = Path.Combine(Path.GetTempPath(), "RAPID", SimulationGlobal.VCModulename + ".mod");
+                    File.Delete(module);
+
+                    AddInSession.Click(MainClass.BTN_SIMULATE_ID);
+                    // Closed as a user closes it, so that later sessions start with no simulation.
+                    var bar = (UCProcessBar)ToolWindowManager.SearchToolWindow(Simulation.kSimulationWindowStringId).Control;
+                    bar.Controls.OfType<ToolBarControl>().Single().CommandBar.Controls.OfType<CommandBarButton>().Single(b => b.Id == "Close Simulation").Execute();
+
+                    string[] routine = File.ReadAllLines(module).Select(l => l.Trim()).SkipWhile(l => !l.StartsWith("PROC " + SimulationGlobal.VCEntryPoint)).ToArray();
+                    Assert.Equal("HPStart;", routine.First(l => l.StartsWith("HP")));
+                    Assert.Equal("HPEnd;", routine.Last(l => l.StartsWith("HP")));
                 }
                 finally
                 {

@@ -476,8 +476,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
 					{
 						homeTargetDeclare.Add(protHead);
 						InstructionText[0] = string.Empty;
-						homeInstruction.Add(instotargetDic[0][0]);
-						instotargetDic[0][0] = string.Empty;
+						if (instotargetDic[0] != null)
+						{
+							homeInstruction.Add(instotargetDic[0][0]);
+							instotargetDic[0][0] = string.Empty;
+						}
 					}
 					
 					string protEnd = InstructionText[InstructionText.Count-1];
@@ -486,8 +489,11 @@ namespace DRAVEVIO.Robotics.Process.Machining
 					{
 						homeTargetDeclare.Add(protEnd);
 						InstructionText[InstructionText.Count-1] = string.Empty;
-						homeInstruction.Add(instotargetDic[instotargetDic.Count-1][0]);
-						instotargetDic[instotargetDic.Count-1][0] = string.Empty;
+						if (instotargetDic[instotargetDic.Count-1] != null)
+						{
+							homeInstruction.Add(instotargetDic[instotargetDic.Count-1][0]);
+							instotargetDic[instotargetDic.Count-1][0] = string.Empty;
+						}
 					}
 				}
 				
