@@ -322,9 +322,10 @@ namespace CAMConverter.Tests
         }
 
         // Smooth Tool Axis on rows 0-3, from just past -180 degrees to just short of +180: the targets
-        // between turn the short way, across 180 degrees, not round through 0.
+        // between turn the short way, across 180 degrees, not round through 0. Then on rows 3-5, which
+        // end on the circular move: its end target keeps its own orientation.
         [Fact]
-        public void SmoothToolAxisTurnsTheShortWayAcross180Degrees()
+        public void SmoothToolAxisTurnsTheShortWayAcross180DegreesAndKeepsTheEnds()
         {
             using (var s = new AddInSession())
             {
@@ -332,11 +333,17 @@ namespace CAMConverter.Tests
                 Operation op = ImportAndConvert(s, AptTurnAndCircle);
                 List<RobotInstructionNode> path = op.GetRobotPath();
                 Assert.True(path[0].Target1.MatInActiveWobj.EulerZYX.z < -3 && path[3].Target1.MatInActiveWobj.EulerZYX.z > 3);
-                Control panel = OpenSmoothToolAxis(OpenEditor(), 0, 1, 2, 3);
+                UCTargetListView view = OpenEditor();
+                Control panel = OpenSmoothToolAxis(view, 0, 1, 2, 3);
                 panel.Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
 
                 for (int i = 0; i < 4; i++)
                     Assert.True(Math.Cos(path[i].Target1.MatInActiveWobj.EulerZYX.z) < -0.99);
+
+                Matrix4 end = path[5].Target2.MatInActiveWobj;
+                panel = OpenSmoothToolAxis(view, 3, 4, 5);
+                panel.Controls.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+                Assert.True(path[5].Target2.MatInActiveWobj.GetAxisVector(Axis.X).Distance(end.GetAxisVector(Axis.X)) < 1e-6);
             }
         }
     }

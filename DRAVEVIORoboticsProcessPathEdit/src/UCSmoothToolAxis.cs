@@ -233,12 +233,16 @@ namespace DRAVEVIO.Robotics.Process.PathEdit
             {
                 RobotInstructionNode node = Nodes[i];
                 Matrix4 m;
-                // Adds one matrix per target, so a node with several targets adds several entries
-                // with the same orientation.
+                // Adds one matrix per target. The targets of a node between two key nodes share its
+                // interpolated orientation, while key and end nodes keep each target's own, so the
+                // end of a circular move keeps its orientation too.
                 foreach(RobotTarget rt in node.Targets)
                 {
                     m = rt.MatInActiveWobj;
-                    m.EulerZYX = _orientations[i];
+                    if (i > 0 && i < Nodes.Count - 1 && !_listView.Items[i].Checked)
+                    {
+                        m.EulerZYX = _orientations[i];
+                    }
                     matrices.Add(m);
                 }
             }
